@@ -1,0 +1,45 @@
+using DirectoryTreeInterfaces.Interfaces;
+using AttributesCodeInjector.AttsException;
+using DirectoryTreeInterfaces.Interfaces.FileCheckedItemInterfaces;
+
+namespace DirectoryTreeViewModel.DesktopDataModel.CheckedDataModel
+{
+    public class FileCheckedItem : RalvaFen.CheckedDataModel.IFileCheckedItem<IFileItem>
+    {
+        #region Properties
+        public bool IsChecked { get; set; }
+        public IFileItem OriginalItem { get; set; }
+        public string Name { get; set; }
+        public string FullName { get; set; }
+        public string DirectoryName { get; set; }
+        public int ScheduleNumber { get; set; }
+        #endregion
+
+        #region Constructor
+        [CatchAllExceptionHandling]
+        public FileCheckedItem(IFileItem fileItem)
+        {
+            Name = fileItem.FileName;
+            FullName = fileItem.FullPathName;
+            DirectoryName = fileItem.DirectoryName;
+            // Keeps the source item so a ticked entry can be mapped back to it.
+            OriginalItem = fileItem;
+        }
+
+        [CatchAllExceptionHandling]
+        public FileCheckedItem(System.IO.FileInfo fileInfo)
+        {
+            Name = fileInfo.Name;
+            FullName = fileInfo.FullName;
+            DirectoryName = fileInfo.DirectoryName;
+        }
+
+        /// <summary>
+        /// Leaves every property at its default: unticked, schedule number zero, null strings.
+        /// </summary>
+        public FileCheckedItem()
+        {
+        }
+        #endregion
+    }
+}

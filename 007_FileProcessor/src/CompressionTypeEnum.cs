@@ -1,0 +1,8 @@
+namespace FileProcessor
+{
+    public enum CompressionTypeEnum
+    {
+        MicrosoftGZipStream,
+        DotNetZip
+    }
+}
