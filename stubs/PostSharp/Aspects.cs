@@ -1,0 +1,327 @@
+// Stand-in for PostSharp's aspect types (PostSharp.Aspects, .Advices, .Extensibility, .Reflection).
+// Types and members only: nothing weaves the aspects into their targets, so an aspect's advice
+// runs only where the program calls it directly (for instance OnException with a hand-built
+// MethodExecutionArgs).
+using System;
+using System.Reflection;
+using PostSharp.Extensibility;
+
+namespace PostSharp.Aspects
+{
+    /// <summary>What the woven code does after an advice returns.</summary>
+    public enum FlowBehavior
+    {
+        Default,
+        Continue,
+        RethrowException,
+        Return,
+        ThrowException,
+        Yield
+    }
+
+    /// <summary>The arguments of the intercepted call.</summary>
+    public class Arguments
+    {
+        private readonly object[] _values;
+
+        public Arguments(params object[] values)
+        {
+            _values = values ?? new object[0];
+        }
+
+        public object this[int index]
+        {
+            get { return _values[index]; }
+            set { _values[index] = value; }
+        }
+
+        public int Count
+        {
+            get { return _values.Length; }
+        }
+
+        public object[] ToArray()
+        {
+            return _values;
+        }
+    }
+
+    public class AdviceArgs
+    {
+        public AdviceArgs(object instance)
+        {
+            Instance = instance;
+        }
+
+        public object Instance { get; set; }
+    }
+
+    public class MethodExecutionArgs : AdviceArgs
+    {
+        public MethodExecutionArgs(object instance, Arguments arguments) : base(instance)
+        {
+            Arguments = arguments;
+        }
+
+        public Arguments Arguments { get; private set; }
+        public MethodBase Method { get; set; }
+        public Exception Exception { get; set; }
+        public object ReturnValue { get; set; }
+        public FlowBehavior FlowBehavior { get; set; }
+    }
+
+    public class MethodInterceptionArgs : AdviceArgs
+    {
+        private readonly Func<Arguments, object> _proceed;
+
+        /// <param name="proceed">Runs the intercepted body with the (possibly changed) arguments.</param>
+        public MethodInterceptionArgs(object instance, Arguments arguments, Func<Arguments, object> proceed)
+            : base(instance)
+        {
+            Arguments = arguments;
+            _proceed = proceed;
+        }
+
+        public Arguments Arguments { get; private set; }
+        public object ReturnValue { get; set; }
+
+        public void Proceed()
+        {
+            ReturnValue = _proceed(Arguments);
+        }
+    }
+
+    public class AspectInfo
+    {
+    }
+
+    public interface IInstanceScopedAspect
+    {
+        object CreateInstance(AdviceArgs adviceArgs);
+        void RuntimeInitializeInstance();
+    }
+
+    [Serializable]
+    public abstract class MethodLevelAspect : MulticastAttribute
+    {
+        public virtual bool CompileTimeValidate(MethodBase method)
+        {
+            return true;
+        }
+
+        public virtual void CompileTimeInitialize(MethodBase method, AspectInfo aspectInfo)
+        {
+        }
+
+        public virtual void RuntimeInitialize(MethodBase method)
+        {
+        }
+    }
+
+    [Serializable]
+    public abstract class OnExceptionAspect : MethodLevelAspect
+    {
+        public virtual void OnException(MethodExecutionArgs args)
+        {
+        }
+    }
+
+    [Serializable]
+    public abstract class OnMethodBoundaryAspect : MethodLevelAspect
+    {
+        public virtual void OnEntry(MethodExecutionArgs args)
+        {
+        }
+
+        public virtual void OnExit(MethodExecutionArgs args)
+        {
+        }
+
+        public virtual void OnSuccess(MethodExecutionArgs args)
+        {
+        }
+
+        public virtual void OnException(MethodExecutionArgs args)
+        {
+        }
+    }
+
+    [Serializable]
+    public abstract class MethodInterceptionAspect : MethodLevelAspect
+    {
+        public virtual void OnInvoke(MethodInterceptionArgs args)
+        {
+            args.Proceed();
+        }
+    }
+}
+
+namespace PostSharp.Aspects.Advices
+{
+    public enum ImportMemberOrder
+    {
+        Default,
+        BeforeIntroductions,
+        AfterIntroductions
+    }
+
+    public enum MemberOverrideAction
+    {
+        Default,
+        Fail,
+        Ignore,
+        OverrideOrFail,
+        OverrideOrIgnore
+    }
+
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public sealed class ImportMemberAttribute : Attribute
+    {
+        public ImportMemberAttribute(string memberName)
+        {
+            MemberName = memberName;
+        }
+
+        public string MemberName { get; private set; }
+        public bool IsRequired { get; set; }
+        public ImportMemberOrder Order { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class IntroduceMemberAttribute : Attribute
+    {
+        public PostSharp.Reflection.Visibility Visibility { get; set; }
+        public bool IsVirtual { get; set; }
+        public bool IsSealed { get; set; }
+        public bool CanDecorateDeclaringType { get; set; }
+        public MemberOverrideAction OverrideAction { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class OnMethodInvokeAdviceAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class CreateInstanceAdviceAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class RuntimeInitializeInstanceAdviceAttribute : Attribute
+    {
+        public bool IsGuarded { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class MulticastPointcutAttribute : Attribute
+    {
+        public MulticastTargets Targets { get; set; }
+        public MulticastAttributes Attributes { get; set; }
+    }
+
+    /// <summary>A property of the aspect's target, read and written through delegates.</summary>
+    public class Property<T>
+    {
+        public Func<T> Get;
+        public Action<T> Set;
+    }
+}
+
+namespace PostSharp.Extensibility
+{
+    [Flags]
+    public enum MulticastTargets
+    {
+        Default = 0,
+        Class = 1,
+        Struct = 2,
+        Enum = 4,
+        Delegate = 8,
+        Interface = 16,
+        Field = 32,
+        Method = 64,
+        InstanceConstructor = 128,
+        StaticConstructor = 256,
+        Property = 512,
+        Event = 1024,
+        Parameter = 2048,
+        ReturnValue = 4096,
+        Assembly = 8192,
+        All = 16383
+    }
+
+    [Flags]
+    public enum MulticastAttributes
+    {
+        Default = 0,
+        Private = 2,
+        Protected = 4,
+        Internal = 8,
+        Public = 32,
+        Static = 64,
+        Instance = 128,
+        Abstract = 256,
+        NonAbstract = 512,
+        Virtual = 1024,
+        NonVirtual = 2048,
+        Managed = 4096,
+        NonManaged = 8192,
+        Literal = 16384,
+        NonLiteral = 32768,
+        InheritanceMask = 0,
+        All = 65535
+    }
+
+    public enum MulticastInheritance
+    {
+        None,
+        Strict,
+        Multicast
+    }
+
+    /// <summary>An attribute that may be multicast to many targets; AttributeExclude removes a target.</summary>
+    [Serializable]
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = false)]
+    public abstract class MulticastAttribute : Attribute
+    {
+        public bool AttributeExclude { get; set; }
+        public int AttributePriority { get; set; }
+        public MulticastTargets AttributeTargetElements { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class MulticastAttributeUsageAttribute : Attribute
+    {
+        public MulticastAttributeUsageAttribute(MulticastTargets validOn)
+        {
+            ValidOn = validOn;
+        }
+
+        public MulticastTargets ValidOn { get; private set; }
+        public MulticastAttributes TargetMemberAttributes { get; set; }
+        public MulticastInheritance Inheritance { get; set; }
+        public bool AllowMultiple { get; set; }
+    }
+}
+
+namespace PostSharp.Reflection
+{
+    public enum Visibility
+    {
+        Private,
+        Family,
+        Assembly,
+        FamilyOrAssembly,
+        FamilyAndAssembly,
+        Public
+    }
+}
+
+namespace PostSharp
+{
+    /// <summary>PostSharp's root namespace, imported by some files.</summary>
+    public static class Post
+    {
+    }
+}
