@@ -20,12 +20,13 @@ namespace FileProcessor.Compression.Algorithms
 
                 using (FileStream compressedFile = File.Create(fi.FullName + ".gz"))
                 {
-                    using (var zipStream = new GZipStream(compressedFile, CompressionMode.Compress))
+                    using (var zipStream = new GZipStream(compressedFile, CompressionMode.Compress, true))
                     {
                         sourceToZip.CopyTo(zipStream);
-                        Console.WriteLine(
-                            "Compressed {0} from {1} to {2} bytes.", fi.Name, fi.Length, compressedFile.Length);
                     }
+
+                    Console.WriteLine(
+                        "Compressed {0} from {1} to {2} bytes.", fi.Name, fi.Length, compressedFile.Length);
                 }
             }
 
@@ -45,12 +46,13 @@ namespace FileProcessor.Compression.Algorithms
 
                 using (FileStream compressedFile = File.Create(fi.FullName + ".gz"))
                 {
-                    using (var zipStream = new GZipStream(compressedFile, CompressionMode.Compress))
+                    using (var zipStream = new GZipStream(compressedFile, CompressionMode.Compress, true))
                     {
                         sourceToZip.CopyTo(zipStream);
-                        Console.WriteLine(
-                            "Compressed {0} from {1} to {2} bytes.", fi.Name, fi.Length, compressedFile.Length);
                     }
+
+                    Console.WriteLine(
+                        "Compressed {0} from {1} to {2} bytes.", fi.Name, fi.Length, compressedFile.Length);
                 }
 
                 compressedStream = new FileStream(fi.FullName + ".gz", FileMode.Open);
