@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Security;
+using AttributesCodeInjector.AttsException;
 using LogWinEvents;
 using PostSharp.Aspects;
 using PostSharp.Aspects.Advices;
@@ -14,9 +15,20 @@ namespace AttsInjectorHelper
         /// IsRequired is false, so target classes without this member still weave, and the handler
         /// then stays null.
         /// </summary>
-        [ImportMember("TransferToAmazonS3Error", IsRequired = false, Order = 1)]
+        [ImportMember("TransferToAmazonS3Error", IsRequired = false, Order = ImportMemberOrder.BeforeIntroductions)]
         public Action<object, AmazonS3ExceptionEventArgs> TransferToAmazonS3Error;
         private string _entireMethodName;
+        private readonly LoggingLevel _loggingLevel = LoggingLevel.Enabled;
+
+        public AmazonTransferFileExceptionHandlingAttribute()
+        {
+        }
+
+        /// <param name="loggingLevel">Disabled leaves the event log out; the error event still fires.</param>
+        public AmazonTransferFileExceptionHandlingAttribute(LoggingLevel loggingLevel)
+        {
+            _loggingLevel = loggingLevel;
+        }
 
         public override void RuntimeInitialize(System.Reflection.MethodBase method)
         {
@@ -29,31 +41,24 @@ namespace AttsInjectorHelper
             var message = string.Format("The {0} threw the exception - {1} ", this._entireMethodName,
                                         args.Exception.Message);
 
-            // Exact type matching means a subclass of these exceptions falls through to the final
-            // lines and is swallowed.
-            if ((args.Exception.GetType() == typeof(Amazon.S3.AmazonS3Exception)))
+            // Subclasses are matched too; only a plain System.Exception is matched exactly.
+            if (args.Exception is Amazon.S3.AmazonS3Exception)
             {
                 Console.WriteLine(message);
                 var amazonS3Exception = (Amazon.S3.AmazonS3Exception)args.Exception;
                 this.LogAmazonS3Exception(amazonS3Exception);
 
             }
-            else if ((args.Exception.GetType() == typeof(WebException)))
+            else if (args.Exception is WebException)
             {
                 Console.WriteLine(message);
-                // A WebException is never an AmazonS3Exception, so this cast always yields null
-                // and nothing is logged here.
-                var amazonS3Exception = args.Exception as Amazon.S3.AmazonS3Exception;
-                if (amazonS3Exception != null)
-                {
-                    this.LogAmazonS3Exception(amazonS3Exception);
-                }
+                this.LogTransferError(new AmazonS3ExceptionEventArgs { ErrorMessageToDisplay = message });
             }
-            else if ((args.Exception.GetType() == typeof(SecurityException)))
+            else if (args.Exception is SecurityException)
             {
                 Console.WriteLine(message);
             }
-            else if ((args.Exception.GetType() == typeof(IOException)))
+            else if (args.Exception is IOException)
             {
                 Console.WriteLine(message);
             }
@@ -85,9 +90,7 @@ namespace AttsInjectorHelper
             }
             else if (amazonS3Exception.ErrorCode != null && amazonS3Exception.ErrorCode.Equals("NoSuchBucket"))
             {
-                // For a missing bucket, ErrorMessageToDisplay stays null, and the line below logs
-                // that null.
-                LogWinEventsHelper.LogErrorMessage("BucketName request does not exist on Amazon service; " + amazonS3Exception.ErrorCode + " - " + amazonS3Exception.Message);
+                amazonS3ExceptionEventArgs.ErrorMessageToDisplay = "BucketName request does not exist on Amazon service; " + amazonS3Exception.ErrorCode + " - " + amazonS3Exception.Message;
             }
             else
             {
@@ -98,9 +101,15 @@ namespace AttsInjectorHelper
                 amazonS3ExceptionEventArgs.ErrorMessageToDisplay = "An error occurred with the message '" + amazonS3Exception.Message + "' when writing an object";
             }
 
+            this.LogTransferError(amazonS3ExceptionEventArgs);
+        }
 
-            LogWinEventsHelper.LogErrorMessage(amazonS3ExceptionEventArgs.ErrorMessageToDisplay);
-
+        private void LogTransferError(AmazonS3ExceptionEventArgs amazonS3ExceptionEventArgs)
+        {
+            if (_loggingLevel != LoggingLevel.Disabled)
+            {
+                LogWinEventsHelper.LogErrorMessage(amazonS3ExceptionEventArgs.ErrorMessageToDisplay);
+            }
 
             //fire the event
             OnAmazonTransferErrors(amazonS3ExceptionEventArgs);

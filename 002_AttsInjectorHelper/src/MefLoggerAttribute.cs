@@ -67,6 +67,31 @@ namespace AttsInjectorHelper
 
         public static bool IsRunningInWcfService { get; private set; }
         /// <summary>
+        /// The callers use Logger directly (no weaver runs the aspect), so it is composed here.
+        /// </summary>
+        static MefLoggerAttribute()
+        {
+            Logger = new LoggerCompositionContainer().Logger;
+        }
+
+        /// <summary>
+        /// Logs to the MiroVel logger with the default verbosity.
+        /// </summary>
+        public MefLoggerAttribute()
+                        : this(LoggerTypeEnum.MiroVel, typeof(MefLoggerAttribute).Name)
+        {
+        }
+
+        /// <summary>
+        /// Logs to the MiroVel logger with the verbosity of the category.
+        /// </summary>
+        public MefLoggerAttribute(Category category)
+                        : this()
+        {
+            _loggerVerbosity = LoggerVerbosityEnum.LogEntry | LoggerVerbosityEnum.LogExit | LoggerVerbosityEnum.LogSuccess | LoggerVerbosityEnum.LogExceptions;
+        }
+
+        /// <summary>
         /// Initializes the logger instance
         /// 
         /// </summary>
@@ -94,6 +119,15 @@ namespace AttsInjectorHelper
             {
                 ((IDisposable)_miniLoggerComposition).Dispose();
             }
+        }
+
+        /// <summary>
+        /// Composes this aspect's own logger; the finalizer releases it.
+        /// </summary>
+        public override void RuntimeInitialize(MethodBase method)
+        {
+            base.RuntimeInitialize(method);
+            _miniLoggerComposition = new LoggerCompositionContainer();
         }
 
         /// <summary>
@@ -215,6 +249,30 @@ namespace AttsInjectorHelper
 
                 _resetTraceListenerIds();
             }
+        }
+
+        /// <summary>
+        /// What LogOptionsAtributeMethod asks of the logging of a type's methods.
+        /// </summary>
+        [Flags]
+        public enum LogOptions
+        {
+            LogAfter = 0x00000001,
+            LogOriginalName = 0x00000002
+        }
+
+        /// <summary>
+        /// Sets the LogOptions for the methods of the type it decorates.
+        /// </summary>
+        [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct)]
+        public sealed class LogOptionsAtributeMethod : Attribute
+        {
+            public LogOptionsAtributeMethod(LogOptions options)
+            {
+                Options = options;
+            }
+
+            public LogOptions Options { get; private set; }
         }
     }
 }

@@ -15,8 +15,17 @@ namespace AttsInjectorHelper
         private static Thread _threadedUiMiniProgressBar;
         private IMiniProgressBar _miniProgressBar;
         private readonly string _headerText;
-        [ImportMember("MiniProgressBar", IsRequired = true, Order = 1)]
+        [ImportMember("MiniProgressBar", IsRequired = true, Order = ImportMemberOrder.BeforeIntroductions)]
         public Property<IMiniProgressBar> MiniProgressBar;
+
+        /// <summary>
+        /// Creates the TalvaNix MiniProgressBar window, found by name so that this library does
+        /// not reference the window's assembly.
+        /// </summary>
+        public MiniProgressBarAttribute()
+            : this(string.Empty, Type.GetType("TalvaNix.MiniProgressBar, TalvaNix"))
+        {
+        }
 
         public MiniProgressBarAttribute(string headerText, Type typeToCreate)
         {

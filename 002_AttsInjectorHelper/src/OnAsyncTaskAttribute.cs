@@ -17,13 +17,21 @@ namespace AttsInjectorHelper
     public class OnAsyncTaskAttribute : MethodInterceptionAspect, IInstanceScopedAspect
     {
         private readonly bool _waitToComplete;
-        [ImportMember("TaskCompleted", IsRequired = true, Order = 1)]
+        [ImportMember("TaskCompleted", IsRequired = true, Order = ImportMemberOrder.BeforeIntroductions)]
         public Property<ManualResetEvent> TaskCompleted;
 
         /// <summary>
         /// This is set at build time and carried to runtime with the serialized aspect.
         /// </summary>
         private int _manualResetEventParamIndex; //holds the index of the ManualResetEvent type's position within the method's arg list
+
+        /// <summary>
+        /// Starts the method's task and returns without waiting for it.
+        /// </summary>
+        public OnAsyncTaskAttribute()
+            : this(false)
+        {
+        }
 
         public OnAsyncTaskAttribute(bool waitToComplete)
         {

@@ -16,10 +16,40 @@ namespace AttsInjectorHelper
         /// The target class must expose a CommunicationObject property, since IsRequired makes
         /// weaving fail without it.
         /// </summary>
-        [ImportMember("CommunicationObject", IsRequired = true, Order = 1)]
+        [ImportMember("CommunicationObject", IsRequired = true, Order = ImportMemberOrder.BeforeIntroductions)]
         public Property<ICommunicationObject> CommunicationObject;
 
         private string _entireMethodName;
+        private readonly string _linkTitle;
+        private readonly string _linkurl;
+
+        public ServiceExceptionHandlingAttribute()
+        {
+        }
+
+        /// <param name="linkTitle">What failed, logged with the exception.</param>
+        /// <param name="linkurl">Where the user finds help, logged with the exception.</param>
+        public ServiceExceptionHandlingAttribute(string linkTitle, string linkurl)
+        {
+            _linkTitle = linkTitle;
+            _linkurl = linkurl;
+        }
+
+        /// <summary>
+        /// Also writes the logged message to the console.
+        /// </summary>
+        public bool PostMessageToConsole { get; set; }
+
+        /// <summary>
+        /// The target member that holds the communication object; the import above is fixed to
+        /// "CommunicationObject", the name every user gives.
+        /// </summary>
+        public string Property { get; set; }
+
+        /// <summary>
+        /// A second target member name, as Property.
+        /// </summary>
+        public string Property1 { get; set; }
 
         public override void RuntimeInitialize(System.Reflection.MethodBase method)
         {
@@ -34,17 +64,27 @@ namespace AttsInjectorHelper
             // Only the exception's Message is logged here, not its stack trace.
             var message = string.Format("The {0} threw the exception - {1} ", this._entireMethodName,
                                         args.Exception.Message);
+            if (!string.IsNullOrEmpty(_linkTitle))
+            {
+                message += string.Format("- {0} {1}", _linkTitle, _linkurl);
+            }
 
             LogWinEventsHelper.LogErrorMessage(message);
+            if (PostMessageToConsole)
+            {
+                Console.WriteLine(message);
+            }
 
             // A null channel is tolerated, and Abort is simply skipped below.
             var iCommunicationObject = this.CommunicationObject.Get();
+
+            // Swallowed unless a branch below rethrows.
+            args.FlowBehavior = FlowBehavior.Continue;
 
             //Check the type of exception 
             //Communication and timeout failures abort the service channel as the application would need to be launched again
             if ((args.Exception.GetType() == typeof(CommunicationException)))
             {
-                LogWinEventsHelper.LogErrorMessage(message);
                 if (iCommunicationObject != null)
                 {
                     iCommunicationObject.Abort();
@@ -54,7 +94,6 @@ namespace AttsInjectorHelper
             else if ((args.Exception.GetType() == typeof(TimeoutException)))
             {
                 //Exception was thrown
-                LogWinEventsHelper.LogErrorMessage(message);
                 if (iCommunicationObject != null)
                 {
                     iCommunicationObject.Abort();
@@ -64,20 +103,14 @@ namespace AttsInjectorHelper
             else if ((args.Exception.GetType() == typeof(Exception)))
             {
                 //Exception was thrown
-                LogWinEventsHelper.LogErrorMessage(message);
                 args.FlowBehavior = FlowBehavior.RethrowException;
             }
             else if ((args.Exception.GetType() == typeof(EndpointNotFoundException)))
             {
                 System.Windows.MessageBox.Show("The ICL Service was not found!  Verify the ICLWebService is installed in the 'Services' collection.", "Service Exception", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
-                LogWinEventsHelper.LogErrorMessage(message);
                 args.FlowBehavior = FlowBehavior.RethrowException;
 
             }
-
-            // This runs after every branch, so it overrides any RethrowException set above and the
-            // exception is always swallowed.
-            args.FlowBehavior = FlowBehavior.Continue;
         }
 
         public object CreateInstance(AdviceArgs adviceArgs)

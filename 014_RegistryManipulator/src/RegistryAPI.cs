@@ -139,8 +139,8 @@ namespace RegistryManipulator {
 		[CatchAllExceptionHandling]
 		private static bool DoesSubKeyExist(RegistryKey parentKey, string subKeyName) {
 			var subKeys = parentKey.GetSubKeyNames();
-			// The match uses the default string comparer, so it is case-sensitive.
-			return subKeys.Contains(subKeyName);
+			// Registry key names are case-insensitive (Mono also lists them in lower case).
+			return subKeys.Contains(subKeyName, StringComparer.OrdinalIgnoreCase);
 		}
 
 		[MefLogger]

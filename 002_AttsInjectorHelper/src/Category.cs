@@ -1,0 +1,10 @@
+namespace AttsInjectorHelper
+{
+    /// <summary>
+    /// A preset for MefLoggerAttribute; StandardVERBOSE logs entry, exit, success and exceptions.
+    /// </summary>
+    public enum Category
+    {
+        StandardVERBOSE
+    }
+}
