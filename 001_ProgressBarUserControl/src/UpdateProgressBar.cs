@@ -84,7 +84,8 @@ namespace ProgressBarUserControl
         private void OnRunWorkerCompletedEventHandler(object sender1,
             RunWorkerCompletedEventArgs args)
         {
-            var progressBarParam = (ProgressBar)args.UserState;
+            // RunWorkerCompleted carries no UserState, so the bar this monitor drives is used.
+            var progressBarParam = _progressBar;
 
             if (progressBarParam != null)
             {

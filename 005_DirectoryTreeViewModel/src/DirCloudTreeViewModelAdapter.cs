@@ -15,7 +15,7 @@ using RalvaFen;
 using RalvaFen.Interfaces.DirectoryViewInterfaces;
 using RalvaFen.Interfaces.DriveViewInterfaces;
 using TreeViewInterface;
-using Microsoft.Practices.Unity;
+using Unity;
 using DirectoryViewModelBase.Enums;
 using AttributesCodeInjector.AttsException;
 

@@ -13,12 +13,10 @@ using DirectoryTreeViewModel.Enums;
 using DirectoryTreeViewModel.ViewModel.DirectoryViewModel;
 using RalvaFen.Interfaces.DriveViewInterfaces;
 using RalvaFen.Interfaces.DirectoryViewInterfaces;
-using DirectoryTreeViewModel.ViewModel.MainViewModel;
 using System.Windows.Threading;
 using DirectoryViewModelBase.Enums;
-using Microsoft.Practices.Unity;
+using Unity;
 using DirectoryViewModelBase.BaseClasses;
-using SolveDor.Extensions;
 
 namespace DirectoryTreeViewModel 
 {

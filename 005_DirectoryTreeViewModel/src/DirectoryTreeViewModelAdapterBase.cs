@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DirectoryTreeInterfaces.Interfaces;
 using DirectoryViewModelBase.BaseClasses;
 using DirectoryViewModelBase.Enums;
-using GARMETROInterface;
+using ICLInterface;
 using AttributesCodeInjector.AttsException;
 using RalvaFen.CheckedDataModel;
 
@@ -74,7 +74,7 @@ namespace DirectoryTreeViewModel
 
 			if (checkedCollection != null)
 			{
-				checkedCollection.GetCheckedItems(ref checkedItems);
+				checkedCollection.GetCheckedItems(out checkedItems);
 			}
 		}
 
@@ -87,7 +87,7 @@ namespace DirectoryTreeViewModel
 
 			if (checkedCollection != null)
 			{
-				checkedCollection.GetCheckedItems(ref checkedItems);
+				checkedCollection.GetCheckedItems(out checkedItems);
 			}
 		}
 

@@ -2,8 +2,8 @@ using System;
 using AttributesCodeInjector;
 using AttributesCodeInjector.AttsException;
 using AttributesCodeInjector.AttsThreading;
-using GARMETROInterface;
-using GARMETROProgressBarInterface;
+using ICLInterface;
+using ICLProgressBarInterface;
 using TalvaNix.Animation;
 using TalvaNix.Enums;
 
@@ -39,7 +39,7 @@ namespace TalvaNix
 
         /// <summary>
         /// This property has no getter. Assigning true or false passes the value to both bars and
-        /// then starts the sync arrow rotation.
+        /// then starts (true) or stops (false) the sync arrow rotation.
         /// </summary>
         public bool StartProgressBars
         {
@@ -57,8 +57,11 @@ namespace TalvaNix
                     // check if the control is null
                     if (_syncArrowRotationTimer != null)
                     {
-                        // start the rotation timer
-                        _syncArrowRotationTimer.StartRotation();
+                        // start or stop the rotation timer
+                        if (value)
+                            _syncArrowRotationTimer.StartRotation();
+                        else
+                            _syncArrowRotationTimer.StopRotation();
                     }
                 }
             }
@@ -248,6 +251,11 @@ namespace TalvaNix
                 // Each bar type needs two dictionaries: one merged into the user control and one
                 // into this window. Both paths use the /Assembly;component/File.xaml pack form.
                 case ProgressBarType.StandardDualBar:
+                case ProgressBarType.StandAlone:
+                case ProgressBarType.ImageUploading:
+                case ProgressBarType.ProgressDialog:
+                case ProgressBarType.IndeterminateProgress:
+                case ProgressBarType.Marquee:
                     
                     // Standard double progress bar
                     progressBarUserControlResource = "/ProgressBarUserControl;component/StdDoubleProgressBarDictionary.xaml";
@@ -259,6 +267,7 @@ namespace TalvaNix
                 // The mini layout pairs its user control dictionary with the window style of the
                 // same size.
                 case ProgressBarType.MiniSingleBar:
+                case ProgressBarType.Small:
                     
                     // Mini Single progress bar
                     progressBarUserControlResource = "/ProgressBarUserControl;component/MiniSingleProgressBarDictionary.xaml";
@@ -368,8 +377,7 @@ namespace TalvaNix
         [CatchAllExceptionHandling]
         public void OnOperationCompleted(object sender, IOperationCompletedEventArgs e)
         {
-            // The setter calls StartRotation whatever value it is given. The StopRotation below
-            // must therefore run after it, so the timer that gets stopped is the one just created.
+            // Stops both bars and the sync arrow rotation.
             StartProgressBars=false;
 
             // Test to see if the sync rotation timer is null.

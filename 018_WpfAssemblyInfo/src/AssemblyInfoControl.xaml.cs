@@ -1,7 +1,6 @@
 namespace WpfAssemblyInfo
 {
     using AttributesCodeInjector.AttsException;
-    using AttributesCodeInjector.AttsLog;
     using System.Reflection;
     using System.Windows.Controls;
     using WpfAssemblyInfo.ViewModel.AssemblyViewModel;

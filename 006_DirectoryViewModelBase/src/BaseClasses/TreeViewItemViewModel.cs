@@ -41,7 +41,7 @@ namespace DirectoryViewModelBase.BaseClasses
         public static event EventHandler<ProgressEventArgs> SetFooterHeaderText;
 
         [CatchAllExceptionHandling]
-        protected TreeViewItemViewModel(IMainWindow mainWindow, ViewModelTypeEnum viewModelType, TreeViewUserControl treeViewUserControl, TreeViewItemViewModel parent, bool lazyLoadChildren) : base(mainWindow, viewModelType)
+        protected TreeViewItemViewModel(IMainWindow mainWindow, ViewModelTypeEnum viewModelType, TreeViewUserControl treeViewUserControl, TreeViewItemViewModel parent, bool lazyLoadChildren = false) : base(mainWindow, viewModelType)
         {
             _parent = parent;
             TreeViewUserControl = treeViewUserControl;

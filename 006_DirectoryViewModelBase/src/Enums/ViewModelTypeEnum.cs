@@ -7,6 +7,18 @@ namespace DirectoryViewModelBase.Enums
     public enum ViewModelTypeEnum
     {
         DesktopViewModel,
-        CloudViewModel
+        CloudViewModel,
+        /// <summary>
+        /// The local-disk tree; its adapter is registered in Unity under this name.
+        /// </summary>
+        Desktop,
+        /// <summary>
+        /// The cloud tree; its adapter is registered in Unity under this name.
+        /// </summary>
+        DirectoryCloudTree,
+        /// <summary>
+        /// The drive list of the backup-now window.
+        /// </summary>
+        FileAreaViewModel
     }
 }

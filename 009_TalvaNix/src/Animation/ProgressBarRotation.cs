@@ -71,7 +71,7 @@ namespace TalvaNix.Animation
                 _rotationTimer.Start();
 
                 // update the current rate
-                CurrentRate = _rotationTimer.Interval.Milliseconds;
+                CurrentRate = (int)_rotationTimer.Interval.TotalMilliseconds;
 
                 return true;
             }
@@ -86,6 +86,11 @@ namespace TalvaNix.Animation
         /// </summary>
         public void StartRotation()
         {
+            // A restart replaces the timer, so the previous one is stopped rather than left ticking
+            // beside the new one.
+            if (_rotationTimer != null)
+                _rotationTimer.Stop();
+
             // create the rotation timer and start it
             _rotationTimer = new DispatcherTimer();
             // A DispatcherTimer raises Tick on the dispatcher of the thread that created it, so
@@ -97,7 +102,7 @@ namespace TalvaNix.Animation
             _rotationTimer.Interval = TimeSpan.FromMilliseconds(CurrentRate);
 
             // update the current rate
-            CurrentRate = _rotationTimer.Interval.Milliseconds;
+            CurrentRate = (int)_rotationTimer.Interval.TotalMilliseconds;
 
             // Start the timer
             _rotationTimer.Start();

@@ -7,5 +7,15 @@ namespace TalvaNix.Enums
     {
         StandardDualBar = 0,
         MiniSingleBar = 1,
+        /// <summary>
+        /// The layouts the client's windows ask for; Small shows the compact bar and the others
+        /// the two bars.
+        /// </summary>
+        StandAlone,
+        ImageUploading,
+        ProgressDialog,
+        IndeterminateProgress,
+        Marquee,
+        Small,
     }
 }

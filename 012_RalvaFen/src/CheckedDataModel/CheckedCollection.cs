@@ -52,7 +52,11 @@ namespace RalvaFen.CheckedDataModel
         public void AddUpdateItemFromCollection(IFileCheckedItem<T> item)
         {
             item.IsFromCollection = true;
+            // Storing an item met while browsing is not a change of the ticks, so IsDirty keeps
+            // its value.
+            var isDirty = IsDirty;
             AddUpdateItem(item);
+            IsDirty = isDirty;
         }
 
         [CatchAllExceptionHandling]
@@ -70,7 +74,9 @@ namespace RalvaFen.CheckedDataModel
         public void AddUpdateItemFromCollection(IDirectoryCheckedItem<TU> item)
         {
             item.IsFromCollection = true;
+            var isDirty = IsDirty;
             AddUpdateItem(item);
+            IsDirty = isDirty;
         }
 
         [CatchAllExceptionHandling]
@@ -301,24 +307,34 @@ namespace RalvaFen.CheckedDataModel
         }
 
         /// <summary>
-        /// Plain string prefix match, so "C:\a" also counts "C:\ab"; the folder passed in is
-        /// counted too if it is stored. Includes unchecked entries.
+        /// Counts the ticked folders below the folder passed in; the folder itself and paths that
+        /// only share its name as a prefix ("C:\ab" for "C:\a") are not counted.
         /// </summary>
         [CatchAllExceptionHandling]
         public int TotalCountForDirectoriesInDirectory(string fullName)
         {
             return _checkedDirectoriesStoredByPath.Count(directoryItem => 
-                directoryItem.Key.StartsWith(fullName));
+                IsBelow(directoryItem.Key, fullName) && directoryItem.Value.IsChecked);
         }
 
         /// <summary>
-        /// Same prefix rule as for directories; counts every stored file path, ticked or not.
+        /// Same rule as for directories: counts the ticked files below the folder.
         /// </summary>
         [CatchAllExceptionHandling]
         public int TotalCountForFilesInDirectory(string fullName)
         {
             return _checkedItemsStoredByPath.Count(fileItem => 
-                fileItem.Key.StartsWith(fullName));
+                IsBelow(fileItem.Key, fullName) && fileItem.Value.IsChecked);
+        }
+
+        /// <summary>
+        /// True when path lies inside folder; local paths use "\" and cloud paths "/".
+        /// </summary>
+        private static bool IsBelow(string path, string folder)
+        {
+            var rest = path.StartsWith(folder) ? path.Substring(folder.Length) : string.Empty;
+            return rest.Length > 0 &&
+                   (folder.EndsWith(@"\") || folder.EndsWith("/") || rest[0] == '\\' || rest[0] == '/');
         }
 
         /// <summary>
@@ -370,13 +386,14 @@ namespace RalvaFen.CheckedDataModel
         }
 
         /// <summary>
-        /// Empties both stores but leaves IsDirty and the instance registration unchanged.
+        /// Empties both stores and clears IsDirty, but leaves the instance registration unchanged.
         /// </summary>
         [CatchAllExceptionHandling]
         public void ClearAllCheckedItems()
         {
             _checkedItemsStoredByPath.Clear();
             _checkedDirectoriesStoredByPath.Clear();
+            IsDirty = false;
         }
     }
 }

@@ -14,6 +14,12 @@ namespace RalvaFen.CheckedDataModel
         string FullName { get; }
         string DirectoryName { get; }
         int ScheduleNumber { get; set; }
+        /// <summary>
+        /// Key of the item in the checked collection.
+        /// </summary>
+        string Path { get; }
+        bool IsFromCollection { get; set; }
+        bool IsUpdatingInternally { get; set; }
     }
 
     /// <summary>
@@ -27,6 +33,9 @@ namespace RalvaFen.CheckedDataModel
         string FullName { get; }
         int ScheduleNumber { get; set; }
         bool IsIndeterminate { get; set; }
+        string Path { get; }
+        bool IsFromCollection { get; set; }
+        bool IsUpdatingInternally { get; set; }
     }
 
     public interface ICheckedItems

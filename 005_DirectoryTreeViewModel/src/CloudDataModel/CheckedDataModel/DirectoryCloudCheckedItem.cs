@@ -40,6 +40,15 @@ namespace DirectoryTreeViewModel.CloudDataModel.CheckedDataModel
         /// </summary>
         public bool IsIndeterminate { get; set; }
 
+        /// <summary>
+        /// Key of the directory in the checked collection, its full name.
+        /// </summary>
+        public string Path { get { return FullName; } }
+
+        public bool IsFromCollection { get; set; }
+
+        public bool IsUpdatingInternally { get; set; }
+
         /// <exception cref="ArgumentNullException"><c>ArgumentNullException</c> - When directoryItem is null.</exception>
         [CatchAllExceptionHandling]
         public DirectoryCloudCheckedItem(IDirectoryItem directoryItem)

@@ -8,7 +8,7 @@ using AttributesCodeInjector.AttsException;
 using AttributesCodeInjector.AttsMisc;
 using DirectoryTreeViewModel.Properties;
 using SolveDor;
-using GARMETROInterface;
+using ICLInterface;
 using DirCloudTreeViewModel.Interfaces;
 
 namespace DirectoryTreeViewModel.CloudDataModel.DirectoryDataModel
@@ -32,7 +32,7 @@ namespace DirectoryTreeViewModel.CloudDataModel.DirectoryDataModel
 
         public string Name { get { throw new NotSupportedException(); } }
 
-        public int GetDirectoriesCount { get { throw new NotSupportedException(); } }
+        public int GetDirectoriesCount { get { return GetDirectories().Count; } }
 
         public string DirectoryName { get; private set; }
 

@@ -43,6 +43,21 @@ namespace DirectoryTreeViewModel.DesktopDataModel.CheckedDataModel
 			get; set;
 		}
 
+		public string Path
+		{
+			get { return FullName; }
+		}
+
+		public bool IsFromCollection
+		{
+			get; set;
+		}
+
+		public bool IsUpdatingInternally
+		{
+			get; set;
+		}
+
 		#endregion
 
 		#region ctor

@@ -1,6 +1,5 @@
 using DirectoryTreeInterfaces.Interfaces;
 using AttributesCodeInjector.AttsException;
-using DirectoryTreeInterfaces.Interfaces.FileCheckedItemInterfaces;
 
 namespace DirectoryTreeViewModel.DesktopDataModel.CheckedDataModel
 {
@@ -13,13 +12,16 @@ namespace DirectoryTreeViewModel.DesktopDataModel.CheckedDataModel
         public string FullName { get; set; }
         public string DirectoryName { get; set; }
         public int ScheduleNumber { get; set; }
+        public string Path { get { return FullName; } }
+        public bool IsFromCollection { get; set; }
+        public bool IsUpdatingInternally { get; set; }
         #endregion
 
         #region Constructor
         [CatchAllExceptionHandling]
         public FileCheckedItem(IFileItem fileItem)
         {
-            Name = fileItem.FileName;
+            Name = fileItem.FileNameWithExtension;
             FullName = fileItem.FullPathName;
             DirectoryName = fileItem.DirectoryName;
             // Keeps the source item so a ticked entry can be mapped back to it.

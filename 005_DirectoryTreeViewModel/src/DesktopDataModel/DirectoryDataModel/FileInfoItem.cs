@@ -14,8 +14,8 @@ namespace DirectoryTreeViewModel.DesktopDataModel.DirectoryDataModel
     public class FileInfoItem : IFileItem
     {
         /// <summary>
-        /// The string and size fields below are never assigned, so FileExtension and DirectoryName
-        /// always return null.
+        /// Only the extension and the folder name are copied from the FileInfo; the other
+        /// properties read it on each call.
         /// </summary>
         private readonly FileInfo _fileInfo;
         private readonly string _fileName;
@@ -104,6 +104,8 @@ namespace DirectoryTreeViewModel.DesktopDataModel.DirectoryDataModel
         public FileInfoItem(FileInfo fileInfo)
         {
             _fileInfo = fileInfo;
+            _fileExtension = fileInfo != null ? fileInfo.Extension : String.Empty;
+            _directoryName = fileInfo != null ? fileInfo.DirectoryName : String.Empty;
         }
     }
 }

@@ -17,7 +17,7 @@ using RalvaFen;
 using RalvaFen.CheckedDataModel;
 using RalvaFen.Interfaces;
 using RalvaFen.Interfaces.DirectoryViewInterfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using TreeViewInterface;
 
 namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
@@ -71,8 +71,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                                       ViewModelTypeEnum viewModelEnum,
                                       TreeViewUserControl treeViewUserControl,
                                       IDirectoryItem directoryItem,
-                                      DirectoryInfoViewModel parentDirectory,
-                                      Func<FileInfo, bool> filterBy)
+                                      DirectoryInfoViewModel parentDirectory = null,
+                                      Func<FileInfo, bool> filterBy = null)
             : base(mainWindow, viewModelEnum, treeViewUserControl, parentDirectory, true)
         {
             // Set the directoryItem parent.
@@ -410,6 +410,9 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
             var menu = (MenuItem)sender;
 
             if (menu == null) return;
+            // Every folder gets the control-wide click; only the folder the menu was opened on
+            // refreshes, and only once its files have been loaded.
+            if (menu.DataContext != this || _files == null) return;
             // A refresh removes only the file entries from Children and leaves the subfolders in
             // place. It then drops the cache and reloads the files under a new token.
             foreach (var file in _files)
@@ -439,10 +442,10 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
             // The adapter registered for each view type must carry its own fixed collection key. A
             // mismatch means this tree would read and write another tree's selection store, so
             // construction stops here instead.
-            if ((ViewModelType == ViewModelTypeEnum.Source && directoryTreeViewModelAdapterBase.CheckedCollectionUniqueKey != 1285))
+            if ((ViewModelType == ViewModelTypeEnum.Desktop && directoryTreeViewModelAdapterBase.CheckedCollectionUniqueKey != 1285))
                 throw new InvalidOperationException("UniqueKey is wrong!");
 
-            if ((ViewModelType == ViewModelTypeEnum.Destination && directoryTreeViewModelAdapterBase.CheckedCollectionUniqueKey != 2378))
+            if ((ViewModelType == ViewModelTypeEnum.DirectoryCloudTree && directoryTreeViewModelAdapterBase.CheckedCollectionUniqueKey != 2378))
                 throw new InvalidOperationException("UniqueKey is wrong!");
 
             var checkedCollection = GetCheckedCollection(directoryTreeViewModelAdapterBase.CheckedCollectionUniqueKey);
@@ -478,6 +481,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                 if (_directoryCheckedItem != null)
                 {
                     _directoryCheckedItem.IsChecked = value;
+                    // A tick is a change to save, so the store is marked dirty.
+                    GetCheckedCollection(_checkedItems.CheckedCollectionUniqueKey).AddUpdateItem(_directoryCheckedItem);
                 }
                 base.IsChecked = value;
 
@@ -554,6 +559,7 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                     if (value != _directoryCheckedItem.ScheduleNumber)
                     {
                         _directoryCheckedItem.ScheduleNumber = value;
+                        GetCheckedCollection(_checkedItems.CheckedCollectionUniqueKey).AddUpdateItem(_directoryCheckedItem);
                         OnPropertyChanged("ScheduleNumber");
                     }
                 }
@@ -601,8 +607,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                 var checkedCollection = GetCheckedCollection(directoryTreeViewModelAdapterBase.CheckedCollectionUniqueKey);
                 var totalFilesEntries = checkedCollection.TotalCountForFilesInDirectory(DirectoryItem.FullName);
                 var totalDirectoriesEntries = checkedCollection.TotalCountForDirectoriesInDirectory(DirectoryItem.FullName);
-                // The getter sets the background as a side effect. Yellow means the store holds no
-                // file or folder entries under this path, and red means it holds at least one.
+                // The getter sets the background as a side effect. Yellow means nothing below this
+                // folder is ticked, and red means at least one file or folder below it is.
                 if (totalFilesEntries == 0 && totalDirectoriesEntries == 0)
                 {
                     CheckBoxBackground = "Yellow";

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using DirectoryViewModelBase.BaseClasses;
 using DirectoryViewModelBase.Enums;
-using GARMETROInterface;
+using ICLInterface;
 using AttributesCodeInjector.AttsException;
 using RalvaFen.Interfaces.DirectoryViewInterfaces;
 

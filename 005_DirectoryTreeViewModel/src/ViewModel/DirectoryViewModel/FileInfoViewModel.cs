@@ -9,7 +9,7 @@ using DirectoryTreeViewModel.Delegates;
 using SolveDor;
 using ICLInterface;
 using RalvaFen;
-using Microsoft.Practices.Unity;
+using Unity;
 using DirectoryViewModelBase.BaseClasses;
 using DirectoryViewModelBase.Enums;
 using RalvaFen.Interfaces;
@@ -27,6 +27,7 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
         /// </summary>
         private static BitmapSource _fileIcon;
         private readonly FileCheckedItem _fileCheckedItem;
+        private CheckedCollection<IFileItem, IDirectoryItem> _checkedCollection;
 
         /// <summary>
         /// Static, so one subscription receives selections from every file node in every tree.
@@ -124,6 +125,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                 if (_fileCheckedItem != null)
                 {   
                     _fileCheckedItem.IsChecked = value;
+                    // A tick is a change to save, so the store is marked dirty.
+                    _checkedCollection.AddUpdateItem(_fileCheckedItem);
                 }
                 base.IsChecked = value;
             }
@@ -145,6 +148,7 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                     if(value != _fileCheckedItem.ScheduleNumber)
                     {
                         _fileCheckedItem.ScheduleNumber = value;
+                        _checkedCollection.AddUpdateItem(_fileCheckedItem);
                         OnPropertyChanged("ScheduleNumber");
                     }
                 }
@@ -202,11 +206,11 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
             var _dirTreeViewModelAdapterBase = MainWindowParent.UnityContainer.Resolve<DirectoryTreeViewModelAdapterBase>(ViewModelType.ToString());
             // Each tree type must map to its own checked-collection key (1285 or 2378); a mismatch
             // throws rather than let the tree read or write another tree's checked state.
-            if ((ViewModelType == ViewModelTypeEnum.TreeView1) && (_dirTreeViewModelAdapterBase.CheckedCollectionUniqueKey != 1285))
+            if ((ViewModelType == ViewModelTypeEnum.Desktop) && (_dirTreeViewModelAdapterBase.CheckedCollectionUniqueKey != 1285))
             {
                 throw new InvalidOperationException("UniqueKey is wrong!");
             }
-            if ((ViewModelType == ViewModelTypeEnum.TreeView2) && (_dirTreeViewModelAdapterBase.CheckedCollectionUniqueKey != 2378))
+            if ((ViewModelType == ViewModelTypeEnum.DirectoryCloudTree) && (_dirTreeViewModelAdapterBase.CheckedCollectionUniqueKey != 2378))
             {
                 throw new InvalidOperationException("UniqueKey is wrong!");
             }
@@ -214,6 +218,7 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
             // Reuses the stored entry when this path is already in the collection, so a rebuilt
             // node keeps its checked state and schedule number; otherwise a new entry is added.
             var checkedCollection = GetCheckedCollection(_dirTreeViewModelAdapterBase.CheckedCollectionUniqueKey);
+            _checkedCollection = checkedCollection;
             if (checkedCollection.IsInFilesCollection(_fileItem.FullPathName))
             {
                 fileCheckedItem = (FileCheckedItem)checkedCollection.GetFileItem(_fileItem.FullPathName);
