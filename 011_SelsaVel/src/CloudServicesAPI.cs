@@ -43,7 +43,7 @@ namespace SelsaVel
     {
         #region Fields (9)
 
-        internal const RegistryRootKeysEnum RegistryRootHiveToUse = RegistryRootKeysEnum.HKEY_LOCAL_MACHINE;
+        internal const RegistryRootKeysEnum RegistryRootHiveToUse = RegistryRootKeysEnum.LocalMachine;
 
         private static string _mainStorageContainerName;
 
@@ -234,7 +234,7 @@ namespace SelsaVel
         public static void GetCloudRootDirectories(out CloudRetrieveDirectories directories)
         {
             if (_currentCloudService == null) OnCurrentCloudServiceNull();
-            directories = _currentCloudService.DirectoriesFromCloud;
+            directories = (CloudRetrieveDirectories)_currentCloudService.DirectoriesFromCloud;
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace SelsaVel
         public static void GetCloudDirectories(out CloudRetrieveDirectories directories)
         {
             if (_currentCloudService == null) OnCurrentCloudServiceNull();
-            directories = _currentCloudService.DirectoriesFromCloud;
+            directories = (CloudRetrieveDirectories)_currentCloudService.DirectoriesFromCloud;
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace SelsaVel
         public static void GetCloudFiles(out CloudRetrieveFiles files)
         {
             if (_currentCloudService == null) OnCurrentCloudServiceNull();
-            files = _currentCloudService.FilesFromCloud;
+            files = (CloudRetrieveFiles)_currentCloudService.FilesFromCloud;
         }
 
         /// <summary>
@@ -805,7 +805,7 @@ namespace SelsaVel
 
             if (locationPathObject == null) return false;
 
-            if (!StorageAPI.RetrieveBackupList(driveName, locationPathObject.ToString(), ref filesToBackup)) return false; 
+            if (!StorageAPI.RetrieveBackupList(driveName, locationPathObject.ToString(), out filesToBackup)) return false; 
 
             UpdateBackupDictionary(driveName, filesToBackup);
 
@@ -833,7 +833,7 @@ namespace SelsaVel
 
             if (locationPathObject == null) return false;
 
-            if (!StorageAPI.RetrieveBackupList(driveName, locationPathObject.ToString(), ref directoriesToBackup)) return false;
+            if (!StorageAPI.RetrieveBackupList(driveName, locationPathObject.ToString(), out directoriesToBackup)) return false;
 
             UpdateBackupDictionary(driveName, directoriesToBackup);
             

@@ -8,7 +8,6 @@ using SelsaVel.CloudStorage;
 using SelsaVel.CloudStorage.Enums;
 using StorageTools.CloudData;
 using SelsaVel.Delegates;
-using SelsaVel.Profiles;
 using SelsaVel.CloudStorage.AmazonS3;
 using LogWinEvents;
 using AttributesCodeInjector.AttsException;
@@ -98,7 +97,7 @@ namespace SelsaVel.TaskActions
             // While additional tasks are queued, the completed event is withheld, and the handle
             // above is the only signal that this step ended.
             if (!CloudServicesAPI._doAdditionalTasks && OperationCompleted != null)
-                OperationCompleted(sender: sender, e: e);
+                OperationCompleted(sender: sender, args: e);
         }
 
         /// <summary>

@@ -18,8 +18,6 @@ using RegistryManipulator.Enums;
 using StorageTools;
 using StorageTools.BackupData;
 using StorageTools.CloudData;
-using StorageTools.Enums;
-using StorageTools.StorageOperations;
 using Amazon;
 using Amazon.S3;
 using Amazon.S3.Model;
@@ -54,8 +52,8 @@ namespace SelsaVel.CloudStorage.AmazonS3
 
         #region Fields and Properties
         // Internal Tools
-        protected CloudMetaData<Attribute> CloudMetaData;
-        protected DoParallelFilterFiles<object> ParallelForFilterFiles;
+        protected CloudMetaData<Amazon.SimpleDB.Model.Attribute> CloudMetaData;
+        protected DoParallelFilterFiles<Amazon.SimpleDB.Model.Attribute> ParallelForFilterFiles = new DoParallelFilterFiles<Amazon.SimpleDB.Model.Attribute>();
 
         /// <summary>
         /// Asynchronous operation wrapper for background file processing.
@@ -192,6 +190,59 @@ namespace SelsaVel.CloudStorage.AmazonS3
         internal override void Initialize(object initData = null)
         {
             ThisCloudAccountKeys = new AmazonS3AccountKeys(this);
+            var bucket = CloudServicesAPI.MainStorageContainerName;
+            CloudMetaData = new CloudMetaData<Amazon.SimpleDB.Model.Attribute>(bucket, new SimpleDB.AmazonDbMetaData(bucket));
+        }
+
+        /// <summary>
+        /// Lists the main bucket to prove that the service answers and accepts the account keys. A
+        /// failure is reported through the file progress event and returns false.
+        /// </summary>
+        public override bool CheckConnectivity()
+        {
+            var e = new OperationProgressEventArgs
+            {
+                ProgressBarDataType = ProgressBarDataType.SingleFileInfo,
+                PercentDoneOverall = _progressPercentOverall,
+                ErrorMessageToDisplay = string.Empty,
+                CurrentFile = "Checking Connectivity..."
+            };
+            try
+            {
+                ProgressCallback(0, 0, 0, "Checking Connectivity...");
+
+                var accountKeys = (AmazonS3AccountKeys) ThisCloudAccountKeys;
+                using (AmazonS3Client client = (AmazonS3Client)AWSClientFactory.CreateAmazonS3Client(accountKeys.AccountName, accountKeys.SecretAccessKey))
+                {
+                    var request = new ListObjectsRequest();
+                    request.WithBucketName(CloudServicesAPI.MainStorageContainerName);
+                    using (client.ListObjects(request))
+                    {
+                    }
+                }
+            }
+            catch (AmazonS3Exception s3Ex)
+            {
+                Console.WriteLine(s3Ex);
+                e.ErrorOccured = true;
+                e.ErrorMessageToDisplay = String.Format("AmazonS3 Error Occured - '{0}' - {1}", s3Ex.ErrorCode, s3Ex.Message);
+                OnOperationFileProgress(this, e);
+                return false;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+                e.ErrorOccured = true;
+                e.ErrorMessageToDisplay = String.Format("Exception Occured - {0}", ex.Message);
+                OnOperationFileProgress(this, e);
+                return false;
+            }
+            return true;
+        }
+
+        protected override void AddToCloudCache(CloudCacheMetaData cloudMetaData)
+        {
+            CloudCacheCreator.AddCloudItemsFromCache(ref cloudMetaData);
         }
         
         protected override bool TransferAllFiles(string directoryPath)
@@ -222,6 +273,11 @@ namespace SelsaVel.CloudStorage.AmazonS3
             var files = new List<string>(fileBackupItems.Count);
             files.AddRange(fileBackupItems.Select(fileBackupItem => fileBackupItem.FullName));
             return TransferAllFilesToAmazonS3(files);
+        }
+
+        protected override List<string> FilterFilesAction(List<string> files)
+        {
+            return ParallelForFilterFiles.FilterFilesByBackupDetectionAttributes(files, CancellationToken, this, CloudMetaData, ProgressCallback);
         }
 
         private bool TransferAllFilesToAmazonS3(List<string> files)
@@ -593,7 +649,7 @@ namespace SelsaVel.CloudStorage.AmazonS3
                 var registryName = accountKeys.RegistryName;
                 var registryValue = accountKeys.RegistryValue;
                 CloudServicesAPI.VerifyCoreRegistryKeyContainerExist();
-                if (!RegistryAPI.SetRegistryKeyValue(RegistryRootKeysEnum.HkeyLocalMachine, "Software\\RalteDor\\", registryName.ToString(), registryValue))
+                if (!RegistryAPI.SetRegistryKeyValue(RegistryRootKeysEnum.LocalMachine, "Software\\RalteDor\\", registryName.ToString(), registryValue))
                     LogWinEventsHelper.LogErrorMessage(String.Format("'SetAccountRegistryKeys' method failed to set the new AmazonS3 RegKey '{0}' for RegValue {1}.", registryName, registryValue));
             }
             return true;
@@ -610,7 +666,7 @@ namespace SelsaVel.CloudStorage.AmazonS3
                 var registryName = accountKeys.RegistryName;
                 CloudServicesAPI.VerifyCoreRegistryKeyContainerExist();
                 object registryValue;
-                if (!RegistryAPI.GetRegistryKeyValue(RegistryRootKeysEnum.HkeyLocalMachine, "Software\\RalteDor\\", registryName.ToString(), out registryValue))
+                if (!RegistryAPI.GetRegistryKeyValue(RegistryRootKeysEnum.LocalMachine, "Software\\RalteDor\\", registryName.ToString(), out registryValue))
                     LogWinEventsHelper.LogErrorMessage(String.Format("'GetAccountRegistryKeys' method failed to get the AmazonS3 RegKey '{0}' for RegValue {1}.", registryName, registryValue));
                 accountKeys.RegistryValue = registryValue;
             }
@@ -622,10 +678,27 @@ namespace SelsaVel.CloudStorage.AmazonS3
             var registryName = cloudAccountRegistryKey.RegistryName;
             CloudServicesAPI.VerifyCoreRegistryKeyContainerExist();
             object registryValue;
-            if (!RegistryAPI.GetRegistryKeyValue(RegistryRootKeysEnum.HkeyLocalMachine, "Software\\RalteDor\\", registryName.ToString(), out registryValue))
+            if (!RegistryAPI.GetRegistryKeyValue(RegistryRootKeysEnum.LocalMachine, "Software\\RalteDor\\", registryName.ToString(), out registryValue))
                 LogWinEventsHelper.LogErrorMessage(String.Format("'GetAccountRegistryKeys' method failed to get the AmazonS3 RegKey '{0}' for RegValue {1}.", registryName, registryValue));
             cloudAccountRegistryKey.RegistryValue = registryValue;
             return cloudAccountRegistryKey;
+        }
+
+        protected override void ProgressCallback(double totalBytesRead, double totalBytes, int iProgressPercentage, string message)
+        {
+            OnRetrieveFileProgress(new OperationProgressEventArgs()
+                                   {
+                                       ProgressBarDataType = ProgressBarDataType.SingleFileInfo,
+                                       PercentDoneForFile = 100,
+                                       PercentDoneOverall = iProgressPercentage,
+                                       TotalBytes = 0,
+                                       CompletedBytes = 0,
+                                       FileIteration = 0,
+                                       TotalFilesToTransfer = 0,
+                                       ErrorMessageToDisplay = "",
+                                       ErrorOccured = false,
+                                       CurrentFile = message
+                                   });
         }
 
         void response_WriteObjectProgressEvent(object sender, WriteObjectProgressArgs e)

@@ -16,26 +16,17 @@ using System.Resources;
 using System.Runtime.InteropServices;
 using System.Threading;
 
-using Amazon.S3.Transfer;
-using CacheStorageTools.CacheData;
-using CloudStorage.LockStatus.Files;
 using CredentialStore.Security;
-using CredentialStore.Settings;
-using FileSecurity.FilePermissions;
 using SelsaVel.CloudCache;
 using SelsaVel.CloudStorage;
-using SelsaVel.CloudStorage.AmazonS3.Extensions;
 using SelsaVel.CloudStorage.AmazonS3.S3Sample;
-using SelsaVel.CloudStorage.AmazonS3.SimpleDB.Extensions;
 using SelsaVel.CloudStorage.Enums;
 using SelsaVel.CloudStorage.Interfaces;
 using SelsaVel.CloudStorage.MetaData;
 using SelsaVel.CloudStorage.MetaData.Enums;
-using SelsaVel.Monitors;
 using SelsaVel.ParellelActions;
 using LogWinEvents;
 using StorageTools;
-using StorageTools.Backup.Enums;
 using StorageTools.BackupData;
 using StorageTools.CloudData;
 
@@ -137,11 +128,11 @@ namespace SelsaVel.CloudStorage.AmazonS3
         internal override CloudAccountKeys ThisCloudAccountKeys { get; set; }
         internal override ICloudRetrieveDirectories DirectoriesFromCloud
         {
-            get { return _directoriesFromCloud; }
+            get { return RetrievedDirectories; }
         }
         internal override ICloudRetrieveFiles FilesFromCloud
         {
-            get { return _filesFromCloud; }
+            get { return RetrievedFiles; }
         }
         internal override int MaxCount { get; set; }
         internal override string Marker { get; set; }

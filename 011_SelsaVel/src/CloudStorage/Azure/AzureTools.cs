@@ -7,7 +7,6 @@ using SelsaVel.CloudStorage.MetaData.Enums;
 using LogWinEvents;
 using Microsoft.WindowsAzure;
 using Microsoft.WindowsAzure.StorageClient;
-using Microsoft.WindowsAzure.StorageClient.Protocol;
 using StorageTools;
 using StorageTools.BackupData;
 using StorageTools.CloudData;
@@ -113,12 +112,12 @@ namespace SelsaVel.CloudStorage.Azure
 
         internal override ICloudRetrieveDirectories DirectoriesFromCloud
         {
-            get { return RetrieveDirectoriesFromCloud; }
+            get { return RetrievedDirectories; }
         }
 
         internal override ICloudRetrieveFiles FilesFromCloud
         {
-            get { return RetrieveFilesFromCloud; }
+            get { return RetrievedFiles; }
         }
 
         internal override CancellationToken CancellationToken { get; set; }
@@ -596,6 +595,13 @@ namespace SelsaVel.CloudStorage.Azure
                 }
             }
             return isSuccess;
+        }
+
+        [CatchAllExceptionHandling]
+        protected override bool DeleteSingleFile(GetFileCloudItem fileCloudItem)
+        {
+            int statusCode;
+            return DeleteFile(fileCloudItem, out statusCode);
         }
 
         [CatchAllExceptionHandling]

@@ -5,9 +5,6 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 using SelsaVel.CloudStorage.CloudAccountRegistry.Enums;
 using SelsaVel.CloudStorage.Interfaces;
 using StorageTools.CloudData;
-using CredentialStore.CloudCredentials;
-using CredentialStore.CloudUserCredentials;
-using StorageTools.Exceptions;
 
 namespace SelsaVel.CloudStorage.Azure
 {

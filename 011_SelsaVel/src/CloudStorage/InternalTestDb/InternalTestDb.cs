@@ -30,7 +30,7 @@ namespace SelsaVel.CloudStorage.InternalTestDb
         /// additions on this context, including those made through another instance.
         /// </summary>
         private static readonly ICLInternalTestDbEntities DbContext;
-        protected CloudMetaData<Attribute> CloudMetaData;
+        protected CloudMetaData<Amazon.SimpleDB.Model.Attribute> CloudMetaData;
         protected DoParallelFilterFiles<object> ParallelForFilterFiles;
         private CloudAccountKeys _cloudAccountKeys;
         private int _maxCount;

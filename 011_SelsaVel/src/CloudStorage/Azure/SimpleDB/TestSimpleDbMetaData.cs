@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using SelsaVel.CloudStorage.Azure.SimpleDB;
-using SelsaVel.CloudStorage.Factory_Class;
 using SelsaVel.CloudStorage.Interfaces;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 

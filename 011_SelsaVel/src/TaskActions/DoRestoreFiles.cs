@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using SelsaVel.CloudStorage;
+using SelsaVel.CloudStorage.Enums;
+using AttributesCodeInjector.AttsException;
+using StorageTools.CloudData;
+
+namespace SelsaVel.TaskActions
+{
+    /// <summary>
+    /// Restores a list of cloud items in one task and hands back the items that were restored.
+    /// </summary>
+    internal class DoRestoreFiles : DoTaskActionBase
+    {
+        /// <summary>
+        /// Starts a new task to restore files from the remote (cloud) storage.
+        /// </summary>
+        /// <param name="fileCloudItems">Items to restore from the cloud storage.</param>
+        /// <param name="currentStorageBase">Current object instance to the storage service being updated</param>
+        /// <param name="token">CancellationToken object.</param>
+        /// <returns>System.Threading.Tasks.Task object.</returns>
+        public Task<ResultsOutput> RestoreFilesFromCloudStorage(List<GetFileCloudItem> fileCloudItems, CloudStorageBase currentStorageBase,
+                        ref CancellationToken token)
+        {
+            // Setups the base task object for the factory
+            _taskObjectState = new TaskObjectState()
+            {
+                GetFileCloudItems = fileCloudItems,
+                CurrentCloudService = currentStorageBase,
+                Token = token
+            };
+
+            // Runs the task
+            Task<ResultsOutput> task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, state: _taskObjectState);
+
+            // Attach completed delegate
+            task.ContinueWith(OnCompleteCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnRanToCompletion);
+
+            // Attach cancel delegate
+            task.ContinueWith(OnCancelCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnCanceled);
+
+            // Returns the task object to caller
+            return task;
+        }
+
+        /// <summary>
+        /// Runs the restore on the current cloud storage service using the object state
+        /// passed in by the task factory.
+        /// </summary>
+        /// <param name="arg">Object from the task factory.</param>
+        /// <returns>Results of the Update object.</returns>
+        private ResultsOutput DoTaskActionCallback(object arg)
+        {
+            TaskObjectState taskObject = (TaskObjectState)arg;
+
+            // Pass the action to do
+            taskObject.CurrentCloudService.CloudOperationAction = CloudOperationActions.RestoreFiles;
+
+            // Pass the file cloud items; Update reads FileCloudItems for this action.
+            taskObject.CurrentCloudService.FileCloudItems = taskObject.GetFileCloudItems;
+
+            // Set the Cancellation token for the update method
+            taskObject.CurrentCloudService.CancellationToken = taskObject.Token;
+
+            // Set the do update event handler
+            taskObject.CurrentCloudService.OperationFileProgress += OnOperationFileProgress;
+
+            // Run the restore method
+            bool result = taskObject.CurrentCloudService.Update();
+
+            // Set the results output object
+            ResultsOutput results = new ResultsOutput()
+            {
+                Result = result,
+                FailureCount = taskObject.CurrentCloudService.FailureCount,
+                TotalCount = taskObject.GetFileCloudItems.Count,
+                SuccessfulRestoredCloudItemResults = taskObject.CurrentCloudService.SuccessfulOperationCloudItems
+            };
+
+            // Returns the results of the restore to the OnComplete or OnCancel task continue delegate.
+            return results;
+        }
+
+
+        #region ResultsOutput
+        /// <summary>
+        /// Marked so the exception-handling aspect leaves this result type alone.
+        /// </summary>
+        [DoNotCatchException]
+        public class ResultsOutput : ResultsOutputBase
+        {
+            /// <summary>
+            /// Items restored by this task; WasDeleted set means restored.
+            /// </summary>
+            public List<DeleteFileCloudItem> SuccessfulRestoredCloudItemResults;
+        }
+        #endregion
+
+        #region TaskObjectState
+        /// <summary>
+        /// Adds the items to restore to the common service and token state.
+        /// </summary>
+        private class TaskObjectState : TaskObjectStateBase
+        {
+            /// <summary>
+            /// Items to restore from the cloud storage
+            /// </summary>
+            public List<GetFileCloudItem> GetFileCloudItems;
+        }
+        #endregion
+    }
+}
