@@ -23,7 +23,7 @@ using RalteDor.ProgressBar;
 using RalvaFen.CheckedDataModel;
 using LogWinEvents;
 using StorageTools.CloudData;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace RalteDor
 {
@@ -285,9 +285,9 @@ namespace RalteDor
 
                 ShowFilesDeletedSuccessInListbox(string.Format("Files Deleted Successfully = {0};", selectedForDeletionItems.Length), selectedForDeletionItems);
 
-                // Checked items are cleared in the file-system tree view model resolved by name
+                // Checked items are cleared in the cloud tree view model resolved by name
                 // from the main window's container, not in this window.
-                var directoryTreeViewModelResolved = ((IUnityContainer)((IMainWindow)MainWindowParent).UnityContainer).Resolve<DirectoryTreeViewModelAdapterBase>(ViewModelTypeEnum.FileSystemTree.ToString());
+                var directoryTreeViewModelResolved = ((IUnityContainer)((IMainWindow)MainWindowParent).UnityContainer).Resolve<DirectoryTreeViewModelAdapterBase>(ViewModelTypeEnum.DirectoryCloudTree.ToString());
                 directoryTreeViewModelResolved.ClearAllCheckedItems();
                 // The local cloud cache is updated from the service's reply, not from the files
                 // the user selected.

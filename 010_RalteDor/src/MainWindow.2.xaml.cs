@@ -16,42 +16,23 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Attributes;
-using Attributes.LogWinEvents;
+using LogWinEvents;
 using AttsInjectorHelper;
-using DeployLX.Licensing.v4;
 using DirectoryTreeInterfaces;
 using DirectoryViewModelBase.BaseClasses;
 using SolveDor;
 using ICLInterface;
 using ICLProgressBarInterface;
 using TalvaNix;
-using RalteDor.DB;
 using RalteDor.IclWebCommServiceRef;
 using RalteDor.Properties;
 using RalteDor.TaskActions;
 using RalteDor.TreeViewItems;
-using RalteDor.UpgradeTools;
-using RalteDor.UploadTools;
-using RalteDor.Utilities;
-using IxroTor.SyteVex.NCL.TreeView.Backup;
-using IxroTor.SyteVex.NCL.TreeView.FileDirectory;
-using IxroTor.SyteVex.NCL.TreeView.Restore;
-using IxroTor.SyteVex.NCL.WPFControl.Numeric.Unified;
-using MEFLogger.MefLogger;
-using MEFLoggerInterfaces.MefLoggerInterfaces;
 using MEFLoggerWpfWindow;
-using Microsoft.Practices.Unity;
 using Microsoft.Win32;
-using Microsoft.Win32.TaskScheduler;
 using PostSharp.Aspects;
-using TaskManager.CustomEventArgs.cs;
-using TaskManager.Tasks;
 using TreeViewInterface;
-using WpfTextBlockCustomControl;
-using WpfTreeViewControl.Interfaces;
-using WpfTreeViewControl.ViewModelObjects;
 using FileMode = System.IO.FileMode;
-using ProgressBarTask = ICLInterface.ProgressBarTask;
 using ProgressEventArgs = DirectoryViewModelBase.BaseClasses.ProgressEventArgs;
 using RadioButton = System.Windows.Controls.RadioButton;
 using Timer = System.Timers.Timer;
@@ -67,31 +48,10 @@ namespace RalteDor {
 
         #region WCF Channel Methods
 
-        /// <summary>
-        /// A new channel is made on each call and given a block size of zero and the shared
-        /// operation timeout. Any failure is swallowed and reported only as false.
-        /// </summary>
-        [OnWCFProxyCallTest]
-        internal bool CreateChannelFactoryAndSetDefaultValues() {
-
-            try {
-                New.IclWebCommServiceClientFactory factory = new New.IclWebCommServiceClientFactory();
-                IclWebCommService currentWcfChannel = factory.CreateChannel();
-
-                currentWcfChannel.SetDefaultBlockSize(0);
-                currentWcfChannel.OperationTimeout = Utilities.ServiceOperationTimeout;
-                return true;
-            }
-            catch (Exception exc) {
-                string message = exc.ToString();
-                return false;
-            }
-        }
-
         [OnWCFProxyCallTest]
         private bool DoWcfUseCompression(IclWebCommService currentChannel, bool useCompression) {
             try {
-                currentChannel.UseCompression(useCompression);
+                currentChannel.DoCompression(useCompression);
                 return true;
             }
             catch (Exception exc) {
@@ -117,8 +77,7 @@ namespace RalteDor {
         private bool DoWcfTransferInChunks(IclWebCommService currentChannel, bool isChecked) {
             try {
 
-                Service webCommSvc = new Service(currentChannel);
-                webCommSvc.TransferInChunks(isChecked);
+                currentChannel.DoTransferInChunks(isChecked);
 
                 return true;
             }
@@ -129,23 +88,6 @@ namespace RalteDor {
         }
 
         #endregion
-
-        /// <summary>
-        /// False is returned both for systems other than XP and when the check itself throws.
-        /// </summary>
-        [OnWCFProxyCallTest]
-        internal bool CheckIfWindowsXp() {
-            bool check;
-            try {
-                EnvironmentHelper helper = new EnvironmentHelper();
-                check = helper.IsWindowsXp();
-                return check;
-            }
-            catch (Exception exc) {
-                string message = exc.ToString();
-            }
-            return false;
-        }
 
         /// <summary>
         /// Only the locally stored settings are checked. Both keys must be non-empty; if either is
@@ -188,7 +130,7 @@ namespace RalteDor {
         private WcfCloudAccountRegistry DoWCFGetAmazonAccountRegistryKeys(IclWebCommService currentChannel,
             WcfCloudAccountRegistry cloudAccountRegistry) {
             try {
-                return currentChannel.GetAmazonS3AccountRegistryDictionaryKeysA(cloudAccountRegistry);
+                return currentChannel.GetCloudAccountRegistryKeys(cloudAccountRegistry);
             }
             catch (Exception ex) {
                 string s = ex.ToString();
@@ -220,35 +162,6 @@ namespace RalteDor {
             }).Start();
         }
 
-        [OnGuiThreadWithOneParam(Priority = "Normal")]
-        public void ResetFooterProgressBar(object sender, ProgressEventArgs e) {
-            txtProgressBarCaption.Text = "";
-            // Minimum and maximum come from the event each time a task starts, and the bar
-            // restarts at zero with an empty caption.
-            ProgressBar.Minimum = Convert.ToDouble(e.Minimum);
-            ProgressBar.Maximum = Convert.ToDouble(e.Maximum);
-            ProgressBar.Value = 0;
-        }
-
-        [OnGuiThreadWithOneParam(Priority = "Normal")]
-        public void SetFooterProgress(object sender, ProgressEventArgs e) {
-            txtProgressBarCaption.Text = e.Message;
-            // Position must lie between the Minimum and Maximum set by the last reset for the bar
-            // to show it in proportion.
-            ProgressBar.Value = Convert.ToDouble(e.Position);
-        }
-
-        [OnGuiThreadWithOneParam(Priority = "Normal")]
-        public void EndFooterProgressBar(object sender, EventArgs e) {
-            // The bar is filled to its maximum whatever position was last reported, so it looks
-            // complete even if the last update fell short.
-            ProgressBar.Value = ProgressBar.Maximum;
-        }
-
-        [OnGuiThreadWithOneParam(Priority = "Normal")]
-        public void SetFooterHeaderText(object sender, ProgressEventArgs e) {
-            txtCurrentProgress.Text = e.Message;
-        }
         #endregion
 
         #region Button Click Events
@@ -339,7 +252,7 @@ namespace RalteDor {
                 shutDownTasks.TaskCompleted += shutDownTasks_TaskCompleted;
             }
             catch (Exception exc) {
-                LogMessage.LogError(exc.ToString());
+                LogWinEventsHelper.LogErrorMessage(exc.ToString());
             }
         }
 

@@ -2,11 +2,7 @@
 
 using Attributes;
 
-using DeployLX.Licensing.v4;
-
 using ICLInterface;
-
-using LogItemXmlIO;
 
 using MEFLoggerWpfWindow;
 
@@ -22,17 +18,12 @@ using System.Windows.Forms;
 using System.Windows.Threading;
 
 using SolveDor;
-using RalteDor.CopyController;
-using RalteDor.TalvaNix;
 using RalteDor.IclWebCommServiceRef;
 using RalteDor.TaskActions;
-using RalteDor.UpdateController;
-using LockUnlockTreeViewModel;
 using TreeViewInterface;
 using Microsoft.Win32;
 using CredentialStore;
 
-using CSUtilities.Convert;
 using Amazon.LS;
 
 using MEFLoggerInterfaces;
@@ -45,122 +36,47 @@ namespace RalteDor
     /// </summary>
     public partial class MainWindow : ILockUnlockUI
     {
-        #region shutDownTasks_TaskCompleted
-        private void shutDownTasks_TaskCompleted(System.Threading.Tasks.Task obj)
-        {
-            // This runs whenever the shutdown task ends, whether it completed, faulted or was
-            // cancelled, and the state of obj is not checked.
-            Task.CancelAllRepeatingAsyncTasks();
-        }
-        #endregion
-        #region DisposePollLoggerMessages
-        /// <summary>
-        /// The body is empty; any effect comes from the attribute applied to this method. The same
-        /// holds for the other empty methods here that carry an attribute.
-        /// </summary>
-        [MainWindowPollLoggerMessagesCancellationToken]
-        internal void DisposePollLoggerMessages()
-        {
-        }
-        #endregion
-        #region DisposeOfMiniProgressBar
-        [MainWindowMiniProgressBarDispose]
-        internal void DisposeOfMiniProgressBar()
-        {
-        }
-        #endregion
-        #region DoSaveUserSettings
-        [DoSaveUserSettings]
-        internal void DoSaveUserSettings()
-        {
-        }
-        #endregion
-        #region NullPointerRefs
-        [NullPointerRefs]
-        internal void NullPointerRefs()
-        {
-        }
-        #endregion
-        #region CloseWcfChannels
-        [CloseWcfChannels]
-        internal void CloseWcfChannels()
-        {
-        }
-        #endregion
-        #region DisposeOfPollWcfService
-        [DisposeOfPollWcfService]
-        internal void DisposeOfPollWcfService()
-        {
-        }
-        #endregion
-        #region DisposeOfPollLoggerMessages
-        [DisposeOfPollLoggerMessages]
-        internal void DisposeOfPollLoggerMessages()
-        {
-        }
-        #endregion
-        #region DisposeOfProgressBarWindow
-        [DisposeOfProgressBarWindow]
-        internal void DisposeOfProgressBarWindow()
-        {
-        }
-        #endregion
-        #region SaveBackupCheckedItems
-        [SaveBackupCheckedItems]
-        internal void SaveBackupCheckedItems()
-        {
-        }
-        #endregion
-        #region FlushAndCloseAllTraceListeners
-        [FlushAndCloseAllTraceListeners]
-        internal void FlushAndCloseAllTraceListeners(IclWebCommService currentChannel)
-        {
-        }
-        #endregion
         #region ClearBackupList
-        [ClearBackupList]
+        [OnWCFProxyCallTest]
         internal void ClearBackupList(IclWebCommService currentChannel)
         {
-            // With a null channel nothing is cleared. The backup list is keyed by IC.PriKey of
-            // BackupTreeUserName, so the key follows that user name.
-            if (currentChannel != null) currentChannel.ClearBackupList(IC.PriKey(BackupTreeUserName));
+            // With a null channel nothing is cleared.
+            if (currentChannel != null) currentChannel.ClearBackupLists();
         }
         #endregion
         #region cbUseCompression_Click
         private void cbUseCompression_Click(object sender, RoutedEventArgs e)
         {
-            // A null channel is passed, so which channel is used is left to WCFProxy.Use and the
-            // attribute on the target method.
+            // A null channel is passed, so which channel is used is left to the attribute on the
+            // target method.
             DoWCFDoCompression(null);
         }
         #endregion
         [OnWCFProxyCallTest]
         private void DoWCFDoCompression(IclWebCommService currentChannel)
         {
-            // The value comes from MainWindow.s.doCompression, not from the checkbox, so that
-            // setting must already match the box when this runs.
-            WCFProxy.Use(currentChannel, proxy => { proxy.UseCompression = MainWindow.s.doCompression; });
+            currentChannel.DoCompression(cbUseCompression.IsChecked);
         }
         #region cbCompressionGZip_Click
         private void cbCompressionGZip_Click(object sender, RoutedEventArgs e)
         {
-            // The GZip box chooses between two types: checked gives GZip, and unchecked or
-            // indeterminate gives SevenZip.
-            DoWCFUseCompressionType(null, (cbCompressionGZip.IsChecked == true) ? CompressionType.GZip : CompressionType.SevenZip);
+            // The GZip box chooses between two types: checked gives MicrosoftGZipStream, and
+            // unchecked gives DotNetZip.
+            DoWCFUseCompressionType(null, (cbCompressionGZip.IsChecked == true) ? CompressionType.MicrosoftGZipStream : CompressionType.DotNetZip);
         }
         #endregion
         #region cbCompressionDotNetZip_Click
         private void cbCompressionDotNetZip_Click(object sender, RoutedEventArgs e)
         {
-            // This maps the opposite way to the GZip box: checked gives SevenZip, and unchecked
-            // gives GZip.
-            DoWCFUseCompressionType(null, (cbCompressionDotNetZip.IsChecked == true) ? CompressionType.SevenZip : CompressionType.GZip);
+            // This maps the opposite way to the GZip box: checked gives DotNetZip, and unchecked
+            // gives MicrosoftGZipStream.
+            DoWCFUseCompressionType(null, (cbCompressionDotNetZip.IsChecked == true) ? CompressionType.DotNetZip : CompressionType.MicrosoftGZipStream);
         }
         #endregion
         [OnWCFProxyCallTest]
         private void DoWCFUseCompressionType(IclWebCommService currentChannel, CompressionType useCompressionTypeEnum)
         {
-            WCFProxy.Use(currentChannel, proxy => { proxy.CompressionTypeEnum = useCompressionTypeEnum; });
+            currentChannel.UseCompressionType(useCompressionTypeEnum);
         }
         #region cbUseEncryption_Click
         private void cbUseEncryption_Click(object sender, RoutedEventArgs e)
@@ -180,14 +96,14 @@ namespace RalteDor
         [OnWCFProxyCallTest]
         private void DoWCFUseCloudService(IclWebCommService currentChannel, CloudService useCloudService)
         {
-            WCFProxy.Use(currentChannel, proxy => { proxy.CloudServiceEnum = useCloudService; });
+            currentChannel.UseCloudServiceType(useCloudService);
         }
         #region btnCancel_Click
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
             // The null check skips the event when nothing is subscribed; without it, raising the
             // event would throw.
-            if (OnCancel != null) OnCancel(this, EventArgs.Empty);
+            if (CancelCurrentOperation != null) CancelCurrentOperation(this, EventArgs.Empty);
         }
         #endregion
         #region menuItem_StartService_Click
@@ -221,18 +137,6 @@ namespace RalteDor
             sw.ShowDialog();
         }
 
-        #endregion
-        #region Lock/UnLock UI
-        #region LockUI
-        public void LockUI()
-        {
-        }
-        #endregion
-        #region UnLockUI
-        public void UnLockUI()
-        {
-        }
-        #endregion
         #endregion
     }
 }

@@ -16,17 +16,16 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using AttsInjectorHelper;
-using AttsInjectorHelper.Attributes;
+using AttributesCodeInjector.AttsException;
+using AttributesCodeInjector.AttsThreading;
+using Attributes;
 using DirectoryTreeInterfaces.Interfaces;
-using DirectoryTreeViewModel.Adaptors.DirectoryViewModelAdapters;
 using DirectoryTreeViewModel.ViewModel.DirectoryViewModel;
 using DirectoryViewModelBase.BaseClasses;
-using DirectoryViewModelBase.HelperClasses.Statics;
 using SolveDor;
 using ICLInterface;
 using RalteDor.CloudSetups;
 using RalteDor.Enums;
-using RalteDor.FilterRules;
 using RalteDor.IclWebCommServiceRef;
 using RalteDor.OSHelper;
 using RalteDor.OSHelper.Enums;
@@ -39,13 +38,11 @@ using Microsoft.Win32;
 using TreeViewInterface;
 using WpfAssemblyInfo;
 using TalvaNix;
-using TaskManager.TaskObject;
 using Task = System.Threading.Tasks.Task;
 using LogWinEvents;
 using EventArgs = System.EventArgs;
 using MEFLoggerWpfWindow;
 using RalvaFen.EventArgs;
-using ErrorEventArgs = DirectoryViewModelBase.BaseClasses.ErrorEventArgs;
 
 namespace RalteDor
 {
@@ -54,8 +51,6 @@ namespace RalteDor
     public partial class MainWindow : Window, ILockUnlockUI, IMainWindow 
     {
         #region Events
-
-        public event System.EventHandler CancelCurrentOperation;
 
         /// <summary>
         /// The handler is copied to a local first, so a subscriber removed on another thread
@@ -71,20 +66,7 @@ namespace RalteDor
 
         #region Fields
 
-        /// <summary>
-        /// These are static, so every window in the process shares one factory, one channel and one
-        /// cloud selection.
-        /// </summary>
-        internal static DuplexChannelFactory<IclWebCommService> IclDuplexChannelFactory;
-        internal static IclWebCommService CurrentChannel;
-        internal static CloudService CloudServiceInUse;
-
-        private static OperatingSystemTypeEnum _osType;
-
-        private  ProgressBarWindow _progressBarWindow;
-        private ScheduleTaskWindow _scheduleTaskWindow;
-        private RestoreCloudWindow _restoreCloudWindow;
-        private bool _didCheckAccountInfoPass;
+        private SchedulerWindow _scheduleTaskWindow;
 
         #endregion Fields
 
@@ -435,7 +417,8 @@ namespace RalteDor
             return _restoreCloudWindow.GetCloudDirectoriesForDirectory(directoryItemViewModel, directoryName);
         }
 
-        private void OnProgressStarted(object sender, ProgressEventArgs e)
+        [OnGuiThreadWithOneParam(Priority = "Normal")]
+        public void ResetFooterProgressBar(object sender, ProgressEventArgs e)
         {
             // Progress from senders other than DirectoryInfoViewModel is ignored, so other sources
             // cannot drive the footer bar.
@@ -450,7 +433,8 @@ namespace RalteDor
             footerTextInfo.Text = "Populating...";
         }
 
-        private void OnProgressValueChanged(object sender, ProgressEventArgs e)
+        [OnGuiThreadWithOneParam(Priority = "Normal")]
+        public void SetFooterProgress(object sender, ProgressEventArgs e)
         {
             if (!(sender is DirectoryInfoViewModel))
                 return;
@@ -462,7 +446,8 @@ namespace RalteDor
                 btnCancel.Visibility = Visibility.Visible;
         }
 
-        private void OnProgressCompleted(object sender, System.EventArgs e)
+        [OnGuiThreadWithOneParam(Priority = "Normal")]
+        public void EndFooterProgressBar(object sender, System.EventArgs e)
         {
             if (!(sender is DirectoryInfoViewModel))
                 return;
@@ -472,7 +457,8 @@ namespace RalteDor
             btnCancel.Visibility = Visibility.Hidden;
         }
 
-        private void OnProgressMessage(object sender, ProgressEventArgs e)
+        [OnGuiThreadWithOneParam(Priority = "Normal")]
+        public void SetFooterHeaderText(object sender, ProgressEventArgs e)
         {
             if (!(sender is DirectoryInfoViewModel))
                 return;
@@ -502,7 +488,7 @@ namespace RalteDor
 
         private void DoWCFSetDevelopmentMode(IclWebCommService currentChannel, bool useDevMode)
         {
-            // A null argument falls back to the shared static channel. When neither is set the
+            // A null argument falls back to CurrentChannel. When neither is set the
             // call does nothing, so the development-mode flag can be toggled before the service
             // connects.
             var channel = currentChannel ?? CurrentChannel;
@@ -515,7 +501,9 @@ namespace RalteDor
             currentChannel.UseDevelopmentMode(useDevMode);
         }
 
-        private void OnStartUpRoutinesCompleted(System.Threading.Tasks.Task<DoIclStartUpRoutinesTask.TaskObjectResult> obj)
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Problem creating WCF connection to IIS server.  ICL May Terminate.")]
+        private void startUpTasks_TaskCompleted(System.Threading.Tasks.Task<DoIclStartUpRoutinesTask.TaskObjectResult> obj)
         {
             // The wait message is closed and the window enabled before the result is inspected, so
             // the UI comes back even when startup fails.
@@ -555,31 +543,41 @@ namespace RalteDor
             }
         }
 
-        private bool ApplyItemTemplates()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal bool SetItemTemplatesType()
         {
             treeViewUserControl1.SetItemTemplatesType(true);
             return true;
         }
 
-        private void ShowLoggerMenu()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Problem stopping ICL Logger messages.  ICL May Terminate.")]
+        private void SetWpfLoggerVisibility()
         {
             miLogger.Visibility = Visibility.Visible;
         }
 
-        private bool InitDuplexCallbacks()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal bool CreateIclWebDuplexCallbacks()
         {
             _iclWebDuplexCallbacks = new WcfCallbacks.IclWebDuplexCallbacks();
             return true;
         }
 
-        private bool StartWcfPolling()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal bool CreateDoPollWcfServiceTask()
         {
             _doPollWcfServiceTask = new DoPollWcfServiceTask(this, _iclWebDuplexCallbacks);
             _doPollWcfServiceTask.StartAsyncPollWcfService();
             return true;
         }
 
-        private bool InitBackupTreeViewItems()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal bool CreateBackupTreeViewItems()
         {
             _backupTreeViewItems = new BackupTreeViewItems(this, _directoryTreeViewModelAdapter);
             // Properties.Add throws if the key already exists, so this may run only once per
@@ -588,7 +586,9 @@ namespace RalteDor
             return true;
         }
 
-        private bool InitDirectoryTreeView()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal bool StartDirectoryTreeViewTasks()
         {
             DirectoryTreeViewTasks.CreateDirectoryTreeViewTask(new DirectoryTreeViewTasks.DirectoryTreeViewTaskParams
                                                                    {
@@ -613,7 +613,9 @@ namespace RalteDor
             return true;
         }
 
-        private bool HookCancelOperation()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal bool SetEventHandlerForCancelOrder()
         {
             // Lets the footer Cancel button stop DirectoryInfoViewModel's asynchronous tree
             // population.
@@ -621,7 +623,9 @@ namespace RalteDor
             return true;
         }
 
-        private bool OpenServiceChannel()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal bool CreateChannelFactoryAndSetDefaultValues()
         {
             // The callback instance must exist before this runs, because the duplex factory binds
             // it into the InstanceContext. The endpoint name has to match an entry in the client
@@ -644,7 +648,9 @@ namespace RalteDor
             return DoWcfTransferInChunks(null, cbUseFileChunks.IsChecked);
         }
 
-        private bool DetectOsType()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Problem checking for WindowsXP.  ICL May Terminate.")]
+        internal bool CheckIfWindowsXp()
         {
             _osType = OsInfoHelper.GetOsInfo();
             // On Windows XP both scheduling buttons are hidden, which hints that scheduling is not
@@ -772,80 +778,27 @@ namespace RalteDor
             }
         }
 
-        private void SetServiceStatusColor(System.Windows.Media.Color color)
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        public void SetStatusEllipseColor(System.Windows.Media.Color color)
         {
             wcfServiceStatusEllipse.Fill = new SolidColorBrush { Color = color };
         }
 
-        private void ApplyCloudServiceType(IclWebCommService currentChannel, CloudService cloudService)
+        [OnWCFProxyCallTest("")]
+        [ServiceExceptionHandling(linkTitle: "Problem setting Service Binding to the Cloud.  Check Logfile.", linkurl: "http://cloudhelp.example/Documentation.aspx")]
+        private void SetCloudService(IclWebCommService currentChannel, CloudService cloudService)
         {
             currentChannel.UseCloudServiceType(cloudService);
-        }
-
-        private bool ApplyCompression(IclWebCommService currentChannel, bool useCompression)
-        {
-            currentChannel.DoCompression(useCompression);
-            return true;
-        }
-
-        private bool ApplyCompressionType(IclWebCommService currentChannel,
-                                          IclWebCommServiceRef.CompressionType microsoftGZipStream)
-        {
-            currentChannel.UseCompressionType(microsoftGZipStream);
-            return true;
-        }
-
-        private bool ApplyTransferInChunks(IclWebCommService currentChannel, bool isChecked)
-        {
-            currentChannel.DoTransferInChunks(isChecked);
-            return true;
-        }
-
-        private WcfCloudAccountRegistry FetchCloudAccountRegistry(IclWebCommService currentChannel,
-                                                                  WcfCloudAccountRegistry cloudAccountRegistry)
-        {
-            cloudAccountRegistry = currentChannel.GetCloudAccountRegistryKeys(cloudAccountRegistry);
-            return cloudAccountRegistry;
-        }
-
-        private void ApplyCompressionSetting(IclWebCommService currentChannel)
-        {
-            currentChannel.DoCompression(cbUseCompression.IsChecked);
-        }
-
-        private void ApplyCompressionTypeSetting(IclWebCommService currentChannel,
-                                                 IclWebCommServiceRef.CompressionType useCompressionTypeEnum)
-        {
-            currentChannel.UseCompressionType(useCompressionTypeEnum);
-        }
-
-        private void ApplyCloudService(IclWebCommService currentChannel, CloudService useCloudService)
-        {
-            currentChannel.UseCloudServiceType(useCloudService);
-        }
-
-        private void ClearChannelBackupLists(IclWebCommService currentChannel)
-        {
-            currentChannel.ClearBackupLists();
-        }
-
-        private void DisableTreeViewUi()
-        {
-            treeViewUserControl1.LockUnLockDrivesUi(false);
-            treeViewUserControl1.LockUnLockTreeViewUi(false);
-        }
-
-        private void EnableTreeViewUi()
-        {
-            treeViewUserControl1.LockUnLockDrivesUi(true);
-            treeViewUserControl1.LockUnLockTreeViewUi(true);
         }
 
         #endregion Methods
 
         #region Shutdown Methods
 
-        private void OnShutdownTaskCompleted(Task obj)
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Problem disposing task in ShutDownProcessesTask.")]
+        private void shutDownTasks_TaskCompleted(Task obj)
         {
             if (_waitMessage != null)
             {
@@ -857,7 +810,9 @@ namespace RalteDor
             Application.Current.Shutdown();
         }
 
-        private void CloseLoggerWindow()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Problem disposing of PollLoggerMessages.")]
+        internal void DisposePollLoggerMessages()
         {
             if (_doPollLoggerMessages != null)
             {
@@ -865,7 +820,9 @@ namespace RalteDor
             }
         }
 
-        private void CloseMiniProgressBar()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Problem disposing of mini progress bar.  Likely due to client logging off.")]
+        internal void DisposeOfMiniProgressBar()
         {
             if (MiniProgressBar != null)
             {
@@ -876,7 +833,9 @@ namespace RalteDor
         /// <summary>
         /// User settings are saved before the tree view's own settings.
         /// </summary>
-        private void SaveSettings()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Could not save ICL settings.")]
+        internal void DoSaveUserSettings()
         {
             Settings.Default.Save();
             if (treeViewUserControl1 != null)
@@ -885,18 +844,29 @@ namespace RalteDor
             }
         }
 
-        private void ReleaseReferences()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Could not NULL pointers on MainWindow.")]
+        internal void NullPointerRefs()
         {
             _iclWebDuplexCallbacks = null;
-            // Setting the static channel to null also affects every other user of the shared
-            // field. The connection itself is closed by CloseServiceChannel, so that must run
-            // before this.
+            // The connection itself is closed by CloseWcfChannels, so that must run before this.
             CurrentChannel = null;
             _progressBarWindow = null;
             _backupTreeViewItems = null;
+
+            // Raise the ShutdownCompleted Event.
+            if (this.ShutdownCompleted != null)
+            {
+                // This is the last step of the pointer clean-up. Subscribers are told shutdown is
+                // complete only after the references above are released.
+                this.ShutdownCompleted(this, new EventArgs());
+            }
         }
 
-        private void CloseServiceChannel()
+        [OnWCFProxyCallTest("This is the WCF method for closing the Wcf channel", AttributeExclude=true)]
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal void CloseWcfChannels()
         {
             if (CurrentChannel != null)
             {
@@ -906,7 +876,9 @@ namespace RalteDor
             }
         }
 
-        private void CancelWcfPolling()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Problem disposing WCF NamedPipeBinding Poll Service.")]
+        internal void DisposeOfPollWcfService()
         {
             if (_doPollWcfServiceTask != null)
             {
@@ -914,7 +886,9 @@ namespace RalteDor
             }
         }
 
-        private void CancelLoggerPolling()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Problem disposing POLL Logger Messages.")]
+        internal void DisposeOfPollLoggerMessages()
         {
             if (_doPollLoggerMessages != null)
             {
@@ -922,7 +896,9 @@ namespace RalteDor
             }
         }
 
-        private void CloseProgressBarWindow()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal void DisposeOfProgressBarWindow()
         {
             if (_progressBarWindow != null)
             {
@@ -933,7 +909,9 @@ namespace RalteDor
             }
         }
 
-        private void SaveItemsForBackup()
+        [OnGuiThread]
+        [CatchAllExceptionHandling("")]
+        internal void SaveBackupCheckedItems()
         {
             if (_backupTreeViewItems != null)
             {
@@ -941,7 +919,11 @@ namespace RalteDor
             }
         }
 
-        private void FlushTraceListeners(IclWebCommService currentChannel)
+        [OnWCFProxyCallTest("")]
+        [ServiceExceptionHandling(linkTitle: "Problem flushing and closing all Trace Listeners.  Check Logfile.", linkurl: "http://www.google.com")]
+        [OnGuiThread]
+        [CatchAllExceptionHandling("Problem closing WCF Channel for ICLWeb.  ICL May Terminate.")]
+        internal void FlushAndCloseAllTraceListeners(IclWebCommService currentChannel)
         {
             // The service's trace listeners are flushed through the channel, so this must run
             // while the channel is still open.

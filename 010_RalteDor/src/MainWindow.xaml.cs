@@ -4,11 +4,7 @@ using System.ServiceModel;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using Amazon.S3;
 using ICLInterface;
-using DirectoryTrees.Enums;
-using DirectoryTrees.EventArguments;
-using RalteDor.Attributes;
 using RalteDor.Enums;
 using RalteDor.IclWebCommServiceRef;
 using RalteDor.OSHelper;
@@ -18,14 +14,11 @@ using RalteDor.TreeViewItems;
 using RalteDor.WcfCallbacks;
 using MEFLoggerInterfaces.Enums;
 using MEFLoggerInterfaces.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using StorageTools;
-using ThumbnailManager;
-using TreeView.Data;
 using TreeViewInterface;
 
 using AttsInjectorHelper;
-using SolveDor.ExceptionHelpers;
 using ICLProgressBarInterface;
 using TalvaNix;
 
@@ -143,20 +136,6 @@ namespace RalteDor
 			// The completion handler is attached after the start-up routines are launched, so it
 			// relies on their completion being raised after this line runs.
 			startUpTasks.TaskCompleted += startUpTasks_TaskCompleted;
-		}
-
-		/// <summary>
-		/// The order matters: item templates and service callbacks come first, then polling, the
-		/// backup items and the tree tasks, and the cancel handler is wired last.
-		/// </summary>
-		private void startUpTasks_TaskCompleted(Task<DoIclStartUpRoutinesTask.TaskObjectResult> obj)
-		{
-			SetItemTemplatesType();
-			CreateIclWebDuplexCallbacks();
-			CreateDoPollWcfServiceTask();
-			CreateBackupTreeViewItems();
-			StartDirectoryTreeViewTasks();
-			SetEventHandlerForCancelOrder();
 		}
 
 		#region UI element events

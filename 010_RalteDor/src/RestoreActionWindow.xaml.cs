@@ -20,8 +20,7 @@ using ICLInterface;
 using RalteDor.ProgressBar;
 using RalteDor.WcfCallbacks;
 using RalvaFen.CheckedDataModel;
-using RalteDor.CloudDeleteFile;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.ServiceModel;
 using RalteDor.IclWebCommServiceRef;
 using StorageTools.CloudData;
@@ -29,8 +28,6 @@ using RalteDor;  using Attributes;
 using ICLProgressBarInterface;
 using System.ComponentModel;
 using RalteDor.Enums;
-using TaskManager.TaskManagerRW;
-using DirectoryTreeInterfaces.Interfaces.TreeUtilities;
 
 namespace RalteDor
 {
@@ -396,7 +393,7 @@ namespace RalteDor
 
                 var tmpViewModel =
                     ((IMainWindow)MainWindowParent).UnityContainer.Resolve<DirectoryTreeViewModelAdapterBase>(
-                        ViewModelTypeEnum.DirectoryRobust.ToString());
+                        ViewModelTypeEnum.DirectoryCloudTree.ToString());
 
                 // Checked items are cleared only after at least one file is reported as restored.
                 tmpViewModel.ClearAllCheckedItems();

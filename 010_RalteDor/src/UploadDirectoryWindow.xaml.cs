@@ -19,7 +19,6 @@ using AttributesCodeInjector.AttsMisc;
 using MEFLoggerInterfaces.Interfaces;
 using PostSharp.Aspects;
 using PostSharp.Aspects.Advices;
-using DataTools = RalteDor.Helpers.DataTools;
 
 #endregion
 
@@ -96,6 +95,10 @@ namespace RalteDor
             // ReSharper disable once PossibleNullReferenceException
             MainWindowParent.IclWebDuplexCallbacks.OperationCompleted +=
                 IclWebDuplexCallbacks_TransferCompleted;
+        }
+
+        protected virtual void InitializeAspects()
+        {
         }
 
         #region callbacks

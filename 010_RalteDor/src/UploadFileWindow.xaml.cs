@@ -82,6 +82,10 @@ namespace RalteDor
             MainWindowParent.IclWebDuplexCallbacks.OperationCompleted += IclWebDuplexCallbacks_TransferCompleted;
         }
 
+        protected virtual void InitializeAspects()
+        {
+        }
+
         #endregion
 
         #region Wcf Event Methods

@@ -44,6 +44,13 @@ namespace Attributes
         {
         }
 
+        /// <summary>
+        /// The text only describes the marked call; it does not change how the call is made.
+        /// </summary>
+        public OnWCFProxyCallTestAttribute(string description)
+        {
+        }
+
         #region OnInvoke
 
         [DoNotUseLogger] // do not access a logger here because this aspect is valided for multiple classes

@@ -8,7 +8,7 @@ using System.ServiceModel;
 using System.ServiceProcess;
 
 using Amazon.LS;
-using RalteDor.Attributes;
+using Attributes;
 
 using RalteDor.IclWebCommServiceRef;
 using AttsInjectorHelper;
@@ -139,9 +139,18 @@ namespace RalteDor.CloudSetups
             var config = new AmazonLSConfig();
                 
             // Trades the activation key and product token for a user token and an access key pair,
-            // which everything below depends on.
-            var userCredentials = 
-                Services.ActivateDesktopProduct(productActivationKey, "{ProductToken}PRODUCT_TOKEN_PLACEHOLDER", config);
+            // which everything below depends on. A refusal is shown here and nothing is stored.
+            Credentials userCredentials;
+            try
+            {
+                userCredentials =
+                    Services.ActivateDesktopProduct(productActivationKey, "{ProductToken}PRODUCT_TOKEN_PLACEHOLDER", config);
+            }
+            catch (AmazonLSException ex)
+            {
+                this.txtErrorMessages.Text = ex.Message;
+                return;
+            }
 
             // A new store instance rather than the static accessor; both use the same password and
             // file name, so they refer to the same credentials file.

@@ -7,7 +7,6 @@ using Attributes;
 using AttsInjectorHelper;
 using PostSharp.Extensibility;
 using RalteDor.IclWebCommServiceRef;
-using SetupsInterface;
 
 namespace RalteDor.CloudSetups
 {

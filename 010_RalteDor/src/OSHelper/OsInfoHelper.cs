@@ -36,7 +36,7 @@ namespace RalteDor.OSHelper
                                     operatingSystem = OperatingSystemTypeEnum.Windows95;
                                     break;
                                 case 10:
-                                    operatingSystem = vs.Revision.ToString() == "2222A" ? OperatingSystemTypeEnum.Windows98SE : OperatingSystemTypeEnum.Windows98;
+                                    operatingSystem = vs.Revision.ToString() == "2222A" ? OperatingSystemTypeEnum.Windows98Se : OperatingSystemTypeEnum.Windows98;
                                     break;
                                 case 90:
                                     operatingSystem = OperatingSystemTypeEnum.WindowsMe;

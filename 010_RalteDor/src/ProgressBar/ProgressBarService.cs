@@ -11,7 +11,7 @@ using RalteDor.WcfCallbacks;
 using Attributes;
 using AttsInjectorHelper;
 using AttributesCodeInjector.AttsException;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace RalteDor.ProgressBar
 {
@@ -53,7 +53,7 @@ namespace RalteDor.ProgressBar
         {
             // Depends on a MainWindow registered under the name "MainWindowService" in the shared
             // container. Its callbacks object is shared with this service.
-            _mainWindowParent = (MainWindow) MainWindow.UnityContainer.Resolve(typeof (MainWindow), "MainWindowService");
+            _mainWindowParent = (MainWindow) ((IUnityContainer) MainWindow.UnityContainer).Resolve(typeof (MainWindow), "MainWindowService");
 
             _iclWebDuplexCallbacks = _mainWindowParent.IclWebDuplexCallbacks;
             // This is called when the Operation is Completed is on all event handlers.

@@ -7,10 +7,8 @@ using Attributes;
 using System.ServiceModel;
 using AttributesCodeInjector.AttsException;
 using ICLInterface;
-using ICLInterface.MessagingUtil;
 using RalteDor.Interfaces;
 using RalteDor.IclWebCommServiceRef;
-using MEFLoggerInterfaces.Logs;
 using StorageTools;
 using StorageTools.BackupData;
 

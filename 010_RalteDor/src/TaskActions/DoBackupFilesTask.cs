@@ -1,6 +1,6 @@
 using AttributesCodeInjector.AttsException;
 using AttsInjectorHelper;
-using RalteDor.Attributes;
+using Attributes;
 using RalteDor.IclWebCommServiceRef;
 using PostSharp.Aspects;
 using StorageTools.BackupData;

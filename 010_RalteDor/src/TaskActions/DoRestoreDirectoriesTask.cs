@@ -9,7 +9,6 @@ using RalteDor.IclWebCommServiceRef;
 using PostSharp.Aspects;
 using PostSharp.Aspects.Advices;
 using StorageTools.BackupData;
-using StorageTools.UserSettings;
 
 namespace RalteDor.TaskActions
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading.Tasks;
-using RalteDor.Attributes;
+using Attributes;
 using RalteDor.IclWebCommServiceRef;
 using StorageTools.BackupData;
 using AttributesCodeInjector.AttsException;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using AttributesCodeInjector.AttsException;
 using ICLInterface;
-using ICLInterface.MessagingUtil;
 using RalteDor.Interfaces;
 using RalteDor.IclWebCommServiceRef;
 using Attributes;
@@ -12,7 +11,6 @@ using AttsInjectorHelper;
 using DirectoryTreeInterfaces.Interfaces;
 using DirectoryTreeViewModel.CloudDataModel.DirectoryDataModel;
 using RalvaFen.Interfaces.DirectoryViewInterfaces;
-using MEFLoggerInterfaces.Logs;
 using System.ServiceModel;
 using System.Threading;
 

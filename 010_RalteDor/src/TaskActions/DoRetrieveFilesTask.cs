@@ -122,7 +122,7 @@ namespace RalteDor.TaskActions
                     continue;
                 }
 
-                results.Add(new FileCloudItem(file.Key, file.Name, file.FullName, file.DirectoryName, localFileFullName: "", fileSize: file.FileSize, fileModifiedDateTime: file.LastModified));
+                results.Add(new FileCloudItem(file.Key, file.Name, file.FullName, file.DirectoryName, fileExtension: "", fileSize: file.FileSize, fileLastModified: file.LastModified));
 
                 // The progress is set before it is incremented. With 3 files the values reported
                 // are 0, 1 and 2, which matches the maximum of fileCount - 1.

@@ -13,7 +13,6 @@ using DirectoryTreeInterfaces.Interfaces;
 using DirectoryTreeViewModel.DesktopDataModel.CheckedDataModel;
 using System.Windows;
 using System.ServiceModel;
-using Attributes = RalteDor.Attributes;
 
 namespace RalteDor.TreeViewItems
 {
@@ -100,7 +99,7 @@ namespace RalteDor.TreeViewItems
 
         #region Event Handlers
 
-        private void treeViewUserControl1_DriveSelected(object sender, Delegates.SelectedItemEventArgs e)
+        private void treeViewUserControl1_DriveSelected(object sender, DirectoryTreeViewModel.Delegates.SelectedItemEventArgs e)
         {
             if (_directoryTreeViewModelAdapter.TreeViewUserControl.PriorDriveSelected != null)
             {
@@ -157,9 +156,9 @@ namespace RalteDor.TreeViewItems
                 FilesConvertToType(fileItems, out _filesBackupCollection);
 
                 List<IDirectoryCheckedItem<IDirectoryItem>> directoryItems = null;
-                // directoryItems starts as null and is passed by ref. DirectoryConvertToType reads
+                // directoryItems is filled through the out parameter. DirectoryConvertToType reads
                 // its Count, so the adapter must fill it in.
-                _directoryTreeViewModelAdapter.GetListOfCheckedItems(ref directoryItems);
+                _directoryTreeViewModelAdapter.GetListOfCheckedItems(out directoryItems);
                 DirectoryConvertToType(directoryItems, out _directoriesBackupCollection);
 
                 // This check runs after both conversions, so both lists are already replaced even

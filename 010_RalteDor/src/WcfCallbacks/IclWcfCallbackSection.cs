@@ -1,6 +1,6 @@
 using System;
 using System.ServiceModel;
-using AttributesCodeInjector;
+using AttsException = AttributesCodeInjector.AttsException;
 using ICLInterface;
 using RalteDor.IclWebCommServiceRef;
 
