@@ -15,7 +15,6 @@ using SelsaVel.Delegates;
 using AttsInjectorHelper;
 using AttributesCodeInjector;
 using AttributesCodeInjector.AttsException;
-using DeployLX.Licensing.v4;
 using MEFLogger;
 using MEFLogger.WcfCustomListener;
 using LogWinEvents;
@@ -56,7 +55,10 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public IclWebCommService()
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            // A host may build the singleton outside any call, where there is no operation context;
+            // every operation that reports back reads the callback channel again.
+            if (OperationContext.Current != null)
+                _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
             LogWinEventsHelper.LogSourceName = "ICLWebService";
         }
         #endregion //Constructors
@@ -155,9 +157,10 @@ namespace WcfRalteDorWebCommService
             if (_startedGetFilesToBackupProcess)
                 throw new InvalidOperationException("The 'EndGetFilesForBackup' MUST be called before another 'Start' operation can commence.");
 
+            bool result = CloudServicesAPI.StartGetFilesForBackup(driveName, out totalCount);
             _startedGetFilesToBackupProcess = true;
 
-            return CloudServicesAPI.StartGetFilesForBackup(driveName, out totalCount);
+            return result;
         }
 
         /// <summary>
@@ -197,8 +200,9 @@ namespace WcfRalteDorWebCommService
         {
             if (_startedGetDirectoriesToBackupProcess)
                 throw new InvalidOperationException("The 'EndGetDirectoriesForBackup' MUST be called before another 'Start' operation can commence.");
+            bool result = CloudServicesAPI.StartGetDirectoriesForBackup(driveName, out totalCount);
             _startedGetDirectoriesToBackupProcess = true;
-            return CloudServicesAPI.StartGetDirectoriesForBackup(driveName, out totalCount);
+            return result;
         }
 
         /// <summary>
@@ -394,7 +398,7 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public void UseCloudServiceType(CloudServiceEnum useCloudService)
         {
-            CloudServicesAPI.CloudServiceType = useCloudService;
+            CloudServicesAPI.CloudServiceType = (SelsaVel.Enums.CloudService)(int)useCloudService;
         }
 
         /// <summary>
@@ -406,14 +410,14 @@ namespace WcfRalteDorWebCommService
             CloudServicesAPI.UseDevelopmentMode = useDevMode;
         }
         /// <summary>
-        /// Processes a scheduled task, given the ID number of the task (where zero means process all tasks)
+        /// Processes a scheduled task, given its id "Schedule1".."Schedule3", or "All" for all tasks
         /// </summary>
         /// <param name="scheduleId"></param>
         public void DoScheduledTask(string scheduleId)
         {
             _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
             CloudServicesAPI.StartScheduledBackup(CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted,
-                         scheduleId == "All" ? 0 : Convert.ToInt32(scheduleId.TrimStart('S')));
+                         scheduleId == "All" ? 0 : Convert.ToInt32(scheduleId.Substring("Schedule".Length)));
         }
 
         public bool SetCloudAccountRegistryKeys(SelsaVel.CloudStorage.CloudAccountRegistry.WCFCopies.WcfCloudAccountRegistry wcfCloudAccountRegistry)
