@@ -4,14 +4,11 @@ namespace DirectoryViewModelBase.BaseClasses
 {
     /// <summary>
     /// Shared payload for progress and footer events; only one field is filled per raise, Value for
-    /// counts and Message for text. Minimum, Maximum and Position describe a bar's range and place.
+    /// counts and Message for text.
     /// </summary>
     public class ProgressEventArgs : EventArgs
     {
         public Double Value;
         public String Message;
-        public Double Minimum;
-        public Double Maximum;
-        public Double Position;
     }
 }
