@@ -177,7 +177,7 @@ namespace RalteDor
 
             var deleteFiles = new DoParallelForCreateDeleteFiles();
             // Builds the queue of files to send. The batching loop empties this list as it goes.
-            _deleteFilesToSend = deleteFiles.CreateDeleteFilesCollection(_fileCheckedItems, null, null).ToList();
+            _deleteFilesToSend = deleteFiles.CreateDeleteFilesCollection(_fileCheckedItems, _progressBarService, null, null).ToList();
             DeleteFilesFromCloud();
         }
 
@@ -289,9 +289,8 @@ namespace RalteDor
                 // from the main window's container, not in this window.
                 var directoryTreeViewModelResolved = ((IUnityContainer)((IMainWindow)MainWindowParent).UnityContainer).Resolve<DirectoryTreeViewModelAdapterBase>(ViewModelTypeEnum.DirectoryCloudTree.ToString());
                 directoryTreeViewModelResolved.ClearAllCheckedItems();
-                // The local cloud cache is updated from the service's reply, not from the files
-                // the user selected.
-                CloudCacheDeleter.DeleteCloudCacheItems(deleteFilesFromCloud);
+                // The local cloud cache is pruned only for the items the service deleted.
+                CloudCacheDeleter.DeleteCloudCacheItems(selectedForDeletionItems);
 
                 DeleteFilesFromCloud();
             }

@@ -90,16 +90,18 @@ namespace RalteDor {
         #endregion
 
         /// <summary>
-        /// Only the locally stored settings are checked. Both keys must be non-empty; if either is
-        /// missing the user is told where to enter them and the caller should not start a backup or
-        /// upload.
+        /// Reads what the account dialogs save: for Azure the local credential store (through
+        /// VerifyAccountInfo), otherwise the Amazon S3 keys kept by the service. Both keys must be
+        /// non-empty; if either is missing the user is told where to enter them and the caller should
+        /// not start a backup or upload.
         /// </summary>
         internal bool CheckAccountInfoExist() {
-            string accessKey = Settings.Default.AmazonAwsKey;
-            string secretAccessKey = Settings.Default.AmazonSecretAwsKey;
+            if (CloudServiceInUse == CloudService.Azure) return VerifyAccountInfo();
+            string accessKey, secretAccessKey;
+            GetAmazonS3AcctInfo(out accessKey, out secretAccessKey);
             if (string.IsNullOrEmpty(accessKey) || string.IsNullOrEmpty(secretAccessKey)) {
                 MessageBox.Show(
-                    "You need to setup your Amazon AWSAccessKeyId and your AWSSecretAccessKey to backup. Go to Settings, and double click the Amazon AWS keys to enter them.");
+                    "You need to setup your Amazon AWSAccessKeyId and your AWSSecretAccessKey to backup. Go to Account, Amazon S3 Account Info to enter them.");
                 return false;
             }
             return true;
@@ -248,8 +250,8 @@ namespace RalteDor {
                 _waitMessage.Show();
 
                 DoIclShutDownRoutinesTask shutDownTasks = new DoIclShutDownRoutinesTask();
-                shutDownTasks.DoShutDownRoutines(this, Application.Current, null);
                 shutDownTasks.TaskCompleted += shutDownTasks_TaskCompleted;
+                shutDownTasks.DoShutDownRoutines(this, Application.Current, null);
             }
             catch (Exception exc) {
                 LogWinEventsHelper.LogErrorMessage(exc.ToString());

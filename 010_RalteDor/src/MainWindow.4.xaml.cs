@@ -474,7 +474,8 @@ namespace RalteDor
         private void cbDevMode_Checked(object sender, RoutedEventArgs e)
         {
             // The setting is saved before it is sent to the service, so the local choice is kept
-            // even if the channel call fails.
+            // even if the channel call fails, and SetCloudServiceToUse sends it again.
+            Settings.Default.UseAzureDevMode = true;
             DoSaveUserSettings();
 
             DoWCFSetDevelopmentMode(null, true);
@@ -482,6 +483,7 @@ namespace RalteDor
 
         private void cbDevMode_Unchecked(object sender, RoutedEventArgs e)
         {
+            Settings.Default.UseAzureDevMode = false;
             DoSaveUserSettings();
             DoWCFSetDevelopmentMode(null, false);
         }

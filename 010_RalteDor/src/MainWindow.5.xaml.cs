@@ -102,10 +102,10 @@ namespace RalteDor
 
 
         /// <summary>
-        /// True when the window runs as the application itself; LockUI and UnLockUI then also
-        /// write and remove the activation file. Nothing in the client sets it.
+        /// True when the window runs inside the client application itself; LockUI and UnLockUI then
+        /// also write and remove the activation file.
         /// </summary>
-        internal bool InAppMode { get; set; }
+        internal bool InAppMode => Application.Current is App;
 
         #endregion
 

@@ -132,10 +132,8 @@ namespace RalteDor
 			_waitMessage.Show();
 			
 			DoIclStartUpRoutinesTask startUpTasks = new DoIclStartUpRoutinesTask();
-			startUpTasks.DoStartUpInitializeRoutines(this, Application.Current, null);
-			// The completion handler is attached after the start-up routines are launched, so it
-			// relies on their completion being raised after this line runs.
 			startUpTasks.TaskCompleted += startUpTasks_TaskCompleted;
+			startUpTasks.DoStartUpInitializeRoutines(this, Application.Current, null);
 		}
 
 		#region UI element events

@@ -262,7 +262,7 @@ namespace RalteDor
         private void btnStartRestore_Click(object sender, RoutedEventArgs e)
         {
 
-            MessageBoxResult result = MessageBox.Show("This will RESTORE the checked items from your cloud account.  Do you want to continue?", "Delete items", MessageBoxButton.YesNo, MessageBoxImage.Question);
+            MessageBoxResult result = MessageBox.Show("This will RESTORE the checked items from your cloud account.  Do you want to continue?", "Restore items", MessageBoxButton.YesNo, MessageBoxImage.Question);
 
             // Only an explicit No stops the restore. A Yes goes on to start the progress bar and
             // the batching.
@@ -275,7 +275,7 @@ namespace RalteDor
             var paraObject = new ParallelActions.DoParallelForCreateRestoreFiles();
             // ToList gives a separate working list, which the batching loop empties while
             // _fileCheckedItems stays intact.
-            _restoreFilesToSend = paraObject.CreateRestoreFilesCollection(_fileCheckedItems).ToList();
+            _restoreFilesToSend = paraObject.CreateRestoreFilesCollection(_fileCheckedItems, _progressBarService).ToList();
 
             RestoreFilesFromCloud();
         }

@@ -160,13 +160,13 @@ namespace RalteDor
 
             // The radio buttons share one group, so when No Backup is checked neither create
             // branch above runs. In that case the slot's task is deleted instead of reporting a
-            // save.
+            // save. Backup Now ran the slot when it was clicked, so Apply has nothing to report.
             if (rbNoBackup.IsChecked.HasValue && rbNoBackup.IsChecked.Value)
             {
                 // Delete the Task.
                 DoTaskDelete();
             }
-            else
+            else if (rbBackupNow.IsChecked != true)
                 // Show the result to the user.
                 IsSuccessfulMessageBox(isSuccessSave, 
                     "ScheduleId-{0} was saved succesfully.", 

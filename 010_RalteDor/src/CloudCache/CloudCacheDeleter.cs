@@ -3,7 +3,6 @@ using StorageTools.CloudData;
 namespace RalteDor.CloudCache
 {
     using System;
-    using System.Text;
     using System.IO;
     using System.Windows.Forms;
 
@@ -54,7 +53,8 @@ namespace RalteDor.CloudCache
                     // Items without a key are skipped; other items are still processed.
                     if (string.IsNullOrEmpty(keyName)) continue;
 
-                    // Drops the last ';' segment, e.g. "a/b.jpg;17" becomes "a/b.jpg".
+                    // Keeps the part before the first ';' as CloudCacheCreator does, e.g.
+                    // "a/b.jpg;17;x" becomes "a/b.jpg".
                     keyName = RemoveEndStringAtDelimeter(keyName, ";".ToCharArray());
                     // The net effect is that every separator becomes a backslash, e.g. "a/b\c"
                     // becomes "a\b\c".
@@ -76,11 +76,10 @@ namespace RalteDor.CloudCache
                     if (string.IsNullOrEmpty(deleteDirPath)) continue;
                     if (!Directory.Exists(deleteDirPath)) continue;
 
-                    // Caps the upward walk at the number of path segments, e.g. "C:\x\y\a" gives
-                    // 4.
-                    var LastSubDirDepth = deleteDirPath.Split(@"\".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).Length;
+                    // The upward walk stops at the cache root, so the root and the folders above it
+                    // are kept.
                     var directoryToCheck = deleteDirPath;
-                    for (int i = 0; i < LastSubDirDepth; i++)
+                    while (IsInsideCacheFolder(directoryToCheck))
                     {
                         var subDirFiles = Directory.GetFiles(directoryToCheck);
                         var subDirDirectories = Directory.GetDirectories(directoryToCheck);
@@ -90,13 +89,7 @@ namespace RalteDor.CloudCache
                         DeleteCloudCacheDirectory(directoryToCheck);
 
                         // go to next (lower directory level) to check  
-                        //find last directory
-
-                        var lastSubStrCnt = directoryToCheck.LastIndexOf(@"\", StringComparison.Ordinal); //zero base;
-                        // Cuts off the last "\segment", e.g. "C:\c\a\b" becomes "C:\c\a".
-                        var StringDiff = directoryToCheck.Substring(lastSubStrCnt).Length;
-                        var LengthSubString = directoryToCheck.Length - StringDiff;
-                        directoryToCheck = directoryToCheck.Substring(0, LengthSubString);
+                        directoryToCheck = Path.GetDirectoryName(directoryToCheck);
                     }
                 }
             }
@@ -121,21 +114,12 @@ namespace RalteDor.CloudCache
         }
 
         /// <summary>
-        /// Joins every segment except the last with no separator, e.g. "x;y;z" gives "xy"; a key
-        /// with no delimiter gives an empty string.
+        /// Keeps the part before the first delimiter, e.g. "x;y;z" gives "x"; a key with no
+        /// delimiter is kept whole.
         /// </summary>
         private static string RemoveEndStringAtDelimeter(string keyName, char[] delimeter)
         {
-            var keyNameSplit = keyName.Split(delimeter, StringSplitOptions.RemoveEmptyEntries);
-
-            var sb = new StringBuilder();
-            for (int index = 0; index < keyNameSplit.Length - 1; index++)
-            {
-                sb.Append(keyNameSplit[index]);
-            }
-            keyName = sb.ToString();
-
-            return keyName;
+            return keyName.Split(delimeter, 2)[0];
         }
 
         /// <summary>

@@ -25,7 +25,10 @@ namespace RalteDor.ParallelActions
             public readonly ConcurrentBag<GetFileCloudItem> ConcurrentBag;
             public int FileCounter;
             public int TotalCount;
-            private readonly ProgressBarService _progressBar = new ProgressBarService();
+            /// <summary>
+            /// The progress service the calling window has started.
+            /// </summary>
+            internal ProgressBarService _progressBar;
 
             public void UpdateProgressBar()
             {
@@ -65,10 +68,11 @@ namespace RalteDor.ParallelActions
 
         private ObjectState _objectState ;
 
-        public GetFileCloudItem[] CreateDeleteFilesCollection(List<IFileCheckedItem<IFileItem>> fileCheckedItems, object paramName1 = null, object paramName2 = null)
+        public GetFileCloudItem[] CreateDeleteFilesCollection(List<IFileCheckedItem<IFileItem>> fileCheckedItems, ProgressBarService progressBarService, object paramName1 = null, object paramName2 = null)
         {
             _objectState = new ObjectState
             {
+                _progressBar = progressBarService,
                 FileCounter = 0,
                 TotalCount = fileCheckedItems.Count,
                 ObjectStateName1 = paramName1,
@@ -91,16 +95,16 @@ namespace RalteDor.ParallelActions
         }
 
         /// <summary>
-        /// This runs once per worker task when its partition ends, not once per item, so
-        /// FileCounter counts finished workers.
+        /// This runs once per worker task when its partition ends; progress is counted per file in
+        /// DoActionCallback.
         /// </summary>
         private static void DoLocalFinalCallback(ObjectState objectState)
         {
-            objectState.UpdateProgressBar();
         }
 
         private static ObjectState DoActionCallback(IFileCheckedItem<IFileItem> iterationItem, ParallelLoopState parallelLoopState, ObjectState objectState)
         {
+            objectState.UpdateProgressBar();
 
             // Null entries and entries without an OriginalItem are skipped, so the result can hold
             // fewer items than TotalCount.

@@ -26,12 +26,13 @@ namespace RalteDor.ParallelActions
         #endregion
 
         public GetFileCloudItem[] CreateRestoreFilesCollection(System.Collections.Generic.List<IFileCheckedItem<IFileItem>> fileCheckedItems,
-            object paramName1 = null, object paramName2 = null)
+            ProgressBarService progressBarService, object paramName1 = null, object paramName2 = null)
         {
             // The dispatcher is captured here, so progress updates run on the calling thread; it
             // must have a running dispatcher loop for them to appear.
             _objectState = new ObjectState
             {
+                _progressBar = progressBarService,
                 FileCounter = 0,
                 TotalCount = fileCheckedItems.Count,
                 ObjectStateName1 = paramName1,
@@ -57,11 +58,10 @@ namespace RalteDor.ParallelActions
         #region class callbacks methods
 
         /// <summary>
-        /// Runs once per partition, not once per file, so the counter counts finished partitions.
+        /// Runs once per partition; progress is counted per file in DoActionCallback.
         /// </summary>
         private static void DoLocalFinalCallback(ObjectState objectState)
         {
-            objectState.UpdateProgressBar();
         }
 
         /// <summary>
@@ -71,6 +71,8 @@ namespace RalteDor.ParallelActions
             IFileCheckedItem<IFileItem> iterationItem, System.Threading.Tasks.ParallelLoopState parallelLoopState,
             ObjectState objectState)
         {
+            objectState.UpdateProgressBar();
+
             // Null entries are skipped and do not stop the loop.
             if (iterationItem == null)
                 return objectState;
@@ -109,7 +111,10 @@ namespace RalteDor.ParallelActions
             public Dispatcher Dispatcher;
             public int FileCounter;
             public int TotalCount;
-            private readonly ProgressBarService _progressBar = new ProgressBarService();
+            /// <summary>
+            /// The progress service the calling window has started.
+            /// </summary>
+            internal ProgressBarService _progressBar;
 
             public void UpdateProgressBar()
             {
@@ -124,8 +129,8 @@ namespace RalteDor.ParallelActions
                 if (obj == null)
                     return;
 
-                // Integer percent, e.g. 3 of 8 gives 300 / 8 = 37; an empty input list leaves
-                // TotalCount at 0 and this divides by zero.
+                // Integer percent, e.g. 3 of 8 gives 300 / 8 = 37; an update is queued only per
+                // file, so TotalCount is never 0 here.
                 int value = obj.FileCounter * 100 / obj.TotalCount;
 
                 if (obj._progressBar == null)

@@ -123,7 +123,7 @@ namespace RalteDor.ProgressBar
 
         [ServiceExceptionHandling]
         [OnWCFProxyCallTest]
-        private static void DoWCFCancelCurrentFileOperation(IclWebCommService currentChannel)
+        private void DoWCFCancelCurrentFileOperation(IclWebCommService currentChannel)
         {
             currentChannel.CancelCurrentFileOperation();
         }

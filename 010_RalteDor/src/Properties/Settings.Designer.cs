@@ -38,30 +38,6 @@ namespace RalteDor.Properties {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        public string AmazonAwsKey {
-            get {
-                return ((string)(this["AmazonAwsKey"]));
-            }
-            set {
-                this["AmazonAwsKey"] = value;
-            }
-        }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        public string AmazonSecretAwsKey {
-            get {
-                return ((string)(this["AmazonSecretAwsKey"]));
-            }
-            set {
-                this["AmazonSecretAwsKey"] = value;
-            }
-        }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         [global::System.Configuration.UserScopedSettingAttribute()]
         public bool UseAzureDevMode {

@@ -203,7 +203,7 @@ namespace RalteDor.TaskActions
         /// </summary>
         [OnWCFProxyCallTest]
         [ServiceExceptionHandling]
-        static CloudRetrieveDirectories CloudRetrieveDirectories(
+        CloudRetrieveDirectories CloudRetrieveDirectories(
             IclWebCommService currentChannel,
             TaskObjectState objectState)
         {

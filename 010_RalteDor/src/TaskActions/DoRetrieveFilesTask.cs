@@ -147,7 +147,7 @@ namespace RalteDor.TaskActions
         /// <returns></returns>
         [Attributes.OnWCFProxyCallTest]
         [ServiceExceptionHandling] //// Do Not Remove - Custom Attribute
-        private static CloudRetrieveFiles DoWCFCloudRetrieveFiles( IclWebCommService currentChannel, TaskObjectState objectState )
+        private CloudRetrieveFiles DoWCFCloudRetrieveFiles( IclWebCommService currentChannel, TaskObjectState objectState )
         {
             return currentChannel.CloudRetrieveFiles( objectState.DirectoryName, "/" );
         }

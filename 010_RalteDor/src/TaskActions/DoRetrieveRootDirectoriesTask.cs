@@ -91,7 +91,7 @@ namespace RalteDor.TaskActions
 
         [OnWCFProxyCallTest]
         [ServiceExceptionHandling]
-        static CloudRetrieveDirectories DoWCFCloudRetrieveRootDirectories(IclWebCommService currentChannel)
+        CloudRetrieveDirectories DoWCFCloudRetrieveRootDirectories(IclWebCommService currentChannel)
         {
             try
             {

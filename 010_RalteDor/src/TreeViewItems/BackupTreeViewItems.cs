@@ -150,6 +150,12 @@ namespace RalteDor.TreeViewItems
 
                 List<IFileCheckedItem<IFileItem>> fileItems;
                 _directoryTreeViewModelAdapter.GetListOfCheckedItems(out fileItems);
+                if (fileItems == null)
+                {
+                    MessageBox.Show("No items are currently checked.");
+                    return;
+                }
+
                 // The out parameter swaps in a new list object for the field. The list handed to
                 // SetFilesToBackup, and the one cleared in finally, is this new one. Only checked
                 // files are kept in it.
@@ -160,14 +166,6 @@ namespace RalteDor.TreeViewItems
                 // its Count, so the adapter must fill it in.
                 _directoryTreeViewModelAdapter.GetListOfCheckedItems(out directoryItems);
                 DirectoryConvertToType(directoryItems, out _directoriesBackupCollection);
-
-                // This check runs after both conversions, so both lists are already replaced even
-                // when it returns early.
-                if (fileItems == null)
-                {
-                    MessageBox.Show("No items are currently checked.");
-                    return;
-                }
 
                 SetFilesToBackup(driveName, _filesBackupCollection, _directoriesBackupCollection);
             }
