@@ -181,9 +181,11 @@ namespace SelsaVel
 
         internal static void VerifyCoreRegistryKeyContainerExist()
         {
-            if (!RegistryAPI.DoesRegistryKeyExist(CloudServicesAPI.RegistryRootHiveToUse, @"Software\\", "RalteDor"))
+            // "Software" without a trailing separator: Mono's registry opens (and on a fresh machine
+            // creates) HKLM\Software only by that name.
+            if (!RegistryAPI.DoesRegistryKeyExist(CloudServicesAPI.RegistryRootHiveToUse, "Software", "RalteDor"))
             {
-                if (!RegistryAPI.AddRegistryKey(CloudServicesAPI.RegistryRootHiveToUse, @"Software\\", "RalteDor"))
+                if (!RegistryAPI.AddRegistryKey(CloudServicesAPI.RegistryRootHiveToUse, "Software", "RalteDor"))
                 {
                     MefLoggerAttribute.Logger.WriteItem(LoggerTypeEnum.WinEventCopyRightAccountsLogSource,
                                      MessageTypeEnum.Error,
@@ -206,11 +208,11 @@ namespace SelsaVel
 
             if (_currentCloudService == null) OnCurrentCloudServiceNull();
 
-            // Each call adds the handler again and none are removed. Repeated calls with the same
-            // handler make it fire once per subscription.
+            // The handler is attached for this retrieval only and removed once it returns.
             _currentCloudService.OperationFileProgress += fileProgressCallback;
 
             result = _currentCloudService.RetrieveItemsFromCloud(CloudOperationActions.RetrieveRootDirectories, "", "/");
+            _currentCloudService.OperationFileProgress -= fileProgressCallback;
 
             // The completion callback is raised synchronously, with a null sender and zero counts,
             // after retrieval returns.
@@ -257,6 +259,7 @@ namespace SelsaVel
 
             // delimiter is optional. When omitted, null is passed through to the service.
             result = _currentCloudService.RetrieveItemsFromCloud(CloudOperationActions.RetrieveDirectories, parentDirectory, delimiter);
+            _currentCloudService.OperationFileProgress -= fileProgressCallback;
 
             if (completedCallback != null)
                 completedCallback(null, new OperationCompletedEventArgs
@@ -300,6 +303,7 @@ namespace SelsaVel
             _currentCloudService.OperationFileProgress += fileProgressCallback;
 
             result = _currentCloudService.RetrieveItemsFromCloud(CloudOperationActions.RetrieveFiles, parentDirectory, delimiter);
+            _currentCloudService.OperationFileProgress -= fileProgressCallback;
 
             if (completedCallback != null)
                 completedCallback(null, new OperationCompletedEventArgs
@@ -703,9 +707,9 @@ namespace SelsaVel
             foreach (string drive in drives)
             {
                 string driveLabel = StorageAPI.TrimDriveName(drive);
-                // A drive takes part only if its list file exists, named ICLBackupList_ plus the
-                // trimmed drive label plus .blf.
-                string fileName   = locationPath + @"\ICLBackupList_" + driveLabel + ".blf";
+                // A drive takes part only if its files list exists, named ICLBackupList_Files_ plus
+                // the trimmed drive label plus .blf, as StorageAPI.SaveBackupList writes it.
+                string fileName   = locationPath + @"\ICLBackupList_Files_" + driveLabel + ".blf";
 
                 if (File.Exists(fileName)) drivesWithBackupList.Add(drive);
             }

@@ -323,6 +323,8 @@ namespace SelsaVel.CloudStorage
         {
             bool returnResult = false;
             FailureCount = 0;
+            // Cleared so a run that stops early hands back no items of the previous run.
+            SuccessfulOperationCloudItems = null;
             if (CheckConnectivity())
             {
                 // The stamp has no hour and no zero padding, for example 3_7_2014_5_9. Logs
@@ -396,7 +398,10 @@ namespace SelsaVel.CloudStorage
             {
                 MefLoggerAttribute.Logger.WriteItem(LoggerTypeEnum.Cloud, MessageTypeEnum.Warning, "File marked with ReadOnly attribute.", null);
             }
-            bool functionalResult = TransferFileToCloud(fileStream, fileInfo);
+            // OpenFile hands back no file when it cannot open one (a missing file). The providers'
+            // null checks would then throw, which their [CatchAllExceptionHandling] turns into a failed
+            // transfer; the aspect is not woven, so that result is given here.
+            bool functionalResult = fileInfo != null && TransferFileToCloud(fileStream, fileInfo);
             string fileSize = fileInfo != null ? fileInfo.Length.FileSizeConverter() : "0";
             MefLoggerAttribute.Logger.WriteItem(LoggerTypeEnum.Cloud, String.Format("File transfered -> {0}; result {1}; size {2}", filePath, functionalResult, fileSize), functionalResult, null);
             return functionalResult;
@@ -457,9 +462,10 @@ namespace SelsaVel.CloudStorage
                 ProgressPercentOverall = (int)((progressPointer / filesToProgress) * 100);
                 CurrentFileIteration = (int)progressPointer;
                 TotalFilesToTransfer = (int)filesToProgress;
-                result &= TransferFile(fl);
+                bool fileResult = TransferFile(fl);
+                result &= fileResult;
 
-                FailureCount += (result) ? 0 : 1;
+                FailureCount += (fileResult) ? 0 : 1;
 
             }
 
@@ -484,14 +490,16 @@ namespace SelsaVel.CloudStorage
         [CatchAllExceptionHandling]
         public static string GetFilePathWithoutRoot(string fullName, bool addPathRootToEnd)
         {
-            var pathRoot = Path.GetPathRoot(fullName);
+            // GetPathRoot throws on an empty path, which the root listing passes.
+            var pathRoot = fullName.Length == 0 ? string.Empty : Path.GetPathRoot(fullName);
             var newFilePath = string.IsNullOrEmpty(pathRoot) ? fullName : fullName.Substring(pathRoot.Length);
             string tring = newFilePath.Replace("\\", "/");
             tring = tring.Replace("\\", "/");
             if (addPathRootToEnd)
             {
-                // TrimEnd strips every trailing ':' and '\' from the root, so "C:\" becomes "C".
-                tring = tring + ";" + pathRoot.TrimEnd(":\\".ToCharArray());
+                // TrimEnd strips every trailing ':', '\' and '/' from the root, so "C:\" becomes "C" and
+                // a Unix root "/" becomes empty, keeping the delimiter out of the file's last key part.
+                tring = tring + ";" + pathRoot.TrimEnd(":\\/".ToCharArray());
             }
             return tring;
         }
@@ -597,8 +605,8 @@ namespace SelsaVel.CloudStorage
             while (!manualResetEvent.WaitOne(10))
             {
                 if (cancelCheckAction == null || (!cancelCheckAction())) continue;
-                // cancel thread
-                CurrentDoWorkEventArgs.Cancel = true;
+                // cancel thread; the task-based operations set no DoWorkEventArgs
+                if (CurrentDoWorkEventArgs != null) CurrentDoWorkEventArgs.Cancel = true;
                 thread.Abort();
                 return false;
             }
@@ -620,8 +628,8 @@ namespace SelsaVel.CloudStorage
             {
                 if (cancelCheckAction == null || (!cancelCheckAction()))
                     continue;
-                // cancel thread
-                CurrentDoWorkEventArgs.Cancel = true;
+                // cancel thread; the task-based operations set no DoWorkEventArgs
+                if (CurrentDoWorkEventArgs != null) CurrentDoWorkEventArgs.Cancel = true;
                 thread.Abort();
                 return false;
             }

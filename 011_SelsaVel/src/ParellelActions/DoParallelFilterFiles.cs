@@ -191,9 +191,7 @@ namespace SelsaVel.ParellelActions
                 case 50:
                 case 75:
                     {
-                        // The third argument is always 0 here because msgValue is below 100 and
-                        // the division is integer.
-                        objectState.ProgressCallback(msgValue * 1.0, totalCount, msgValue / 100, string.Format("Parallel Filter-Files Operation at {0}%", msgValue));
+                        objectState.ProgressCallback(msgValue * 1.0, totalCount, msgValue, string.Format("Parallel Filter-Files Operation at {0}%", msgValue));
                         break;
                     }
             }

@@ -37,8 +37,8 @@ namespace SelsaVel.TaskActions
             // Attach completed delegate
             task.ContinueWith(OnCompleteCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnRanToCompletion);
 
-            // Attach cancel delegate
-            task.ContinueWith(OnCancelCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnCanceled);
+            // Attach cancel and fault delegate
+            task.ContinueWith(OnCancelCallback<ResultsOutput>, TaskContinuationOptions.NotOnRanToCompletion);
 
             // Returns the task object to caller
             return task;
@@ -68,6 +68,7 @@ namespace SelsaVel.TaskActions
 
             // Run the delete method
             bool result = taskObject.CurrentCloudService.Update();
+            taskObject.CurrentCloudService.OperationFileProgress -= OnOperationFileProgress;
 
             // Set the results output object
             ResultsOutput results = new ResultsOutput()

@@ -43,12 +43,13 @@ namespace SelsaVel.TaskActions
             // Reached only through the OnlyOnRanToCompletion continuation, so reading Result here
             // does not block and does not throw.
             TResults results = obj.Result;
-            // The completed event reports the task's own success flag and counts, with Cancelled
-            // always false on this path.
+            // The completed event reports the task's own success flag and counts. The storage
+            // services stop on the token and return, so a cancelled operation also ends here; the
+            // token tells it apart, and a cancelled operation reports failure.
             OperationCompletedEventArgs e = new OperationCompletedEventArgs();
 
-            e.Result = results.Result;
-            e.Cancelled = false;
+            e.Cancelled = _taskObjectState.Token.IsCancellationRequested;
+            e.Result = results.Result && !e.Cancelled;
             e.FailedCount = results.FailureCount;
             e.TotalCount = results.TotalCount;
 
@@ -57,21 +58,20 @@ namespace SelsaVel.TaskActions
         }
 
         /// <summary>
-        /// Handle what happens when the task is cancelled
+        /// Handle what happens when the task is cancelled or faulted
         /// </summary>
         /// <param name="obj">ContinueWith - Task object</param>
         protected virtual void OnCancelCallback<TResults>(Task<TResults> obj) where TResults : ResultsOutputBase
         {
-            // On a cancelled task, reading Result throws an AggregateException wrapping a
-            // TaskCanceledException, so the null checks below are only reached if a cancelled task
-            // can still expose a result.
-            TResults results = obj.Result;
+            // On a cancelled or faulted task, reading Result throws an AggregateException, so no
+            // results object exists here.
+            TResults results = null;
             OperationCompletedEventArgs e = new OperationCompletedEventArgs();
             
-            // A cancelled operation always reports failure, whatever the storage call managed
-            // before the token fired.
+            // A cancelled or faulted operation always reports failure, whatever the storage call
+            // managed before it stopped.
             e.Result = false;
-            e.Cancelled = true;
+            e.Cancelled = obj.IsCanceled || _taskObjectState.Token.IsCancellationRequested;
             // Counts fall back to zero when no results object exists, so listeners always get
             // numbers rather than a null reference.
             e.FailedCount = (results != null ? results.FailureCount : 0);

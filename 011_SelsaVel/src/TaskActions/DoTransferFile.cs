@@ -33,8 +33,8 @@ namespace SelsaVel.TaskActions
             // Attach completed delegate
             task.ContinueWith(OnCompleteCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnRanToCompletion);
 
-            // Attach cancel delegate
-            task.ContinueWith(OnCancelCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnCanceled);
+            // Attach cancel and fault delegate
+            task.ContinueWith(OnCancelCallback<ResultsOutput>, TaskContinuationOptions.NotOnRanToCompletion);
 
             // Returns the task object to caller
             return task;
@@ -62,6 +62,7 @@ namespace SelsaVel.TaskActions
 
             // Run the transfer method
             bool result = taskObject.CurrentCloudService.Update();
+            taskObject.CurrentCloudService.OperationFileProgress -= OnOperationFileProgress;
 
             ResultsOutput results = new ResultsOutput
             {

@@ -34,11 +34,11 @@ namespace SelsaVel.TaskActions
 
             var task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, _taskObjectState);
 
-            // A faulted task matches neither continuation, so exceptions only reach a caller that
-            // observes the returned task.
+            // A cancelled or faulted task goes to the cancel continuation, so the caller is told
+            // either way.
             task.ContinueWith(OnCompleteCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnRanToCompletion);
 
-            task.ContinueWith(OnCancelCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnCanceled);
+            task.ContinueWith(OnCancelCallback<ResultsOutput>, TaskContinuationOptions.NotOnRanToCompletion);
 
             return task;
         }
@@ -52,11 +52,12 @@ namespace SelsaVel.TaskActions
             taskObjectArg.CurrentCloudService.CloudOperationAction = CloudOperationActions.TransferFilesByDirectoryPath;
             taskObjectArg.CurrentCloudService.DirectoryPath = taskObjectArg.DirectoryPath;
             taskObjectArg.CurrentCloudService.CancellationToken = taskObjectArg.Token;            
-            // The handler is added on every run and never removed, so reusing one service object
-            // adds repeated progress events.
+            // The handler is added for this run and removed after it, so reusing one service object
+            // does not repeat progress events.
             taskObjectArg.CurrentCloudService.OperationFileProgress += OnOperationFileProgress; 
            
             var result = taskObjectArg.CurrentCloudService.Update();
+            taskObjectArg.CurrentCloudService.OperationFileProgress -= OnOperationFileProgress;
 
             // The counts are read after Update returns, so they cover the whole run.
             var aResultsOutput = new ResultsOutput

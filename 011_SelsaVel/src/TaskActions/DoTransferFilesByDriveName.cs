@@ -38,7 +38,7 @@ namespace SelsaVel.TaskActions
 
             task.ContinueWith(OnCompleteCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnRanToCompletion);
 
-            task.ContinueWith(OnCancelCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnCanceled);
+            task.ContinueWith(OnCancelCallback<ResultsOutput>, TaskContinuationOptions.NotOnRanToCompletion);
 
             return task;
         }
@@ -47,23 +47,29 @@ namespace SelsaVel.TaskActions
         {
             var taskObjectArg = (TaskObjectState)arg;
 
-            // Update reads DriveName and FileBackupItems for this action, so both are set first.
-            taskObjectArg.CurrentCloudService.CloudOperationAction = CloudOperationActions.TransferFilesByDriveName;
-            taskObjectArg.CurrentCloudService.DriveName = taskObjectArg.DriveName;
-            taskObjectArg.CurrentCloudService.FileBackupItems = taskObjectArg.FileBackupItems;
-            taskObjectArg.CurrentCloudService.CancellationToken = taskObjectArg.Token;
-            taskObjectArg.CurrentCloudService.OperationFileProgress += OnOperationFileProgress;
+            // One task is started per drive on the same service object, whose action, drive, items
+            // and key prefix are shared; the drives therefore run one after another.
+            lock (taskObjectArg.CurrentCloudService)
+            {
+                // Update reads DriveName and FileBackupItems for this action, so both are set first.
+                taskObjectArg.CurrentCloudService.CloudOperationAction = CloudOperationActions.TransferFilesByDriveName;
+                taskObjectArg.CurrentCloudService.DriveName = taskObjectArg.DriveName;
+                taskObjectArg.CurrentCloudService.FileBackupItems = taskObjectArg.FileBackupItems;
+                taskObjectArg.CurrentCloudService.CancellationToken = taskObjectArg.Token;
+                taskObjectArg.CurrentCloudService.OperationFileProgress += OnOperationFileProgress;
 
-            var result = taskObjectArg.CurrentCloudService.Update();
+                var result = taskObjectArg.CurrentCloudService.Update();
+                taskObjectArg.CurrentCloudService.OperationFileProgress -= OnOperationFileProgress;
 
-            var aResultsOutput = new ResultsOutput
-                {
-                    Result = result,
-                    FailureCount = taskObjectArg.CurrentCloudService.FailureCount,
-                    TotalCount = taskObjectArg.CurrentCloudService.TotalCount
-                };
+                var aResultsOutput = new ResultsOutput
+                    {
+                        Result = result,
+                        FailureCount = taskObjectArg.CurrentCloudService.FailureCount,
+                        TotalCount = taskObjectArg.CurrentCloudService.TotalCount
+                    };
 
-            return aResultsOutput;
+                return aResultsOutput;
+            }
         }
     }
 }

@@ -276,7 +276,56 @@ namespace SelsaVel.CloudStorage.AmazonS3
 
         public override bool CheckConnectivity()
         {
-            throw new System.NotImplementedException();
+            var e = new OperationProgressEventArgs
+            {
+                ProgressBarDataType = ProgressBarDataType.SingleFileInfo,
+                PercentDoneForFile = 0,
+                PercentDoneOverall = ProgressPercentOverall,
+                TotalBytes = 0,
+                CompletedBytes = 0,
+                ErrorMessageToDisplay = string.Empty,
+                ErrorOccured = false,
+                FileIteration = 0,
+                TotalFilesToTransfer = 0,
+                CurrentPart = 0,
+                TotalPartsToTransfer = 0,
+                IsMultiPartOperation = false,
+                CurrentFile = "Checking Connectivity (Timeout=0:05)..."
+            };
+            try
+            {
+                ProgressCallback(0, 0, 0, "Checking Connectivity (Timeout=0:05)...");
+
+                var accountKeys = (AmazonS3DevAccountKeys)ThisCloudAccountKeys;
+                var customHeaders = new List<string>
+                {
+                    accountKeys.UserToken,
+                    "{ProductToken}PRODUCT_TOKEN_PLACEHOLDER"
+                };
+                var client = new com.amazon.s3.AWSAuthConnection(accountKeys.AccountName,
+                    accountKeys.SecretAccessKey, customHeaders.ToArray(), true);
+                client.WithTimeout = 5000;
+                // Any answer to the bucket request means the service is reachable; only a failed
+                // request counts as no connectivity.
+                client.CheckBucketExists(CloudServicesAPI.MainStorageContainerName);
+            }
+            catch (System.Net.WebException webEx)
+            {
+                LogWinEventsHelper.LogErrorMessage(string.Format("CheckConnectivity had a WebException thrown; {0}.", webEx.Message));
+                e.ErrorOccured = true;
+                e.ErrorMessageToDisplay = String.Format("Communication Error Occured - {0}", webEx.Message);
+                OnOperationFileProgress(this, e);
+                return false;
+            }
+            catch (Exception ex)
+            {
+                LogWinEventsHelper.LogErrorMessage(string.Format("CheckConnectivity had an exception thrown; {0}.", ex.Message));
+                e.ErrorOccured = true;
+                e.ErrorMessageToDisplay = String.Format("Exception Occured - {0}", ex.Message);
+                OnOperationFileProgress(this, e);
+                return false;
+            }
+            return true;
         }
 
         protected override bool RetrieveFiles(string prefix, out ICloudRetrieveFiles files, [Optional] string delimiter)
@@ -308,7 +357,9 @@ namespace SelsaVel.CloudStorage.AmazonS3
                             foreach (com.amazon.s3.ListEntry entry in response.Entries)
                             {
                                 string rootPath2 = SplitOutRootPathFromAmazonPath(entry.Key, out string modifiedKey);
-                                string filePath = ConvertAmazonPathToFilePath(modifiedKey, rootPath2);
+                                // The key starts with its prefix folder ("ManualBackups/" or the drive's),
+                                // which is no part of the file path.
+                                string filePath = ConvertAmazonPathToFilePath(modifiedKey.Substring(modifiedKey.IndexOf('/') + 1), rootPath2);
                                 string directoryName = new DirectoryInfo(Path.GetDirectoryName(filePath)).Name;
                                 string fileName = Path.GetFileName(filePath);
                                 string fullName = Path.GetFullPath(filePath);
@@ -618,6 +669,18 @@ namespace SelsaVel.CloudStorage.AmazonS3
                         putRequest, client, finalKeyName,
                         DoPutObjectRequest, IsCancellationRequestedCallback))
                         return false;
+                    // As in AzureTools, each upload is added to the local cloud cache that the client's
+                    // restore window reads.
+                    AddToCloudCache(new CloudCacheMetaData
+                    {
+                        CreationTime = fileInfo.CreationTime.ToString(CultureInfo.InvariantCulture),
+                        DirectoryName = fileInfo.DirectoryName,
+                        FileName = fileInfo.Name,
+                        FilePath = fileInfo.FullName,
+                        FileSize = fileInfo.Length.ToString(CultureInfo.InvariantCulture),
+                        FinalKeyName = finalKeyName,
+                        LastWriteTime = fileInfo.LastWriteTime.ToString(CultureInfo.InvariantCulture),
+                    });
                     fileStream.Close();
                     bool value = true;
                     return value;
@@ -677,7 +740,7 @@ namespace SelsaVel.CloudStorage.AmazonS3
 
         protected override void AddToCloudCache(CloudCacheMetaData cloudMetaData)
         {
-            throw new NotImplementedException();
+            CloudCacheCreator.AddCloudItemsFromCache(ref cloudMetaData);
         }
 
 
@@ -926,7 +989,7 @@ namespace SelsaVel.CloudStorage.AmazonS3
         private bool IsCancellationRequestedCallback()
         {
             if (!CancellationToken.IsCancellationRequested)
-                return true;
+                return false;
             try
             {
                 CancellationToken.ThrowIfCancellationRequested();
@@ -935,7 +998,7 @@ namespace SelsaVel.CloudStorage.AmazonS3
             {
                 LogWinEventsHelper.LogWarningMessage("AsyncWait method received the cancel request.  Operation Aborted.");
             }
-            return false;
+            return true;
         }
 
         private bool IsCancellationRequestedMultiPartCallback()
@@ -1091,7 +1154,7 @@ namespace SelsaVel.CloudStorage.AmazonS3
                                 homeDrive = (string)response.Object.Metadata["x-amz-meta" + CloudMetaDataAttributesEnum.FilePath];
                             else
                             {
-                                homeDrive = @"C:\RalteDorRestore\";
+                                homeDrive = @"C:\RalteDorRestore\" + fileCloudItem.Name;
                             }
                             response.WriteObjectProgressEvent += response_WriteObjectProgressEvent;
                             response.WriteResponseStreamToFile(homeDrive);

@@ -301,6 +301,7 @@ namespace SelsaVel.CloudStorage.Azure
             {
                 Console.WriteLine("Could not upload blob named " + blob.Uri);
                 Console.WriteLine("Error message: " + e.Message);
+                return false;
             }
             finally
             {
@@ -361,7 +362,7 @@ namespace SelsaVel.CloudStorage.Azure
                 {
                     return false;
                 }
-                var flatFilePath = blobAttributes[CloudMetaDataAttributesEnum.FilePath.ToString()] ?? @"C:\RalteDorRestore\";
+                var flatFilePath = blobAttributes[CloudMetaDataAttributesEnum.FilePath.ToString()] ?? @"C:\RalteDorRestore\" + fileCloudItem.Name;
                 CheckDirectoryExistAndCreate(flatFilePath);
                 blob.DownloadToFile(flatFilePath);
             }
@@ -532,7 +533,7 @@ namespace SelsaVel.CloudStorage.Azure
                         DirectoryName = blob.Metadata[CloudMetaDataAttributesEnum.DirectoryName.ToString()],
                         FullName = blob.Metadata[CloudMetaDataAttributesEnum.FilePath.ToString()],
                         Name = blob.Metadata[CloudMetaDataAttributesEnum.FileName.ToString()],
-                        LastModified = blob.Metadata[CloudMetaDataAttributesEnum.CreationTime.ToString()],
+                        LastModified = blob.Metadata[CloudMetaDataAttributesEnum.LastWriteTime.ToString()],
                         FileSize = Convert.ToInt64(blob.Metadata[CloudMetaDataAttributesEnum.FileSize.ToString()]),
                         Key = blob.Metadata[CloudMetaDataAttributesEnum.FinalKeyName.ToString()],
                     });
