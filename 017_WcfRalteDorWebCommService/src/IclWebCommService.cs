@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
 using System.ServiceModel;
-using StorageTools;
 using StorageTools.BackupData;
 using StorageTools.CloudData;
-using System.ServiceModel.Description;
-using System.Net.Mime;
 using SelsaVel;
 #if DEBUG
 #endif
@@ -13,9 +10,7 @@ using SelsaVel.CloudStorage;
 using SelsaVel.CloudStorage.AmazonS3;
 using SelsaVel.Delegates;
 using AttsInjectorHelper;
-using AttributesCodeInjector;
 using AttributesCodeInjector.AttsException;
-using MEFLogger;
 using MEFLogger.WcfCustomListener;
 using LogWinEvents;
 using PostSharp.Aspects;
@@ -453,21 +448,38 @@ namespace WcfRalteDorWebCommService
             if (_duplexCallbacks == null)
                 return;
 
-            _duplexCallbacks.OperationFileProgress(new OperationProgress
-                                                       {
-                                                           ErrorMessageToDisplay = e.ErrorMessageToDisplay,
-                                                           ErrorOccured = e.ErrorOccured,
-                                                           PercentDoneForFile = e.PercentDoneForFile,
-                                                           PercentDoneOverall = e.PercentDoneOverall,
-                                                           TotalBytes = e.TotalBytes,
-                                                           CompletedBytes = e.CompletedBytes,
-                                                           FileIteration = e.FileIteration,
-                                                           TotalFilesToTransfer = e.TotalFilesToTransfer,
-                                                           CurrentFile = e.CurrentFile,
-                                                           CurrentPart = e.CurrentPart,
-                                                           TotalPartsToTransfer = e.TotalPartsToTransfer,
-                                                           IsMultiPartOperation = e.IsMultiPartOperation
-                                                       });
+            try
+            {
+                _duplexCallbacks.OperationFileProgress(new OperationProgress
+                                                           {
+                                                               ErrorMessageToDisplay = e.ErrorMessageToDisplay,
+                                                               ErrorOccured = e.ErrorOccured,
+                                                               PercentDoneForFile = e.PercentDoneForFile,
+                                                               PercentDoneOverall = e.PercentDoneOverall,
+                                                               TotalBytes = e.TotalBytes,
+                                                               CompletedBytes = e.CompletedBytes,
+                                                               FileIteration = e.FileIteration,
+                                                               TotalFilesToTransfer = e.TotalFilesToTransfer,
+                                                               CurrentFile = e.CurrentFile,
+                                                               CurrentPart = e.CurrentPart,
+                                                               TotalPartsToTransfer = e.TotalPartsToTransfer,
+                                                               IsMultiPartOperation = e.IsMultiPartOperation
+                                                           });
+            }
+            catch (Exception ex)
+            {
+                OnCallbackFailed(ex);
+            }
+        }
+
+        /// <summary>
+        /// What the class's [CatchAllExceptionHandling] does for a callback to a caller that has gone
+        /// (the task starter leaves after DoScheduledTask): the failure is logged and the operation
+        /// goes on. The aspect is not woven into these handlers, so they call this themselves.
+        /// </summary>
+        private static void OnCallbackFailed(Exception exception)
+        {
+            new CatchAllExceptionHandlingAttribute().OnException(new MethodExecutionArgs(null, null) { Exception = exception });
         }
 
         /// <summary>
@@ -477,8 +489,15 @@ namespace WcfRalteDorWebCommService
         {
             if (_duplexCallbacks != null)
             {
-                _duplexCallbacks.OperationCompletedEventHandler(args.Result, args.Cancelled, args.FailedCount,
-                                                                args.TotalCount);
+                try
+                {
+                    _duplexCallbacks.OperationCompletedEventHandler(args.Result, args.Cancelled, args.FailedCount,
+                                                                    args.TotalCount);
+                }
+                catch (Exception ex)
+                {
+                    OnCallbackFailed(ex);
+                }
             }
         }
 

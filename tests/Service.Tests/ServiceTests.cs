@@ -1,0 +1,266 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using RalteDor.IclWebCommServiceRef;
+using SelsaVel;
+using StorageTools.BackupData;
+using StorageTools.CloudData;
+using Xunit;
+
+namespace Service.Tests
+{
+    /// <summary>
+    /// Each operation group of the ICL Web Service, called through the client's generated proxy over
+    /// loopback net.tcp, with the stand-in stores behind the cloud providers.
+    /// </summary>
+    public class ServiceTests
+    {
+        private const string Drive = @"C:\";
+
+        private static FileBackupItem Item(string fullName, int scheduleNumber)
+        {
+            return new FileBackupItem { FullName = fullName, DirectoryName = Path.GetDirectoryName(fullName), Name = Path.GetFileName(fullName), ScheduleNumber = scheduleNumber };
+        }
+
+        /// <summary>
+        /// Sends a drive's selection the way the client does: Start, the batches, End.
+        /// </summary>
+        private static void SaveSelection(ServiceSession session, FileBackupItem[] files, DirectoryBackupItem[] directories)
+        {
+            session.Client.StartSetFilesToBackup(Drive);
+            for (int i = 0; i < files.Length; i += 100)
+            {
+                session.Client.SetFilesToBackupByBatch(Drive, session.Folder, files.Skip(i).Take(100).ToArray());
+            }
+            session.Client.SetDirectoriesToBackupByBatch(Drive, session.Folder, directories);
+            session.Client.EndSetFilesToBackup(Drive, session.Folder);
+        }
+
+        /// <summary>
+        /// Uploads one file through the service and returns its listing entry.
+        /// </summary>
+        private static GetFileCloudItem UploadAndList(ServiceSession session, string file)
+        {
+            session.Client.TransferFileToCloud(file);
+            Assert.True(session.Callbacks.WaitForCompletion().Result);
+            var folderKey = "ManualBackups/" + Path.GetDirectoryName(file).TrimStart('/') + "/";
+            return session.Client.CloudRetrieveFiles(folderKey, "/").Files.Single(f => f.Name == Path.GetFileName(file));
+        }
+
+        [Fact]
+        public void SettingsReachTheCloudLibrary()
+        {
+            using (var session = new ServiceSession())
+            {
+                session.Client.DoCompression(true);
+                session.Client.UseCompressionType(CompressionType.DotNetZip);
+                session.Client.DoTransferInChunks(true);
+                session.Client.UseCloudServiceType(CloudService.Azure);
+                session.Client.UseDevelopmentMode(true);
+
+                Assert.True(CloudServicesAPI.UseCompression);
+                Assert.Equal(FileProcessor.CompressionTypeEnum.DotNetZip, CloudServicesAPI.CompressionType);
+                Assert.True(CloudServicesAPI.TransferInChunks);
+                Assert.Equal(SelsaVel.Enums.CloudService.Azure, CloudServicesAPI.CloudServiceType);
+                Assert.True(CloudServicesAPI.UseDevelopmentMode);
+            }
+        }
+
+        [Fact]
+        public void AccountKeysAreStoredAndReadBack()
+        {
+            using (var session = new ServiceSession())
+            {
+                var keys = new WcfCloudAccountRegistry
+                           {
+                               WcfCloudAccountRegistryKeys = new[]
+                                                             {
+                                                                 new WcfCloudAccountRegistryKeys { RegistryName = CloudAcctRegistryEnums.AmazonAccessKey, RegistryValue = "AKIAEXAMPLE" },
+                                                                 new WcfCloudAccountRegistryKeys { RegistryName = CloudAcctRegistryEnums.AmazonSecretAccessKey, RegistryValue = "example-secret" }
+                                                             }
+                           };
+                Assert.True(session.Client.SetCloudAccountRegistryKeys(keys));
+
+                var names = new WcfCloudAccountRegistry
+                            {
+                                WcfCloudAccountRegistryKeys = keys.WcfCloudAccountRegistryKeys.Select(k => new WcfCloudAccountRegistryKeys { RegistryName = k.RegistryName }).ToArray()
+                            };
+                var read = session.Client.GetCloudAccountRegistryKeys(names).WcfCloudAccountRegistryKeys;
+
+                Assert.Equal(new object[] { "AKIAEXAMPLE", "example-secret" }, read.Select(k => k.RegistryValue).ToArray());
+            }
+        }
+
+        [Fact]
+        public void SelectionIsSavedInBatchesAndPagedBack()
+        {
+            using (var session = new ServiceSession())
+            {
+                var files = Enumerable.Range(0, 150).Select(i => Item(Path.Combine(session.Folder, "f" + i + ".txt"), 1)).ToArray();
+                SaveSelection(session, files, new[] { new DirectoryBackupItem { FullName = session.Folder, Name = "d", ScheduleNumber = 1 } });
+
+                int total;
+                Assert.True(session.Client.StartGetFilesForBackup(out total, Drive));
+                Assert.Equal(150, total);
+                var paged = session.Client.GetFilesforBackupByBatch(100).Concat(session.Client.GetFilesforBackupByBatch(100)).ToArray();
+                session.Client.EndGetFilesForBackup();
+                Assert.Equal(files.Select(f => f.FullName), paged.Select(f => f.FullName));
+
+                Assert.True(session.Client.StartGetDirectoriesforBackup(out total, Drive));
+                Assert.Equal(session.Folder, session.Client.GetDirectoriesforBackupByBatch(100).Single().FullName);
+                session.Client.EndGetDirectoriesForBackup();
+            }
+        }
+
+        [Fact]
+        public void FailedStartGetFilesDoesNotBlockTheNextStart()
+        {
+            using (var session = new ServiceSession())
+            {
+                int total;
+                Assert.Throws<FaultException<ExceptionDetail>>(() => session.Client.StartGetFilesForBackup(out total, ""));
+
+                // The flag of the Start/End sequence is set only once Start succeeded (S17).
+                var fault = Assert.Throws<FaultException<ExceptionDetail>>(() => session.Client.StartGetFilesForBackup(out total, ""));
+                Assert.Equal(typeof(ArgumentNullException).FullName, fault.Detail.Type);
+            }
+        }
+
+        [Fact]
+        public void NullBatchIsRefused()
+        {
+            using (var session = new ServiceSession())
+            {
+                var fault = Assert.Throws<FaultException<ExceptionDetail>>(() => session.Client.SetFilesToBackupByBatch(Drive, session.Folder, null));
+                Assert.Equal(typeof(ArgumentNullException).FullName, fault.Detail.Type);
+            }
+        }
+
+        [Fact]
+        public void UploadsOneFile()
+        {
+            using (var session = new ServiceSession())
+            {
+                session.Client.TransferFileToCloud(session.WriteFile("one.txt", "one"));
+
+                var completion = session.Callbacks.WaitForCompletion();
+                Assert.True(completion.Result);
+                Assert.Equal(0, completion.FailedCount);
+                Assert.NotEmpty(session.Callbacks.Progress);
+            }
+        }
+
+        [Fact]
+        public void UploadsAFolder()
+        {
+            using (var session = new ServiceSession())
+            {
+                session.WriteFile(@"tree/a.txt", "a");
+                session.WriteFile(@"tree/sub/b.txt", "b");
+
+                session.Client.TransferAllFilesToCloud(Path.Combine(session.Folder, "tree"));
+
+                var completion = session.Callbacks.WaitForCompletion();
+                Assert.True(completion.Result);
+                Assert.Equal(2, completion.TotalCount);
+            }
+        }
+
+        [Fact]
+        public void BacksUpADrivesSavedSelection()
+        {
+            using (var session = new ServiceSession())
+            {
+                var files = new[] { Item(session.WriteFile("a.txt", "a"), 1), Item(session.WriteFile("b.txt", "b"), 2) };
+                SaveSelection(session, files, new DirectoryBackupItem[0]);
+
+                session.Client.StartBackupForDrives(new[] { Drive });
+
+                var completion = session.Callbacks.WaitForCompletion();
+                Assert.True(completion.Result);
+                Assert.Equal(2, completion.TotalCount);
+            }
+        }
+
+        [Fact]
+        public void RunsAScheduledTaskById()
+        {
+            using (var session = new ServiceSession())
+            {
+                SaveSelection(session, new[] { Item(session.WriteFile("a.txt", "a"), 1) }, new DirectoryBackupItem[0]);
+
+                // The id the client and ICLTaskScheduler send (S1).
+                session.Client.DoScheduledTask("Schedule1");
+            }
+        }
+
+        [Fact]
+        public void ListsRootFoldersFoldersAndFiles()
+        {
+            using (var session = new ServiceSession())
+            {
+                var file = session.WriteFile("listed.txt", "listed");
+                UploadAndList(session, file);
+
+                Assert.Contains("ManualBackups/", session.Client.CloudRetrieveRootDirectories().Directories);
+                var top = "ManualBackups/" + file.TrimStart('/').Split('/')[0] + "/";
+                Assert.Contains(top, session.Client.CloudRetrieveDirectories("ManualBackups/", "/").Directories);
+            }
+        }
+
+        [Fact]
+        public void RestoresAndDeletesThroughBeginEnd()
+        {
+            using (var session = new ServiceSession())
+            {
+                var file = session.WriteFile("restored.txt", "restored");
+                var item = UploadAndList(session, file);
+                File.Delete(file);
+
+                session.Client.AddRestoreFilesBatched(new[] { item }, true);
+                var restored = session.Client.EndRestoreFilesFromCloud(session.Client.BeginRestoreFilesFromCloud(null, null));
+                Assert.True(restored.Single().WasDeleted);
+                Assert.Equal("restored", File.ReadAllText(file));
+
+                session.Client.AddDeleteFilesBatched(new[] { item }, true);
+                var deleted = session.Client.EndDeleteFilesFromCloud(session.Client.BeginDeleteFilesFromCloud(null, null));
+                Assert.True(deleted.Single().WasDeleted);
+            }
+        }
+
+        [Fact]
+        public void CancelsTheRunningTransfer()
+        {
+            using (var session = new ServiceSession())
+            {
+                for (int i = 0; i < 200; i++)
+                {
+                    session.WriteFile(@"many/" + i + ".txt", new string('x', 10000));
+                }
+
+                session.Client.TransferAllFilesToCloud(Path.Combine(session.Folder, "many"));
+                session.Client.CancelCurrentFileOperation();
+
+                Assert.True(session.Callbacks.WaitForCompletion().Cancelled);
+            }
+        }
+
+        [Fact]
+        public void HandsOverTheTraceMessages()
+        {
+            using (var session = new ServiceSession())
+            {
+                // The logger behind it registers the listener that collects the trace messages.
+                session.Client.FlushAndCloseAllTraceListeners();
+                var text = "service trace " + Guid.NewGuid();
+                Trace.WriteLine(text);
+
+                MEFLogger.WcfCustomListener.WcfTraceListenerMessage[] messages;
+                Assert.True(session.Client.GetWcfTraceListenerMessages(out messages));
+                Assert.Contains(text, messages.SelectMany(m => m.Messages));
+            }
+        }
+    }
+}
