@@ -35,7 +35,6 @@ namespace Microsoft.WindowsAzure.StorageClient
     /// </summary>
     public interface IListBlobItem
     {
-        Uri Uri { get; }
     }
 
     /// <summary>

@@ -10,7 +10,6 @@ namespace Microsoft.WindowsAzure.StorageClient
     /// </summary>
     public enum StorageErrorCode
     {
-        None,
         ResourceNotFound
     }
 

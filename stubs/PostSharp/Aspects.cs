@@ -15,8 +15,7 @@ namespace PostSharp.Aspects
         Continue,
         RethrowException,
         Return,
-        ThrowException,
-        Yield
+        ThrowException
     }
 
     /// <summary>The arguments of the intercepted call.</summary>
@@ -34,16 +33,6 @@ namespace PostSharp.Aspects
             get { return _values[index]; }
             set { _values[index] = value; }
         }
-
-        public int Count
-        {
-            get { return _values.Length; }
-        }
-
-        public object[] ToArray()
-        {
-            return _values;
-        }
     }
 
     public class AdviceArgs
@@ -60,11 +49,8 @@ namespace PostSharp.Aspects
     {
         public MethodExecutionArgs(object instance, Arguments arguments) : base(instance)
         {
-            Arguments = arguments;
         }
 
-        public Arguments Arguments { get; private set; }
-        public MethodBase Method { get; set; }
         public Exception Exception { get; set; }
         public object ReturnValue { get; set; }
         public FlowBehavior FlowBehavior { get; set; }
@@ -72,10 +58,10 @@ namespace PostSharp.Aspects
 
     public class MethodInterceptionArgs : AdviceArgs
     {
-        private readonly Func<Arguments, object> _proceed;
+        private readonly Action<Arguments> _proceed;
 
         /// <param name="proceed">Runs the intercepted body with the (possibly changed) arguments.</param>
-        public MethodInterceptionArgs(object instance, Arguments arguments, Func<Arguments, object> proceed)
+        public MethodInterceptionArgs(object instance, Arguments arguments, Action<Arguments> proceed)
             : base(instance)
         {
             Arguments = arguments;
@@ -83,11 +69,10 @@ namespace PostSharp.Aspects
         }
 
         public Arguments Arguments { get; private set; }
-        public object ReturnValue { get; set; }
 
         public void Proceed()
         {
-            ReturnValue = _proceed(Arguments);
+            _proceed(Arguments);
         }
     }
 
@@ -160,18 +145,12 @@ namespace PostSharp.Aspects.Advices
 {
     public enum ImportMemberOrder
     {
-        Default,
-        BeforeIntroductions,
-        AfterIntroductions
+        BeforeIntroductions
     }
 
     public enum MemberOverrideAction
     {
-        Default,
-        Fail,
-        Ignore,
-        OverrideOrFail,
-        OverrideOrIgnore
+        Ignore
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
@@ -179,10 +158,8 @@ namespace PostSharp.Aspects.Advices
     {
         public ImportMemberAttribute(string memberName)
         {
-            MemberName = memberName;
         }
 
-        public string MemberName { get; private set; }
         public bool IsRequired { get; set; }
         public ImportMemberOrder Order { get; set; }
     }
@@ -233,50 +210,18 @@ namespace PostSharp.Extensibility
     [Flags]
     public enum MulticastTargets
     {
-        Default = 0,
-        Class = 1,
-        Struct = 2,
-        Enum = 4,
-        Delegate = 8,
-        Interface = 16,
-        Field = 32,
-        Method = 64,
-        InstanceConstructor = 128,
-        StaticConstructor = 256,
-        Property = 512,
-        Event = 1024,
-        Parameter = 2048,
-        ReturnValue = 4096,
-        Assembly = 8192,
-        All = 16383
+        Method = 64
     }
 
     [Flags]
     public enum MulticastAttributes
     {
-        Default = 0,
-        Private = 2,
-        Protected = 4,
-        Internal = 8,
         Public = 32,
-        Static = 64,
-        Instance = 128,
-        Abstract = 256,
-        NonAbstract = 512,
-        Virtual = 1024,
-        NonVirtual = 2048,
-        Managed = 4096,
-        NonManaged = 8192,
-        Literal = 16384,
-        NonLiteral = 32768,
-        InheritanceMask = 0,
-        All = 65535
+        Instance = 128
     }
 
     public enum MulticastInheritance
     {
-        None,
-        Strict,
         Multicast
     }
 
@@ -286,8 +231,6 @@ namespace PostSharp.Extensibility
     public abstract class MulticastAttribute : Attribute
     {
         public bool AttributeExclude { get; set; }
-        public int AttributePriority { get; set; }
-        public MulticastTargets AttributeTargetElements { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.All)]
@@ -295,13 +238,10 @@ namespace PostSharp.Extensibility
     {
         public MulticastAttributeUsageAttribute(MulticastTargets validOn)
         {
-            ValidOn = validOn;
         }
 
-        public MulticastTargets ValidOn { get; private set; }
         public MulticastAttributes TargetMemberAttributes { get; set; }
         public MulticastInheritance Inheritance { get; set; }
-        public bool AllowMultiple { get; set; }
     }
 }
 
@@ -309,19 +249,6 @@ namespace PostSharp.Reflection
 {
     public enum Visibility
     {
-        Private,
-        Family,
-        Assembly,
-        FamilyOrAssembly,
-        FamilyAndAssembly,
-        Public
-    }
-}
-
-namespace PostSharp
-{
-    /// <summary>PostSharp's root namespace, imported by some files.</summary>
-    public static class Post
-    {
+        Private
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Amazon.S3.AmazonS3, the S3 client interface of the Amazon SDK for .NET 1.x: the
-// bucket, object and multipart calls this program makes.
+// calls this program makes through it (the others it makes on AmazonS3Client).
 using System;
 using Amazon.S3.Model;
 
@@ -12,21 +12,7 @@ namespace Amazon.S3
     {
         ListObjectsResponse ListObjects(ListObjectsRequest request);
 
-        GetObjectMetadataResponse GetObjectMetadata(GetObjectMetadataRequest request);
-
-        PutObjectResponse PutObject(PutObjectRequest request);
-
-        PutBucketResponse PutBucket(PutBucketRequest request);
-
-        InitiateMultipartUploadResponse InitiateMultipartUpload(InitiateMultipartUploadRequest request);
-
         UploadPartResponse UploadPart(UploadPartRequest request);
-
-        AbortMultipartUploadResponse AbortMultipartUpload(AbortMultipartUploadRequest request);
-
-        CompleteMultipartUploadResponse CompleteMultipartUpload(CompleteMultipartUploadRequest request);
-
-        GetObjectResponse GetObject(GetObjectRequest request);
 
         DeleteObjectResponse DeleteObject(DeleteObjectRequest request);
     }

@@ -1,6 +1,5 @@
 // Stand-in for Amazon.SimpleDB.AmazonSimpleDB, the SimpleDB client interface of the Amazon SDK for
 // .NET 1.x: the domain and attribute calls this program makes.
-using System;
 using Amazon.SimpleDB.Model;
 
 namespace Amazon.SimpleDB
@@ -9,7 +8,7 @@ namespace Amazon.SimpleDB
     /// SimpleDB keeps items by domain; each item holds name/value attributes, and a name may hold
     /// several values.
     /// </summary>
-    public interface AmazonSimpleDB : IDisposable
+    public interface AmazonSimpleDB
     {
         CreateDomainResponse CreateDomain(CreateDomainRequest request);
 

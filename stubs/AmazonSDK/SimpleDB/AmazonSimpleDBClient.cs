@@ -93,10 +93,6 @@ namespace Amazon.SimpleDB
             return new DeleteAttributesResponse();
         }
 
-        public void Dispose()
-        {
-        }
-
         private List<KeyValuePair<string, string>> ReadAttributes(string domainName, string itemName)
         {
             if (!_store.ContainerExists(domainName))

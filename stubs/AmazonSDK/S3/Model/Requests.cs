@@ -38,14 +38,12 @@ namespace Amazon.S3.Model
     }
 
     /// <summary>
-    /// A request that writes an object: its storage class, and the headers sent with it, whose
-    /// x-amz-meta-* entries become the object's metadata.
+    /// A request that writes an object: its storage class, which the local store does not keep,
+    /// and the headers sent with it, whose x-amz-meta-* entries become the object's metadata.
     /// </summary>
     public abstract class S3WriteRequest<TRequest> : S3ObjectRequest<TRequest> where TRequest : S3WriteRequest<TRequest>
     {
         private readonly NameValueCollection _headers = new NameValueCollection();
-
-        public S3StorageClass StorageClass { get; set; }
 
         internal NameValueCollection Headers
         {
@@ -54,7 +52,6 @@ namespace Amazon.S3.Model
 
         public TRequest WithStorageClass(S3StorageClass storageClass)
         {
-            StorageClass = storageClass;
             return (TRequest)this;
         }
 

@@ -22,7 +22,6 @@ namespace Amazon.S3.Model
     /// </summary>
     public enum S3StorageClass
     {
-        Standard,
         ReducedRedundancy
     }
 }

@@ -15,12 +15,6 @@ namespace Amazon.SimpleDB.Model
             Name = name;
             return this;
         }
-
-        public Attribute WithValue(string value)
-        {
-            Value = value;
-            return this;
-        }
     }
 
     /// <summary>
