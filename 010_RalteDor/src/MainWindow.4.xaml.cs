@@ -147,7 +147,7 @@ namespace RalteDor
             menuSetAzureProductActivationKey = new MenuItem { Header = "Azure Account Info" };
             menuSetAzureProductActivationKey.Click += menuSetAzureProductActivationKey_Click;
 
-            cbDevMode = new MenuItem { Header = "Development Mode", IsCheckable = true };
+            cbDevMode = new MenuItem { Header = "Development Mode", IsCheckable = true, IsChecked = Settings.Default.UseAzureDevMode };
             cbDevMode.Checked += cbDevMode_Checked;
             cbDevMode.Unchecked += cbDevMode_Unchecked;
 

@@ -60,6 +60,7 @@ namespace RalteDor
 			MainWindowParent = mainWindow;
 
 			_useCloudCache = (bool)mainWindow.GetPropertySetting(PropertySettingEnums.UseCloudCache);
+			checkBoxUseCloudCache.IsChecked = _useCloudCache;
 
 			mainWindow.SetCloudServiceToUse();
 			_concurrentFooterListBox = new ConcurrentFooterListBox(this);
@@ -491,6 +492,7 @@ namespace RalteDor
 
 			private void SetFooterProgressBarVisiblityCallback(DispatcherParams obj)
 			{
+				obj.FooterProgressBar._footerProgressBar.Visibility = Visibility.Hidden;
 			}
 		}
 
@@ -745,11 +747,13 @@ namespace RalteDor
 		private void checkBoxUseCloudCache_Checked(object sender, RoutedEventArgs e)
 		{
 			_useCloudCache = true;
+			Settings.Default.RestoreWindowUseCloudCache = true;
 		}
 
 		private void checkBoxUseCloudCache_Unchecked(object sender, RoutedEventArgs e)
 		{
 			_useCloudCache = false;
+			Settings.Default.RestoreWindowUseCloudCache = false;
 		}
 	}
 }
