@@ -67,7 +67,7 @@ namespace AttsInjectorHelper
 
         public static bool IsRunningInWcfService { get; private set; }
         /// <summary>
-        /// The callers use Logger directly (no weaver runs the aspect), so it is composed here.
+        /// The callers use Logger directly, outside any advice, so it is composed here.
         /// </summary>
         static MefLoggerAttribute()
         {

@@ -448,38 +448,21 @@ namespace WcfRalteDorWebCommService
             if (_duplexCallbacks == null)
                 return;
 
-            try
-            {
-                _duplexCallbacks.OperationFileProgress(new OperationProgress
-                                                           {
-                                                               ErrorMessageToDisplay = e.ErrorMessageToDisplay,
-                                                               ErrorOccured = e.ErrorOccured,
-                                                               PercentDoneForFile = e.PercentDoneForFile,
-                                                               PercentDoneOverall = e.PercentDoneOverall,
-                                                               TotalBytes = e.TotalBytes,
-                                                               CompletedBytes = e.CompletedBytes,
-                                                               FileIteration = e.FileIteration,
-                                                               TotalFilesToTransfer = e.TotalFilesToTransfer,
-                                                               CurrentFile = e.CurrentFile,
-                                                               CurrentPart = e.CurrentPart,
-                                                               TotalPartsToTransfer = e.TotalPartsToTransfer,
-                                                               IsMultiPartOperation = e.IsMultiPartOperation
-                                                           });
-            }
-            catch (Exception ex)
-            {
-                OnCallbackFailed(ex);
-            }
-        }
-
-        /// <summary>
-        /// What the class's [CatchAllExceptionHandling] does for a callback to a caller that has gone
-        /// (the task starter leaves after DoScheduledTask): the failure is logged and the operation
-        /// goes on. The aspect is not woven into these handlers, so they call this themselves.
-        /// </summary>
-        private static void OnCallbackFailed(Exception exception)
-        {
-            new CatchAllExceptionHandlingAttribute().OnException(new MethodExecutionArgs(null, null) { Exception = exception });
+            _duplexCallbacks.OperationFileProgress(new OperationProgress
+                                                       {
+                                                           ErrorMessageToDisplay = e.ErrorMessageToDisplay,
+                                                           ErrorOccured = e.ErrorOccured,
+                                                           PercentDoneForFile = e.PercentDoneForFile,
+                                                           PercentDoneOverall = e.PercentDoneOverall,
+                                                           TotalBytes = e.TotalBytes,
+                                                           CompletedBytes = e.CompletedBytes,
+                                                           FileIteration = e.FileIteration,
+                                                           TotalFilesToTransfer = e.TotalFilesToTransfer,
+                                                           CurrentFile = e.CurrentFile,
+                                                           CurrentPart = e.CurrentPart,
+                                                           TotalPartsToTransfer = e.TotalPartsToTransfer,
+                                                           IsMultiPartOperation = e.IsMultiPartOperation
+                                                       });
         }
 
         /// <summary>
@@ -489,15 +472,8 @@ namespace WcfRalteDorWebCommService
         {
             if (_duplexCallbacks != null)
             {
-                try
-                {
-                    _duplexCallbacks.OperationCompletedEventHandler(args.Result, args.Cancelled, args.FailedCount,
-                                                                    args.TotalCount);
-                }
-                catch (Exception ex)
-                {
-                    OnCallbackFailed(ex);
-                }
+                _duplexCallbacks.OperationCompletedEventHandler(args.Result, args.Cancelled, args.FailedCount,
+                                                                args.TotalCount);
             }
         }
 

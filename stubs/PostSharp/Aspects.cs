@@ -1,7 +1,7 @@
 // Stand-in for PostSharp's aspect types (PostSharp.Aspects, .Advices, .Extensibility, .Reflection).
-// Types and members only: nothing weaves the aspects into their targets, so an aspect's advice
-// runs only where the program calls it directly (for instance OnException with a hand-built
-// MethodExecutionArgs).
+// The weaver in Fody/ (PostSharp.Fody) rewrites every method that carries aspects at build time so
+// that it calls AspectRuntime.Invoke (AspectRuntime.cs), which runs the aspects' advice around the
+// method's body. Code may still call an advice directly with a hand-built MethodExecutionArgs.
 using System;
 using System.Reflection;
 using PostSharp.Extensibility;
@@ -18,7 +18,7 @@ namespace PostSharp.Aspects
         ThrowException
     }
 
-    /// <summary>The arguments of the intercepted call.</summary>
+    /// <summary>The arguments of the intercepted call; a write reaches the method's body.</summary>
     public class Arguments
     {
         private readonly object[] _values;
@@ -26,6 +26,17 @@ namespace PostSharp.Aspects
         public Arguments(params object[] values)
         {
             _values = values ?? new object[0];
+        }
+
+        public int Count
+        {
+            get { return _values.Length; }
+        }
+
+        /// <summary>The array the body is invoked with (ref and out values are written back into it).</summary>
+        internal object[] Values
+        {
+            get { return _values; }
         }
 
         public object this[int index]
@@ -49,8 +60,11 @@ namespace PostSharp.Aspects
     {
         public MethodExecutionArgs(object instance, Arguments arguments) : base(instance)
         {
+            Arguments = arguments;
         }
 
+        public Arguments Arguments { get; private set; }
+        public MethodBase Method { get; set; }
         public Exception Exception { get; set; }
         public object ReturnValue { get; set; }
         public FlowBehavior FlowBehavior { get; set; }
@@ -58,10 +72,10 @@ namespace PostSharp.Aspects
 
     public class MethodInterceptionArgs : AdviceArgs
     {
-        private readonly Action<Arguments> _proceed;
+        private readonly Func<Arguments, object> _proceed;
 
-        /// <param name="proceed">Runs the intercepted body with the (possibly changed) arguments.</param>
-        public MethodInterceptionArgs(object instance, Arguments arguments, Action<Arguments> proceed)
+        /// <param name="proceed">Runs the next aspect or the body with the (possibly changed) arguments.</param>
+        public MethodInterceptionArgs(object instance, Arguments arguments, Func<Arguments, object> proceed)
             : base(instance)
         {
             Arguments = arguments;
@@ -69,10 +83,13 @@ namespace PostSharp.Aspects
         }
 
         public Arguments Arguments { get; private set; }
+        public MethodBase Method { get; set; }
+        public object ReturnValue { get; set; }
 
+        /// <summary>Runs the next aspect or the body with the current Arguments and keeps its result.</summary>
         public void Proceed()
         {
-            _proceed(Arguments);
+            ReturnValue = _proceed(Arguments);
         }
     }
 
@@ -158,8 +175,10 @@ namespace PostSharp.Aspects.Advices
     {
         public ImportMemberAttribute(string memberName)
         {
+            MemberName = memberName;
         }
 
+        public string MemberName { get; private set; }
         public bool IsRequired { get; set; }
         public ImportMemberOrder Order { get; set; }
     }

@@ -97,12 +97,14 @@ namespace Foundation.Tests
         }
 
         [Fact]
-        public void CompressingAMissingFileThrows()
+        public void CompressingAMissingFileGivesNothing()
         {
             using (var folder = new TempFolder())
             {
+                // CatchAllExceptionHandling logs the FileNotFoundException and the call returns null.
                 FileStream stream;
-                Assert.Throws<FileNotFoundException>(() => Processor.CompressFile(Path.Combine(folder.Path, "none.txt"), out stream));
+                Assert.Null(Processor.CompressFile(Path.Combine(folder.Path, "none.txt"), out stream));
+                Assert.Null(stream);
             }
         }
     }

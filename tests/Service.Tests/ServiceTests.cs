@@ -120,21 +120,26 @@ namespace Service.Tests
             using (var session = new ServiceSession())
             {
                 int total;
-                Assert.Throws<FaultException<ExceptionDetail>>(() => session.Client.StartGetFilesForBackup(out total, ""));
+                // The class's CatchAllExceptionHandling logs the failure and the call returns false.
+                Assert.False(session.Client.StartGetFilesForBackup(out total, ""));
 
-                // The flag of the Start/End sequence is set only once Start succeeded (S17).
-                var fault = Assert.Throws<FaultException<ExceptionDetail>>(() => session.Client.StartGetFilesForBackup(out total, ""));
-                Assert.Equal(typeof(ArgumentNullException).FullName, fault.Detail.Type);
+                // The flag of the Start/End sequence is set only once Start succeeded (S17), so the
+                // next Start is not refused.
+                SaveSelection(session, new[] { Item(session.WriteFile("a.txt", "a"), 1) }, new DirectoryBackupItem[0]);
+                Assert.True(session.Client.StartGetFilesForBackup(out total, Drive));
+                session.Client.EndGetFilesForBackup();
             }
         }
 
         [Fact]
-        public void NullBatchIsRefused()
+        public void NullBatchDoesNotFaultTheSession()
         {
             using (var session = new ServiceSession())
             {
-                var fault = Assert.Throws<FaultException<ExceptionDetail>>(() => session.Client.SetFilesToBackupByBatch(Drive, session.Folder, null));
-                Assert.Equal(typeof(ArgumentNullException).FullName, fault.Detail.Type);
+                // The class's CatchAllExceptionHandling logs the ArgumentNullException instead of
+                // faulting the call, so the channel stays usable.
+                session.Client.SetFilesToBackupByBatch(Drive, session.Folder, null);
+                session.Client.DoCompression(true);
             }
         }
 

@@ -398,10 +398,7 @@ namespace SelsaVel.CloudStorage
             {
                 MefLoggerAttribute.Logger.WriteItem(LoggerTypeEnum.Cloud, MessageTypeEnum.Warning, "File marked with ReadOnly attribute.", null);
             }
-            // OpenFile hands back no file when it cannot open one (a missing file). The providers'
-            // null checks would then throw, which their [CatchAllExceptionHandling] turns into a failed
-            // transfer; the aspect is not woven, so that result is given here.
-            bool functionalResult = fileInfo != null && TransferFileToCloud(fileStream, fileInfo);
+            bool functionalResult = TransferFileToCloud(fileStream, fileInfo);
             string fileSize = fileInfo != null ? fileInfo.Length.FileSizeConverter() : "0";
             MefLoggerAttribute.Logger.WriteItem(LoggerTypeEnum.Cloud, String.Format("File transfered -> {0}; result {1}; size {2}", filePath, functionalResult, fileSize), functionalResult, null);
             return functionalResult;
