@@ -338,8 +338,8 @@ namespace RalteDor
         {
             try
             {
-                // The logger menu item is collapsed until ShowLoggerMenu runs, and the poller may
-                // still be missing at that point.
+                // The logger menu item is collapsed until SetWpfLoggerVisibility runs, and the poller
+                // may still be missing at that point.
                 if (_doPollLoggerMessages != null)
                 {
                     _doPollLoggerMessages.ShowLogWindow();

@@ -197,9 +197,9 @@ namespace StorageTools
         [CatchAllExceptionHandling]
         public static string TrimDriveName(string driveName)
         {
-            // Only trailing backslashes and colons are removed, so "C:\" becomes "C"; characters
-            // elsewhere in the name are kept.
-            var trimChars = new[] { Convert.ToChar("\\"), Convert.ToChar(":") };
+            // Only trailing backslashes, colons and slashes are removed, so "C:\" becomes "C" and
+            // Mono's "/" becomes empty; characters elsewhere in the name are kept.
+            var trimChars = new[] { Convert.ToChar("\\"), Convert.ToChar(":"), Convert.ToChar("/") };
             return driveName.TrimEnd(trimChars);
         }
 

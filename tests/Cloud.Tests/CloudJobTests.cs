@@ -169,6 +169,20 @@ namespace Cloud.Tests
             }
         }
 
+        [Fact]
+        public void TransferAllFilesToCloud_AFolderThatDoesNotExistReportsNoTotalOfTheRunBefore()
+        {
+            using (var session = new CloudSession(CloudService.Azure))
+            {
+                session.WriteFile("a.txt", "a");
+                CloudServicesAPI.TransferAllFilesToCloud(session.Progress, session.Completed, session.Folder);
+                Assert.Equal(1, session.WaitForCompletion().TotalCount);
+
+                CloudServicesAPI.TransferAllFilesToCloud(session.Progress, session.Completed, Path.Combine(session.Folder, "none"));
+                Assert.Equal(0, session.WaitForCompletion().TotalCount);
+            }
+        }
+
         [Theory]
         [InlineData(CloudService.AmazonS3, 2)]
         [InlineData(CloudService.Azure, 0)]
@@ -176,11 +190,8 @@ namespace Cloud.Tests
         {
             using (var session = new CloudSession(provider))
             {
-                // The drives come from the machine; under Mono the first is "/", whose list file
-                // name holds a '/', so its folder is made first.
+                // The drives come from the machine; under Mono the first is "/".
                 var drive = Environment.GetLogicalDrives()[0];
-                Directory.CreateDirectory(Path.Combine(session.Folder, "RalteDor", "ICLBackupList_Files_"));
-                Directory.CreateDirectory(Path.Combine(session.Folder, "RalteDor", "ICLBackupList_Directories_"));
                 var a = session.WriteFile("a.txt", "a");
                 var b = session.WriteFile("b.txt", "b");
                 session.SaveSelection(drive, new FileBackupItem { FullName = a, Name = "a.txt", ScheduleNumber = 1 },

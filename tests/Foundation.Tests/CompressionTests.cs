@@ -9,8 +9,8 @@ using Xunit;
 namespace Foundation.Tests
 {
     /// <summary>
-    /// Compression through Processor.CompressFile with each CompressionTypeEnum value, and the
-    /// decompression the code offers (GZip only; DotNetZipAlgorithm.Decompress throws).
+    /// Compression through Processor.CompressFile with DotNetZip (GZip goes through StorageApiTests),
+    /// and the decompression the code offers (GZip only; DotNetZipAlgorithm.Decompress throws).
     /// </summary>
     [Collection("Processor static state")]
     public class CompressionTests
@@ -18,28 +18,18 @@ namespace Foundation.Tests
         private static readonly string Content = string.Concat(Enumerable.Repeat("backup me, line after line\n", 400));
 
         [Fact]
-        public void GZipCompressesBesideTheFileAndDecompressesBack()
+        public void GZipDecompressesBackUnderTheFileName()
         {
             using (var folder = new TempFolder())
             {
-                var source = folder.WriteFile("report.txt", Content);
-                Processor.CompressionType = CompressionTypeEnum.MicrosoftGZipStream;
-
-                FileStream stream;
-                var compressed = Processor.CompressFile(source, out stream);
-                using (stream)
+                var source = Path.Combine(folder.Path, "report.txt");
+                using (var gzip = new GZipStream(File.Create(source + ".gz"), CompressionMode.Compress))
+                using (var writer = new StreamWriter(gzip, Encoding.UTF8))
                 {
-                    Assert.Equal(source + ".gz", compressed.FullName);
-                    Assert.True(compressed.Length < new FileInfo(source).Length);
-                    using (var gzip = new GZipStream(stream, CompressionMode.Decompress))
-                    using (var reader = new StreamReader(gzip, Encoding.UTF8))
-                    {
-                        Assert.Equal(Content, reader.ReadToEnd());
-                    }
+                    writer.Write(Content);
                 }
 
                 // The code's own decompression writes the file back under its name without ".gz".
-                File.Delete(source);
                 var tools = new CompressionTools { CompressionType = CompressionTypeEnum.MicrosoftGZipStream };
                 var decompressed = tools.Decompress(new FileInfo(source + ".gz"));
                 Assert.Equal(source, decompressed.FullName);

@@ -27,15 +27,15 @@ namespace Service.Tests
         /// <summary>
         /// Sends a drive's selection the way the client does: Start, the batches, End.
         /// </summary>
-        private static void SaveSelection(ServiceSession session, FileBackupItem[] files, DirectoryBackupItem[] directories)
+        private static void SaveSelection(ServiceSession session, FileBackupItem[] files, DirectoryBackupItem[] directories, string drive = Drive)
         {
-            session.Client.StartSetFilesToBackup(Drive);
+            session.Client.StartSetFilesToBackup(drive);
             for (int i = 0; i < files.Length; i += 100)
             {
-                session.Client.SetFilesToBackupByBatch(Drive, session.Folder, files.Skip(i).Take(100).ToArray());
+                session.Client.SetFilesToBackupByBatch(drive, session.Folder, files.Skip(i).Take(100).ToArray());
             }
-            session.Client.SetDirectoriesToBackupByBatch(Drive, session.Folder, directories);
-            session.Client.EndSetFilesToBackup(Drive, session.Folder);
+            session.Client.SetDirectoriesToBackupByBatch(drive, session.Folder, directories);
+            session.Client.EndSetFilesToBackup(drive, session.Folder);
         }
 
         /// <summary>
@@ -189,10 +189,21 @@ namespace Service.Tests
         {
             using (var session = new ServiceSession())
             {
-                SaveSelection(session, new[] { Item(session.WriteFile("a.txt", "a"), 1) }, new DirectoryBackupItem[0]);
+                session.Client.UseCloudServiceType(CloudService.Azure);
+                // The drive the service runs the schedule for: "/" under Mono.
+                var drive = Environment.GetLogicalDrives()[0];
+                SaveSelection(session, new[] { Item(session.WriteFile("a.txt", "a"), 1), Item(session.WriteFile("b.txt", "b"), 2) }, new DirectoryBackupItem[0], drive);
 
                 // The id the client and ICLTaskScheduler send (S1).
                 session.Client.DoScheduledTask("Schedule1");
+
+                var completion = session.Callbacks.WaitForCompletion();
+                Assert.True(completion.Result);
+                Assert.Equal(1, completion.TotalCount);
+                // The key is the drive's "/", then the file's path without its root: the file's own
+                // path. The listing drops a root from the prefix it is given, so a second "/" leads.
+                var stored = session.Client.CloudRetrieveFiles("/" + session.Folder + "/", "/").Files;
+                Assert.Equal(new[] { session.Folder + "/a.txt;" }, stored.Select(f => f.Key));
             }
         }
 

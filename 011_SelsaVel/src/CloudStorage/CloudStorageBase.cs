@@ -323,6 +323,7 @@ namespace SelsaVel.CloudStorage
         {
             bool returnResult = false;
             FailureCount = 0;
+            TotalCount = 0;
             // Cleared so a run that stops early hands back no items of the previous run.
             SuccessfulOperationCloudItems = null;
             if (CheckConnectivity())
