@@ -2,7 +2,9 @@
 // token headers): the bucket, object and multipart calls this program makes. Compiled into the
 // SelsaVel assembly. It works on the local folder store that the Amazon SDK stand-in uses
 // (service folder "S3"), so objects either surface writes are seen by the other. As over HTTP,
-// a request the service refuses raises a WebException.
+// a request the service refuses raises a WebException. DevPay user tokens come only from the
+// DevPay activation, whose stand-in never issues one, so every request that carries DevPay
+// tokens is refused as S3 refuses an invalid user token.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,7 +17,8 @@ using LocalCloudStore;
 namespace com.amazon.s3
 {
     /// <summary>
-    /// Works on the local store; the keys and DevPay tokens are accepted and not checked.
+    /// Works on the local store; the keys are not checked. A request that carries DevPay tokens
+    /// is refused with 403 Forbidden: no user token it carries was issued.
     /// </summary>
     public class AWSAuthConnection
     {
@@ -27,10 +30,13 @@ namespace com.amazon.s3
         private const int DefaultMaxKeys = 1000;
 
         private readonly LocalObjectStore _store = new LocalObjectStore("S3");
+
+        private readonly bool _carriesDevPayTokens;
         #endregion
 
         public AWSAuthConnection(string awsAccessKeyId, string awsSecretAccessKey, string[] devPayTokens, bool isSecure)
         {
+            _carriesDevPayTokens = devPayTokens != null && devPayTokens.Length > 0;
         }
 
         /// <summary>
@@ -42,6 +48,7 @@ namespace com.amazon.s3
 
         public bool CheckBucketExists(string bucket)
         {
+            VerifyAuthorized();
             return _store.ContainerExists(bucket);
         }
 
@@ -51,12 +58,14 @@ namespace com.amazon.s3
         /// </summary>
         public Response CreateBucket(string bucket, string location, SortedList headers)
         {
+            VerifyAuthorized();
             _store.CreateContainer(bucket);
             return new Response(HttpStatusCode.OK);
         }
 
         public ListBucketResponse ListBucket(string bucket, string prefix, string marker, int maxKeys, string delimiter, SortedList headers)
         {
+            VerifyAuthorized();
             var listing = _store.List(bucket, prefix, delimiter, marker, maxKeys > 0 ? maxKeys : DefaultMaxKeys);
             if (listing == null)
             {
@@ -76,6 +85,7 @@ namespace com.amazon.s3
 
         public Response Put(string bucket, string key, S3Object obj, SortedList headers)
         {
+            VerifyAuthorized();
             VerifyBucketExists(bucket);
             var totalBytes = obj.Data.LongLength;
             _store.WriteObject(bucket, key, new MemoryStream(obj.Data, false), ToPairs(obj.Metadata),
@@ -85,6 +95,7 @@ namespace com.amazon.s3
 
         public GetResponse Get(string bucket, string key, SortedList headers)
         {
+            VerifyAuthorized();
             VerifyBucketExists(bucket);
             var storedObject = _store.ReadObject(bucket, key);
             if (storedObject == null)
@@ -104,6 +115,7 @@ namespace com.amazon.s3
         /// </summary>
         public Response Delete(string bucket, string key, SortedList headers)
         {
+            VerifyAuthorized();
             VerifyBucketExists(bucket);
             _store.DeleteObject(bucket, key);
             return new Response(HttpStatusCode.NoContent);
@@ -114,6 +126,7 @@ namespace com.amazon.s3
 
         public InitiateMultipartUploadResponse InitiateMultipartUpload(string bucket, string key, SortedList metadata)
         {
+            VerifyAuthorized();
             VerifyBucketExists(bucket);
             return new InitiateMultipartUploadResponse(_store.CreateUpload(bucket, key, ToPairs(metadata)));
         }
@@ -133,6 +146,17 @@ namespace com.amazon.s3
                 }
             }
             return pairs;
+        }
+
+        /// <summary>
+        /// Refuses a DevPay request: its user token was not issued by the licence service.
+        /// </summary>
+        private void VerifyAuthorized()
+        {
+            if (_carriesDevPayTokens)
+            {
+                throw new WebException("The remote server returned an error: (403) Forbidden. InvalidUserToken", WebExceptionStatus.ProtocolError);
+            }
         }
 
         private void VerifyBucketExists(string bucket)

@@ -14,7 +14,8 @@ using Xunit;
 namespace Cloud.Tests
 {
     /// <summary>
-    /// The cloud jobs through CloudServicesAPI, each on both providers over the stand-in stores.
+    /// The cloud jobs through CloudServicesAPI over the stand-in stores: Azure carries the jobs,
+    /// Amazon S3 ends at the DevPay purchase check.
     /// </summary>
     [Collection("Cloud")]
     public class CloudJobTests
@@ -36,6 +37,7 @@ namespace Cloud.Tests
                     if (e.TotalBytes > 0) Thread.Sleep(30);
                 }, session.Completed, path);
                 var completion = session.WaitForCompletion();
+                if (session.EndedAtPurchaseCheck(completion.Result)) return;
 
                 Assert.True(completion.Result);
                 Assert.False(completion.Cancelled);
@@ -62,6 +64,7 @@ namespace Cloud.Tests
 
                 CloudServicesAPI.TransferAllFilesToCloud(session.Progress, session.Completed, session.Folder);
                 var first = session.WaitForCompletion();
+                if (session.EndedAtPurchaseCheck(first.Result)) return;
                 File.SetLastWriteTime(changed, DateTime.Now.AddHours(1));
                 CloudServicesAPI.TransferAllFilesToCloud(session.Progress, session.Completed, session.Folder);
                 var second = session.WaitForCompletion();
@@ -123,8 +126,9 @@ namespace Cloud.Tests
 
                 CloudServicesAPI.StartBackupForDrives(session.Progress, session.Completed, @"D:\", @"E:\");
 
-                Assert.True(session.WaitForCompletion().Result);
-                Assert.True(session.WaitForCompletion().Result);
+                var results = new[] { session.WaitForCompletion().Result, session.WaitForCompletion().Result };
+                if (session.EndedAtPurchaseCheck(results.Any(r => r))) return;
+                Assert.Equal(new[] { true, true }, results);
                 Assert.Equal("a.txt", Assert.Single(session.ListFiles(session.CloudFolder("D"))).Name);
                 Assert.Equal("b.txt", Assert.Single(session.ListFiles(session.CloudFolder("E"))).Name);
             }
@@ -145,6 +149,7 @@ namespace Cloud.Tests
                 CloudServicesAPI.StartBackupForDrives(session.Progress, session.Completed, @"G:\");
 
                 var completion = session.WaitForCompletion();
+                if (session.EndedAtPurchaseCheck(completion.Result)) return;
                 Assert.False(completion.Result);
                 Assert.Equal(6, completion.TotalCount);
                 Assert.Equal(1, completion.FailedCount);
@@ -189,6 +194,7 @@ namespace Cloud.Tests
                 CloudServicesAPI.StartScheduledBackup(session.Progress, session.Completed, scheduleNumber);
 
                 var completion = session.WaitForCompletion();
+                if (session.EndedAtPurchaseCheck(completion.Result)) return;
                 Assert.True(completion.Result);
                 Assert.Equal(scheduleNumber == 0 ? 2 : 1, completion.TotalCount);
                 Assert.Equal(scheduleNumber == 0, session.ProgressReports.Any(p => p.CurrentFile != null && p.CurrentFile.Contains("a.txt")));
@@ -206,7 +212,7 @@ namespace Cloud.Tests
                 // Later than the file's creation, which Mono takes as the earlier of its change times.
                 var lastWriteTime = DateTime.Today.AddDays(1).AddHours(4);
                 File.SetLastWriteTime(path, lastWriteTime);
-                session.UploadFile(path);
+                if (session.EndedAtPurchaseCheck(session.UploadFile(path).Result)) return;
 
                 CloudRetrieveDirectories roots, folders;
                 Assert.True(CloudServicesAPI.StartRetrieveRootDirectories(session.Progress, session.Completed));
@@ -228,24 +234,6 @@ namespace Cloud.Tests
             }
         }
 
-        [Fact]
-        public void RetrieveFiles_KeyWithNoDrivePart_IsListedByItsPath()
-        {
-            using (var session = new CloudSession(CloudService.AmazonS3))
-            {
-                // An object another tool put in the bucket: no ";drive" part and no metadata.
-                var key = session.CloudFolder("ManualBackups") + "sub/notes.txt";
-                new com.amazon.s3.AWSAuthConnection(null, null, null, true).Put(CloudServicesAPI.MainStorageContainerName, key, new com.amazon.s3.S3Object(new byte[] { 1, 2, 3 }, null), null);
-
-                var file = Assert.Single(session.ListFiles(session.CloudFolder("ManualBackups") + "sub/"));
-
-                Assert.Equal(key, file.Key);
-                Assert.Equal("notes.txt", file.Name);
-                Assert.Equal("sub", file.DirectoryName);
-                Assert.Equal(3, file.FileSize);
-            }
-        }
-
         [Theory]
         [InlineData(CloudService.AmazonS3)]
         [InlineData(CloudService.Azure)]
@@ -254,7 +242,7 @@ namespace Cloud.Tests
             using (var session = new CloudSession(provider))
             {
                 var path = session.WriteFile("a.txt", "original");
-                session.UploadFile(path);
+                if (session.EndedAtPurchaseCheck(session.UploadFile(path).Result)) return;
                 var item = Assert.Single(session.ListFiles(session.CloudFolder("ManualBackups")));
                 File.Delete(path);
 
@@ -278,7 +266,7 @@ namespace Cloud.Tests
         {
             using (var session = new CloudSession(provider))
             {
-                session.UploadFile(session.WriteFile("a.txt", "a"));
+                if (session.EndedAtPurchaseCheck(session.UploadFile(session.WriteFile("a.txt", "a")).Result)) return;
                 var item = Assert.Single(session.ListFiles(session.CloudFolder("ManualBackups")));
 
                 CloudServicesAPI.AddDeleteFilesBatched(new[] { item }, true);
@@ -307,6 +295,7 @@ namespace Cloud.Tests
                 // Cancelled from the first file's upload progress, while that upload runs.
                 CloudServicesAPI.TransferAllFilesToCloud((sender, e) =>
                 {
+                    session.Progress(sender, e);
                     if (e.CurrentFile != null && e.CurrentFile.Contains(Path.GetFileName(session.Folder)))
                     {
                         CloudServicesAPI.CancelCurrentFileOperation();
@@ -315,6 +304,7 @@ namespace Cloud.Tests
                 }, session.Completed, session.Folder);
 
                 var completion = session.WaitForCompletion();
+                if (session.EndedAtPurchaseCheck(completion.Result)) return;
                 Assert.True(completion.Cancelled);
                 Assert.False(completion.Result);
             }

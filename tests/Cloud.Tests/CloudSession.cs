@@ -30,9 +30,11 @@ namespace Cloud.Tests
     {
         private readonly List<OperationProgressEventArgs> _progress = new List<OperationProgressEventArgs>();
         private readonly Queue<OperationCompletedEventArgs> _completions = new Queue<OperationCompletedEventArgs>();
+        private readonly CloudService _provider;
 
         public CloudSession(CloudService provider)
         {
+            _provider = provider;
             CloudServicesAPI.UseCompression = false;
             CloudServicesAPI.TransferInChunks = false;
             CloudServicesAPI.UseDevelopmentMode = false;
@@ -75,6 +77,22 @@ namespace Cloud.Tests
                 }
                 return _completions.Dequeue();
             }
+        }
+
+        /// <summary>
+        /// Amazon S3 jobs end at the DevPay purchase check: no user token was issued, so the S3
+        /// stand-in refuses every request. For Amazon S3 this asserts the operation failed with the
+        /// 403 Forbidden refusal reported and returns true; for Azure it returns false.
+        /// </summary>
+        public bool EndedAtPurchaseCheck(bool result)
+        {
+            if (_provider != CloudService.AmazonS3)
+            {
+                return false;
+            }
+            Assert.False(result);
+            Assert.Contains(ProgressReports, p => p.ErrorOccured && p.ErrorMessageToDisplay.Contains("(403) Forbidden"));
+            return true;
         }
 
         /// <summary>

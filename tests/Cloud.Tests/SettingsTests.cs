@@ -18,7 +18,7 @@ namespace Cloud.Tests
     public class SettingsTests
     {
         [Theory]
-        [InlineData(CloudService.AmazonS3, CompressionTypeEnum.MicrosoftGZipStream, ".gz")]
+        [InlineData(CloudService.Azure, CompressionTypeEnum.MicrosoftGZipStream, ".gz")]
         [InlineData(CloudService.Azure, CompressionTypeEnum.DotNetZip, ".zip")]
         public void UseCompression_UploadsTheFileCompressedWithTheChosenType(CloudService provider, CompressionTypeEnum compressionType, string extension)
         {
@@ -34,6 +34,32 @@ namespace Cloud.Tests
                 var item = Assert.Single(session.ListFiles(session.CloudFolder("ManualBackups")));
                 Assert.Equal("a.txt" + extension, item.Name);
                 Assert.True(item.FileSize < content.Length);
+            }
+        }
+
+        [Fact]
+        public void AmazonS3_WithBothKeysAndAUserTokenInTheRegistry_UploadIsRefused()
+        {
+            var names = new[] { CloudAcctRegistryEnums.AmazonAccessKey, CloudAcctRegistryEnums.AmazonSecretAccessKey, CloudAcctRegistryEnums.AmazonUserToken };
+            using (var session = new CloudSession(CloudService.AmazonS3))
+            {
+                try
+                {
+                    // A user token the licence service did not issue, as one typed into the registry.
+                    var values = new[] { "AKIAEXAMPLE", "example-secret", "{UserToken}example" };
+                    Assert.True(CloudServicesAPI.SetCloudAccountRegistryKeys(new CloudAccountRegistry
+                    {
+                        CloudAccountRegistryKeys = names.Select((n, i) => new WcfCloudAccountRegistryKeys { RegistryName = n, RegistryValue = values[i] }).ToArray()
+                    }));
+                    // The provider reads the keys when it is chosen.
+                    CloudServicesAPI.CloudServiceType = CloudService.AmazonS3;
+
+                    Assert.True(session.EndedAtPurchaseCheck(session.UploadFile(session.WriteFile("a.txt", "a")).Result));
+                }
+                finally
+                {
+                    DeleteValues(names);
+                }
             }
         }
 
@@ -71,19 +97,24 @@ namespace Cloud.Tests
                 }
                 finally
                 {
-                    using (var key = Registry.LocalMachine.OpenSubKey(@"Software\RalteDor\", true))
-                    {
-                        foreach (var name in names)
-                        {
-                            key.DeleteValue(name.ToString(), false);
-                        }
-                    }
+                    DeleteValues(names);
                 }
 
                 // Without keys Azure switches itself to development storage.
                 CloudServicesAPI.CloudServiceType = CloudService.Azure;
                 Assert.True(session.UploadFile(session.WriteFile("b.txt", "b")).Result);
                 Assert.True(CloudServicesAPI.UseDevelopmentMode);
+            }
+        }
+
+        private static void DeleteValues(CloudAcctRegistryEnums[] names)
+        {
+            using (var key = Registry.LocalMachine.OpenSubKey(@"Software\RalteDor\", true))
+            {
+                foreach (var name in names)
+                {
+                    key.DeleteValue(name.ToString(), false);
+                }
             }
         }
     }

@@ -23,11 +23,12 @@ namespace Service.Tests
 
         public ServiceSession()
         {
-            // Every test starts from the library's defaults: Amazon S3, no compression, no chunks.
+            // Every test starts on Azure, which carries the jobs (Amazon S3 ends at the DevPay
+            // purchase check), with no compression and no chunks.
             CloudServicesAPI.UseCompression = false;
             CloudServicesAPI.TransferInChunks = false;
             CloudServicesAPI.UseDevelopmentMode = false;
-            CloudServicesAPI.CloudServiceType = SelsaVel.Enums.CloudService.AmazonS3;
+            CloudServicesAPI.CloudServiceType = SelsaVel.Enums.CloudService.Azure;
 
             Callbacks = new RecordingCallbacks();
             Client = new IclWebCommServiceClient(new InstanceContext(Callbacks), Binding(), new EndpointAddress(Address.Value));

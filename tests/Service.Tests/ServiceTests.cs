@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using Microsoft.Win32;
 using RalteDor.IclWebCommServiceRef;
 using SelsaVel;
 using StorageTools.BackupData;
@@ -81,15 +82,28 @@ namespace Service.Tests
                                                                  new WcfCloudAccountRegistryKeys { RegistryName = CloudAcctRegistryEnums.AmazonSecretAccessKey, RegistryValue = "example-secret" }
                                                              }
                            };
-                Assert.True(session.Client.SetCloudAccountRegistryKeys(keys));
-
                 var names = new WcfCloudAccountRegistry
                             {
                                 WcfCloudAccountRegistryKeys = keys.WcfCloudAccountRegistryKeys.Select(k => new WcfCloudAccountRegistryKeys { RegistryName = k.RegistryName }).ToArray()
                             };
-                var read = session.Client.GetCloudAccountRegistryKeys(names).WcfCloudAccountRegistryKeys;
+                try
+                {
+                    Assert.True(session.Client.SetCloudAccountRegistryKeys(keys));
 
-                Assert.Equal(new object[] { "AKIAEXAMPLE", "example-secret" }, read.Select(k => k.RegistryValue).ToArray());
+                    var read = session.Client.GetCloudAccountRegistryKeys(names).WcfCloudAccountRegistryKeys;
+
+                    Assert.Equal(new object[] { "AKIAEXAMPLE", "example-secret" }, read.Select(k => k.RegistryValue).ToArray());
+                }
+                finally
+                {
+                    using (var key = Registry.LocalMachine.OpenSubKey(@"Software\RalteDor\", true))
+                    {
+                        foreach (var name in keys.WcfCloudAccountRegistryKeys)
+                        {
+                            key.DeleteValue(name.RegistryName.ToString(), false);
+                        }
+                    }
+                }
             }
         }
 
@@ -138,14 +152,24 @@ namespace Service.Tests
             }
         }
 
-        [Fact]
-        public void UploadsOneFile()
+        [Theory]
+        [InlineData(CloudService.AmazonS3)]
+        [InlineData(CloudService.Azure)]
+        public void UploadsOneFile(CloudService provider)
         {
             using (var session = new ServiceSession())
             {
+                session.Client.UseCloudServiceType(provider);
                 session.Client.TransferFileToCloud(session.WriteFile("one.txt", "one"));
 
                 var completion = session.Callbacks.WaitForCompletion();
+                if (provider == CloudService.AmazonS3)
+                {
+                    // The S3 stand-in refuses every DevPay request: no user token was issued.
+                    Assert.False(completion.Result);
+                    Assert.Contains(session.Callbacks.Progress, p => p.ErrorOccured && p.ErrorMessageToDisplay.Contains("(403) Forbidden"));
+                    return;
+                }
                 Assert.True(completion.Result);
                 Assert.Equal(0, completion.FailedCount);
                 Assert.NotEmpty(session.Callbacks.Progress);
