@@ -290,7 +290,7 @@ public class ModuleWeaver : BaseModuleWeaver
                 il.Emit(OpCodes.Ldobj, type);
             }
 
-            if (type.IsValueType)
+            if (type.IsValueType || type.IsGenericParameter)
             {
                 il.Emit(OpCodes.Box, type);
             }
