@@ -239,11 +239,12 @@ namespace RalteDor
             currentChannel.AddDeleteFilesBatched(filesToDelete, clearPriorData);
         }
 
-        [OnWCFProxyCallTest]
+        [OnWCFProxyCallTest(AsynchronousCallType = OnWCFProxyCallTestAttribute.AsynchronousCallEnum.BeginCall)]
         [ServiceExceptionHandling]
         private void DoWCFDeleteFilesCall(IclWebCommService currentChannel, AsyncDeleteCallObject<IclWebCommService> asyncCallObject)
         {
-            asyncCallObject.CurrentChannel = currentChannel;
+            // The channel stays open for the End call; the callback's aspect closes it afterwards.
+            asyncCallObject.CurrentChannel = CurrentChannel = currentChannel;
             currentChannel.BeginDeleteFilesFromCloud(OnEndDeleteFilesFromCloud, asyncCallObject);
         }
 
@@ -254,7 +255,7 @@ namespace RalteDor
             public object ResultObject;
         }
 
-        [OnWCFProxyCallAttribute()]
+        [OnWCFProxyCallAttribute(AsynchronousCallType = OnWCFProxyCallAttribute.AsynchronousCallEnum.EndCall)]
         private void OnEndDeleteFilesFromCloud(IAsyncResult asyncResult)
         {
             try

@@ -78,6 +78,7 @@ namespace RalteDor
         internal MenuItem cbCompressionDotNetZip;
         internal MenuItem cbUseEncryption;
         internal MenuItem cbUseFileChunks;
+        internal ComboBox cmbCloudService;
         internal MenuItem menuUploadSingleFile;
         internal MenuItem menuUploadSingleDirectory;
         internal MenuItem menuSetAmazonProductActivationKey;
@@ -132,6 +133,13 @@ namespace RalteDor
             cbUseFileChunks = new MenuItem { Header = "Use File Chunks", IsCheckable = true };
             cbUseFileChunks.Click += cbUseFileChunks_Click;
 
+            // The items follow the stored numbers: 0 is Amazon S3 and 1 is Azure.
+            cmbCloudService = new ComboBox();
+            cmbCloudService.Items.Add("Amazon S3");
+            cmbCloudService.Items.Add("Azure");
+            cmbCloudService.SelectedIndex = Settings.Default.CloudService;
+            cmbCloudService.SelectionChanged += cmbCloudService_SelectionChanged;
+
             menuUploadSingleFile = new MenuItem { Header = "Upload Single File" };
             menuUploadSingleFile.Click += MenuItem_menuUploadSingleFile;
 
@@ -165,6 +173,7 @@ namespace RalteDor
             optionsMenu.Items.Add(cbCompressionType);
             optionsMenu.Items.Add(cbUseEncryption);
             optionsMenu.Items.Add(cbUseFileChunks);
+            optionsMenu.Items.Add(cmbCloudService);
 
             var uploadMenu = new MenuItem { Header = "Upload" };
             uploadMenu.Items.Add(menuUploadSingleFile);
@@ -488,11 +497,11 @@ namespace RalteDor
             DoWCFSetDevelopmentMode(null, false);
         }
 
+        [OnWCFProxyCallTest]
         private void DoWCFSetDevelopmentMode(IclWebCommService currentChannel, bool useDevMode)
         {
-            // A null argument falls back to CurrentChannel. When neither is set the
-            // call does nothing, so the development-mode flag can be toggled before the service
-            // connects.
+            // The aspect passes a fresh channel; before the service connects it skips the call,
+            // so the development-mode flag can be toggled then.
             var channel = currentChannel ?? CurrentChannel;
             if (channel != null)
                 SetChannelDevelopmentMode(channel, useDevMode);
@@ -519,6 +528,9 @@ namespace RalteDor
             // Account details are checked only when every startup step succeeded.
             if (obj.Result.Result)
             {
+                // The saved cloud service goes to the service first, so the account check asks
+                // for that service's keys.
+                SetCloudServiceToUse();
                 CheckAccountInfoExist();
                 return;
             }
@@ -691,11 +703,18 @@ namespace RalteDor
 
         #region Event Handlers
 
+        [CatchAllExceptionHandling("Problem setting the cloud service.")]
         private void cmbCloudService_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var cBox = (ComboBox) sender;
             if (cBox == null)
                 return;
+
+            // The choice is saved first, so SetCloudServiceToUse reads it and sends it to the
+            // service.
+            Settings.Default.CloudService = cBox.SelectedIndex;
+            DoSaveUserSettings();
+            SetCloudServiceToUse();
         }
 
         #endregion Event Handlers

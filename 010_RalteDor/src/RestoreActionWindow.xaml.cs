@@ -356,15 +356,16 @@ namespace RalteDor
         }
 
         [ServiceExceptionHandling]
-        [OnWCFProxyCallTest]
+        [OnWCFProxyCallTest(AsynchronousCallType = OnWCFProxyCallTestAttribute.AsynchronousCallEnum.BeginCall)]
         void DoWCFRestoreFilesCall(IclWebCommService currentChannel, AsyncRestoreCallObject<IclWebCommService> asyncCallObject)
         {
-            asyncCallObject.CurrentChannel = currentChannel;
+            // The channel stays open for the End call; the callback's aspect closes it afterwards.
+            asyncCallObject.CurrentChannel = CurrentChannel = currentChannel;
             currentChannel.BeginRestoreFilesFromCloud(new AsyncCallback(OnEndRestoreFilesFromCloudCallback), asyncCallObject);
         }
 
 
-        [OnWCFProxyCall]
+        [OnWCFProxyCall(AsynchronousCallType = OnWCFProxyCallAttribute.AsynchronousCallEnum.EndCall)]
         private void OnEndRestoreFilesFromCloudCallback(IAsyncResult asyncResult)
         {
             try

@@ -64,7 +64,19 @@ namespace RalteDor.TreeViewItems
             }
         }
 
-        public IMiniProgressBar MiniProgressBar { get; set; }
+        /// <summary>
+        /// The main window's mini progress bar: the MiniProgressBar aspect creates it once and hands
+        /// it in here, and the main window closes it at shut-down.
+        /// </summary>
+        public IMiniProgressBar MiniProgressBar
+        {
+            get { return MainWindowParent != null ? MainWindowParent.MiniProgressBar : null; }
+            set
+            {
+                if (MainWindowParent != null)
+                    MainWindowParent.MiniProgressBar = value;
+            }
+        }
 
         public List<FileBackupItem> FilesBackupCollection
         {
