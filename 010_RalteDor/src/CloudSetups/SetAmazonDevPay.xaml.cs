@@ -139,18 +139,10 @@ namespace RalteDor.CloudSetups
             var config = new AmazonLSConfig();
                 
             // Trades the activation key and product token for a user token and an access key pair,
-            // which everything below depends on. A refusal is shown here and nothing is stored.
-            Credentials userCredentials;
-            try
-            {
-                userCredentials =
-                    Services.ActivateDesktopProduct(productActivationKey, "{ProductToken}PRODUCT_TOKEN_PLACEHOLDER", config);
-            }
-            catch (AmazonLSException ex)
-            {
-                this.txtErrorMessages.Text = ex.Message;
-                return;
-            }
+            // which everything below depends on. A refusal throws, and the method's
+            // [CatchAllExceptionHandling] logs it; nothing is stored.
+            var userCredentials = 
+                Services.ActivateDesktopProduct(productActivationKey, "{ProductToken}PRODUCT_TOKEN_PLACEHOLDER", config);
 
             // A new store instance rather than the static accessor; both use the same password and
             // file name, so they refer to the same credentials file.
