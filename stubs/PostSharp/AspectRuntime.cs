@@ -29,6 +29,9 @@ namespace PostSharp.Aspects
         /// <summary>The scope of the aspect copies of static methods.</summary>
         private static readonly object _staticScope = new object();
 
+        private static readonly MethodInfo _bindProperty =
+            typeof(AspectRuntime).GetMethod("BindProperty", BindingFlags.Static | BindingFlags.NonPublic);
+
         /// <summary>
         /// Runs the aspects of <paramref name="method"/> around <paramref name="body"/>, the method's own
         /// code. Ref and out values are left in <paramref name="arguments"/> for the caller to copy back.
@@ -290,8 +293,7 @@ namespace PostSharp.Aspects
                     var target = IsStatic(member) ? null : instance;
                     if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(Property<>))
                     {
-                        var bind = typeof(AspectRuntime).GetMethod("BindProperty", BindingFlags.Static | BindingFlags.NonPublic)
-                                                        .MakeGenericMethod(field.FieldType.GetGenericArguments());
+                        var bind = _bindProperty.MakeGenericMethod(field.FieldType.GetGenericArguments());
                         field.SetValue(aspect, bind.Invoke(null, new[] { target, member }));
                     }
                     else
