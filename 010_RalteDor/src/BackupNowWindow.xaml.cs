@@ -68,8 +68,8 @@ namespace RalteDor
             // Otherwise drive selection has nothing to query.
             _backupTreeViewItems = (IBackupTreeViewItems)Application.Current.Properties["BackupTreeViewItems"];
 
-            // Backup completion arrives through the main window's duplex callbacks, not through
-            // this window's own channel.
+            // Backup completion arrives through the main window's duplex callbacks, over the
+            // channel DoWCFStartBackupForDrives leaves open.
             MainWindowParent.IclWebDuplexCallbacks.OperationCompleted += IclWebDuplexCallbacks_TransferCompleted;
 
             _driveViewModel = new DriveViewModel(mainWindow, ViewModelTypeEnum.FileAreaViewModel);
@@ -234,7 +234,7 @@ namespace RalteDor
             _doingBackupNowUploadOp = true;
         }
 
-        [OnWCFProxyCallTest]
+        [OnWCFProxyCallTest(AsynchronousCallType = OnWCFProxyCallTestAttribute.AsynchronousCallEnum.BeginCall)]
         [ServiceExceptionHandling(PostMessageToConsole = true)]
         private void DoWCFStartBackupForDrives(IclWebCommService currentChannel, string[] checkedDrives)
         {

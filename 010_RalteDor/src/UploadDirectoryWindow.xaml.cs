@@ -173,9 +173,9 @@ namespace RalteDor
 
         /// <summary>
         /// The call only starts the transfer; its outcome arrives later through
-        /// IclWebDuplexCallbacks_TransferCompleted.
+        /// IclWebDuplexCallbacks_TransferCompleted, over the channel left open for it.
         /// </summary>
-        [OnWCFProxyCallTest, ServiceExceptionHandling]
+        [OnWCFProxyCallTest(AsynchronousCallType = OnWCFProxyCallTestAttribute.AsynchronousCallEnum.BeginCall), ServiceExceptionHandling]
         private void DoWCFTransferAllFilesToCloud(IclWebCommService currentChannel)
         {
             currentChannel.TransferAllFilesToCloud(txtDirectoryPath.Text);

@@ -166,11 +166,11 @@ namespace RalteDor
         #region Wcf Delegates
 
         [ServiceExceptionHandling]
-        [OnWCFProxyCallTest]
+        [OnWCFProxyCallTest(AsynchronousCallType = OnWCFProxyCallTestAttribute.AsynchronousCallEnum.BeginCall)]
         private void DoWCFTransferFileToCloud(IclWebCommService currentChannel)
         {
-            // Only the path string is sent; the result arrives later through the duplex callback,
-            // not from this call's return.
+            // Only the path string is sent; the result arrives later through the duplex callback
+            // on this channel, which stays open for it, not from this call's return.
             currentChannel.TransferFileToCloud(txtFileName.Text);
         }
 
