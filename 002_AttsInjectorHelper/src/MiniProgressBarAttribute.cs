@@ -13,7 +13,8 @@ namespace AttsInjectorHelper
         private readonly Type _typeToCreate;
         [NonSerialized]
         private static Thread _threadedUiMiniProgressBar;
-        private IMiniProgressBar _miniProgressBar;
+        private static readonly object _threadLock = new object();
+        private static IMiniProgressBar _miniProgressBar;
         private readonly string _headerText;
         [ImportMember("MiniProgressBar", IsRequired = true, Order = ImportMemberOrder.BeforeIntroductions)]
         public Property<IMiniProgressBar> MiniProgressBar;
@@ -38,10 +39,13 @@ namespace AttsInjectorHelper
         {
             base.RuntimeInitialize(method);
 
-            // Only the first aspect to initialize creates the thread, and the check is not locked.
-            if (_threadedUiMiniProgressBar == null)
+            // Only the first aspect to initialize creates the thread; the lock keeps it to one.
+            lock (_threadLock)
             {
-                CreateUiThreadedMiniProgressBar();
+                if (_threadedUiMiniProgressBar == null)
+                {
+                    CreateUiThreadedMiniProgressBar();
+                }
             }
 
         }
@@ -98,8 +102,7 @@ namespace AttsInjectorHelper
 
         public void RuntimeInitializeInstance()
         {
-            // Only the instance that created the thread has _miniProgressBar set, so later aspect
-            // instances inject null unless they share that state.
+            // The window is shared by every aspect instance, whichever one created the thread.
             MiniProgressBar.Set(_miniProgressBar);
         }
     }

@@ -5,7 +5,9 @@ using System.Net;
 using Amazon.S3;
 using AttributesCodeInjector.AttsException;
 using AttsInjectorHelper;
+using ICLProgressBarInterface;
 using PostSharp.Aspects;
+using PostSharp.Aspects.Advices;
 using ReflectionHelper;
 using SelsaVel;
 using Xunit;
@@ -108,6 +110,29 @@ namespace Helpers.Tests
 
             aspect.OnException(new MethodExecutionArgs(null, null) { Exception = new AmazonS3Exception("The bucket is gone", "NoSuchBucket") });
             Assert.Contains("NoSuchBucket", shown);
+        }
+
+        private class HiddenBar : IMiniProgressBar
+        {
+            public void SetHeaderText(string text) { }
+            public void CloseWindow() { }
+            public void ShowWindow() { }
+            public void HideWindow() { }
+        }
+
+        [Fact]
+        public void EveryMiniProgressBarAspectHandsOnTheWindow()
+        {
+            var method = typeof(HiddenBar).GetMethod("ShowWindow");
+            new MiniProgressBarAttribute("first", typeof(HiddenBar)).RuntimeInitialize(method);
+            var second = new MiniProgressBarAttribute("second", typeof(HiddenBar));
+            second.RuntimeInitialize(method);
+
+            IMiniProgressBar injected = null;
+            var copy = (MiniProgressBarAttribute)second.CreateInstance(null);
+            copy.MiniProgressBar = new Property<IMiniProgressBar> { Set = bar => injected = bar };
+            copy.RuntimeInitializeInstance();
+            Assert.IsType<HiddenBar>(injected);
         }
     }
 }
