@@ -66,6 +66,13 @@ namespace ProgressBarUserControl
 
         public void StartProgressBarThread()
         {
+            // A running worker keeps tracking; replacing it would leave it polling with no way to
+            // cancel it.
+            if (_worker != null)
+            {
+                return;
+            }
+
             _worker = new BackgroundWorker
                           {
                               WorkerReportsProgress = true,

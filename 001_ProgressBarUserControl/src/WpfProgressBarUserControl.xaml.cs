@@ -18,8 +18,8 @@ namespace ProgressBarUserControl
         private bool _startProgressBar2;
 
         /// <summary>
-        /// True starts a new tracking worker, and false cancels and drops it. The getter returns
-        /// the last value assigned, not whether a worker is running.
+        /// True starts a tracking worker unless one is running, and false cancels and drops it. The
+        /// getter returns the last value assigned, not whether a worker is running.
         /// </summary>
         [CatchAllExceptionHandling]
         public bool StartProgressBar1
