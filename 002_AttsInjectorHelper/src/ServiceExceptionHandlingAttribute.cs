@@ -83,7 +83,8 @@ namespace AttsInjectorHelper
 
             //Check the type of exception 
             //Communication and timeout failures abort the service channel as the application would need to be launched again
-            if ((args.Exception.GetType() == typeof(CommunicationException)))
+            //(their subclasses too, such as a faulted channel; a missing endpoint has its own branch below)
+            if (args.Exception is CommunicationException && args.Exception.GetType() != typeof(EndpointNotFoundException))
             {
                 if (iCommunicationObject != null)
                 {
@@ -91,7 +92,7 @@ namespace AttsInjectorHelper
                 }
 
             }
-            else if ((args.Exception.GetType() == typeof(TimeoutException)))
+            else if (args.Exception is TimeoutException)
             {
                 //Exception was thrown
                 if (iCommunicationObject != null)
