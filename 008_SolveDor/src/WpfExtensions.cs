@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
@@ -12,6 +13,12 @@ namespace SolveDor
 {
     public static class WpfExtensions
     {
+        /// <summary>
+        /// Releases the GDI bitmap that GetHbitmap creates, once its bits are copied.
+        /// </summary>
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         [CatchAllExceptionHandling]
         public static BitmapImage ToBitmapImage(this Bitmap bitmap)
         {
@@ -52,10 +59,12 @@ namespace SolveDor
             // MakeTransparent without a colour uses the bitmap's own key colour, and it changes
             // the caller's bitmap in place.
             bitmap.MakeTransparent();
-            // GetHbitmap creates a GDI handle that is never released here, so each call leaves one
-            // handle behind.
-            return Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty,
+            // GetHbitmap creates a GDI handle; the BitmapSource copies its bits, so it is deleted.
+            var hBitmap = bitmap.GetHbitmap();
+            var bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
                 BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(hBitmap);
+            return bitmapSource;
         }
 
         [CatchAllExceptionHandling]
@@ -64,8 +73,11 @@ namespace SolveDor
             // This changes the caller's bitmap in place, so later uses of it also see the
             // transparency.
             bitmap.MakeTransparent(transparencyColorKey);
-            return Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty,
+            var hBitmap = bitmap.GetHbitmap();
+            var bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
                 BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject(hBitmap);
+            return bitmapSource;
         }
 
         [CatchAllExceptionHandling]
