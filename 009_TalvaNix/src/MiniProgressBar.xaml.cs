@@ -19,6 +19,11 @@ namespace TalvaNix
     public partial class MiniProgressBar : Window, IMiniProgressBar
         {
         /// <summary>
+        /// Set by CloseWindow, so Window_Closing lets that close through.
+        /// </summary>
+        private bool _closeRequested;
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         public MiniProgressBar()
@@ -125,7 +130,11 @@ namespace TalvaNix
 
         [CatchAllExceptionHandling]
         [OnGuiThread]
-        public void CloseWindow() => Close();
+        public void CloseWindow()
+            {
+            _closeRequested = true;
+            Close();
+            }
 
 
         [CatchAllExceptionHandling]
@@ -160,10 +169,13 @@ namespace TalvaNix
         [CatchAllExceptionHandling]
         void Window_Closing(object sender, CancelEventArgs e)
             {
+            // CloseWindow really closes, so Window_Closed shuts the dispatcher down.
+            if (_closeRequested)
+                return;
+
             // Close... but not really.
             e.Cancel = true;
-            // Cancel is set on every close request, including the one made by CloseWindow, so the
-            // window is only hidden and can be shown again later.
+            // Any other close request only hides the window, so it can be shown again later.
             this.Hide();
             }
         }
