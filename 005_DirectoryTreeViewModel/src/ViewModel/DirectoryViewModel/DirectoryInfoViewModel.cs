@@ -694,8 +694,12 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
             // Directory
             var bDirectoriesChecked = _directories != null && _directories.AsParallel().All(directoryItemViewModel => directoryItemViewModel.IsChecked);
             // A collection that has never been loaded counts as not all checked. A folder whose
-            // files or folders were never loaded can therefore never become checked here.
-            IsChecked = bFilesChecked && bDirectoriesChecked;
+            // files or folders were never loaded can therefore never become checked here. Only
+            // this folder's own state is set: the IsChecked override would push the value down
+            // to every subfolder and clear the ones the user ticked.
+            if (_directoryCheckedItem != null)
+                _directoryCheckedItem.IsChecked = bFilesChecked && bDirectoriesChecked;
+            base.IsChecked = bFilesChecked && bDirectoriesChecked;
 
             // FILES
             bFilesChecked = _files != null && _files.AsParallel().All(fileItemViewModel=>fileItemViewModel.IsChecked);
