@@ -341,13 +341,15 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
 
         /// <summary>
         /// The signature matches EventHandler so it can be wired straight to a cancel button.
-        /// Cancel(false) runs every registered callback before reporting any errors.
+        /// Cancel(false) runs every registered callback before reporting any errors. The cancelled
+        /// source is then dropped, so the loads and ticks that start later are not cut short.
         /// </summary>
         [CatchAllExceptionHandling]
         public static void CancelAsyncOperation(object sender, EventArgs e)
         {
             if (_tokenSource != null)
                 _tokenSource.Cancel(throwOnFirstException: false);
+            _tokenSource = null;
         }
         #endregion // End Of Public Methods
 
@@ -506,8 +508,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                             {
                             }
                             // A cancelled cascade returns at once. It skips loading files, the
-                            // update event and the flag reset below, so the shared token source
-                            // stays in place.
+                            // update event and the flag reset below; the cancel has already
+                            // dropped the shared token source.
                             return;
                         }
                     }
@@ -521,8 +523,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                     _files = DoPopulateFiles();
 
                 OnDirectoryCheckedItemUpdated();
-                // The token source is dropped only by the setter call that the checkbox click
-                // started. Later loads then run without that cancellation.
+                // Besides a cancel, only the setter call that the checkbox click started drops the
+                // token source. Later loads then run without that cancellation.
                 if (_startCheckedOperation)
                 {
                     _tokenSource = null;
