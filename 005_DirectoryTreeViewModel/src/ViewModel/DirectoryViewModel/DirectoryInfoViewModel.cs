@@ -161,8 +161,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
             {
                 if (temp != null)
                 {
-                    // On cancellation the loop stops early, and the caller receives a partial
-                    // collection that is cached like a complete one.
+                    // On cancellation the loop stops early and returns null rather than a partial
+                    // collection, so the caller caches nothing and the next read loads again.
                     if (temp.Token.IsCancellationRequested)
                     {
                         try
@@ -173,7 +173,7 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                         catch (OperationCanceledException)
                         {
                         }
-                        break;
+                        return null;
                     }
                 }
 
@@ -210,7 +210,7 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                         catch (OperationCanceledException)
                         {
                         }
-                        break;
+                        return null;
                     }
                 }
 
@@ -263,6 +263,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                             catch (OperationCanceledException)
                             {
                             }
+                            // A partial list is not kept as the cache.
+                            _files = null;
                             break;
                         }
                     }
@@ -307,6 +309,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                             catch (OperationCanceledException)
                             {
                             }
+                            // A partial list is not kept as the cache.
+                            _directories = null;
                             break;
                         }
                     }
@@ -676,7 +680,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                 if (_directories == null)
                     _directories = DoPopulateDirectories();
                 OnEndPopulateDirectories();
-                return _directories;
+                // A cancelled or failed load leaves no cache and gives an empty list.
+                return _directories ?? new ObservableCollection<IDirectoryItemViewModel>();
             }
         }
 
