@@ -71,5 +71,19 @@ namespace Wpf.Tests
             Assert.Equal(1, store.TotalCountForDirectoriesInDirectory(@"C:\a"));
             Assert.Equal(0, store.TotalCountForFilesInDirectory(@"C:\a"));
         }
+
+        [Fact]
+        public void APartlyTickedFolderIsStoredAsIndeterminate()
+        {
+            var store = CheckedCollection<IFileItem, IDirectoryItem>.GetInstance(9104);
+            store.AddUpdateItem(new DirectoryCheckedItem { FullName = @"C:\a", IsChecked = true });
+
+            store.UpdateDirectoryPropertyValue(@"C:\a", "IsChecked", null);
+            store.UpdateDirectoryPropertyValue(@"C:\b", "IsChecked", null);
+
+            Assert.False(store.GetDirectoryItem(@"C:\a").IsChecked);
+            Assert.True(store.GetDirectoryItem(@"C:\a").IsIndeterminate);
+            Assert.True(store.GetDirectoryItem(@"C:\b").IsIndeterminate);
+        }
     }
 }

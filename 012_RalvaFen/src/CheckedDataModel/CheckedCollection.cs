@@ -106,15 +106,14 @@ namespace RalvaFen.CheckedDataModel
                 return;
             IFileCheckedItem<T> efi;
             _checkedItemsStoredByPath.TryGetValue(fullPath, out efi);
-            // An unknown path with a bool value creates a new checked entry, so ticking a file
-            // that was never loaded still records it.
+            // An unknown path with a bool or null value creates a new checked entry, so ticking a
+            // file that was never loaded still records it.
             if (efi == null)
             {
                 Trace("Cannot match the full path '" + (fullPath) + "'.");
                 bool valueSetProperly;
                 const object nullObject = null;
-                // Null passes this check, but the later (bool)value cast and value.ToString()
-                // would throw on null; the aspect's handler then catches that.
+                // Null passes this check and is stored as unticked.
                 if (!(value is bool))
                 {
                     valueSetProperly = false;
@@ -130,12 +129,12 @@ namespace RalvaFen.CheckedDataModel
                     Trace("Value [" + (value.ToString()) + "] will not be set because it is not bool type, and not type 'null'.");
                     return;
                 }
-                Trace("Because the value is being set for '" + (propertyName) + "', the new item added to the checked list will have the value '" + (value.ToString()) + "'.");
+                Trace("Because the value is being set for '" + (propertyName) + "', the new item added to the checked list will have the value '" + (value ?? "null") + "'.");
                 // Other property names on an unknown path are traced and otherwise ignored.
                 if (propertyName == "IsChecked")
                 {
                     // ReSharper disable once AssignNullToNotNullAttribute
-                    var fileItem = new FileCheckedItem<T>(Path.GetFileName(fullPath), fullPath) { IsChecked = (bool)value, IsFromCollection = true };
+                    var fileItem = new FileCheckedItem<T>(Path.GetFileName(fullPath), fullPath) { IsChecked = Convert.ToBoolean(value), IsFromCollection = true };
                     // TryAdd keeps any entry another thread added for the same path in the
                     // meantime.
                     _checkedItemsStoredByPath.TryAdd(fullPath, fileItem);
@@ -154,7 +153,7 @@ namespace RalvaFen.CheckedDataModel
                     switch (propertyName)
                     {
                         case "IsChecked":
-                            Trace("Matched the fullName [" + (fullPath) + "] with the value [" + (value.ToString()) + "]");
+                            Trace("Matched the fullName [" + (fullPath) + "] with the value [" + (value ?? "null") + "]");
 #pragma warning disable 168
 #pragma warning disable 219
                             bool valueSetProperly;
@@ -185,7 +184,7 @@ namespace RalvaFen.CheckedDataModel
                                 Trace("Since item IsFromCollection is now [" + (efi.IsFromCollection) + "]," + " Group IsFromCollection is set to [" + (efi.IsFromCollection) + "] as well.");
                                 Trace("Changing IsChecked value, commit ChangeValue via Dependency Property Changed event.");
                                 efi.IsUpdatingInternally = true; // avoid stack overflow
-                                efi.IsChecked = (bool)value;
+                                efi.IsChecked = Convert.ToBoolean(value);
                             }
                             // Cleared outside the lock, after the change event has run.
                             efi.IsUpdatingInternally = false; // enable internal updates
@@ -211,7 +210,8 @@ namespace RalvaFen.CheckedDataModel
 
 #pragma warning disable 168
         /// <summary>
-        /// Same protocol as UpdateFilePropertyValue, applied to the directory store.
+        /// Same protocol as UpdateFilePropertyValue, applied to the directory store; a null value
+        /// marks the folder as partly ticked (indeterminate).
         /// </summary>
         [CatchAllExceptionHandling]
         public void UpdateDirectoryPropertyValue(string fullPath, string propertyName, object value)
@@ -240,11 +240,11 @@ namespace RalvaFen.CheckedDataModel
                     Trace("Value [" + (value.ToString()) + "] will not be set because it is not bool type, and not type 'null'.");
                     return;
                 }
-                Trace("Because the value is being set for '" + (propertyName) + "', the new item added to the checked list will have the value '" + (value.ToString()) + "'.");
+                Trace("Because the value is being set for '" + (propertyName) + "', the new item added to the checked list will have the value '" + (value ?? "null") + "'.");
                 if (propertyName == "IsChecked")
                 {
                     // ReSharper disable once AssignNullToNotNullAttribute
-                    var fileItem = new DirectoryCheckedItem<TU>(Path.GetFileName(fullPath), fullPath) { IsChecked = (bool)value, IsFromCollection = true };
+                    var fileItem = new DirectoryCheckedItem<TU>(Path.GetFileName(fullPath), fullPath) { IsChecked = Convert.ToBoolean(value), IsIndeterminate = value == null, IsFromCollection = true };
                     _checkedDirectoriesStoredByPath.TryAdd(fullPath, fileItem);
                     Trace("No match was found for the value [" + (fullPath) + "] in the file list. Therefore, a new entry was added in the file list, via custom code." + " [" + (fileItem == null ? "null" : "not-null") + "]- FullPath: " + (fileItem == null ? "NULL" : fileItem.Path));
                 }
@@ -260,7 +260,7 @@ namespace RalvaFen.CheckedDataModel
                     switch (propertyName)
                     {
                         case "IsChecked":
-                            Trace("Matched the fullName [" + (fullPath) + "] with the value [" + (value.ToString()) + "]");
+                            Trace("Matched the fullName [" + (fullPath) + "] with the value [" + (value ?? "null") + "]");
 #pragma warning disable 168
 #pragma warning disable 219
                             bool valueSetProperly;
@@ -290,7 +290,8 @@ namespace RalvaFen.CheckedDataModel
                                 // Set before IsChecked so the resulting change event is swallowed
                                 // rather than re-entering this method.
                                 eci.IsUpdatingInternally = true; // avoid stack overflow
-                                eci.IsChecked = (bool)value;
+                                eci.IsChecked = Convert.ToBoolean(value);
+                                eci.IsIndeterminate = value == null;
                             }
                             eci.IsUpdatingInternally = false; // enable internal updates
                             break;
