@@ -35,9 +35,9 @@ namespace DirectoryTreeViewModel.DesktopDataModel.DirectoryDataModel
 
         public int GetDirectoriesCount
         {
-            // Not guarded by the access handling in GetSystemDirectories, so an unreadable folder
-            // throws here.
-            get { return _directoryInfoI != null ? _directoryInfoI.GetDirectories().Length : 0; }
+            // Read through GetSystemDirectories, so an unreadable folder counts 0 and raises
+            // DirectoryAccessError instead of throwing here.
+            get { return _directoryInfoI != null ? GetSystemDirectories().Length : 0; }
         }
 
         public string DirectoryName { get; private set; }
