@@ -161,8 +161,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
             {
                 if (temp != null)
                 {
-                    // On cancellation the loop stops early, and the caller receives a partial
-                    // collection that is cached like a complete one.
+                    // On cancellation the loop stops early and returns null rather than a partial
+                    // collection, so the caller caches nothing and the next read loads again.
                     if (temp.Token.IsCancellationRequested)
                     {
                         try
@@ -173,7 +173,7 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                         catch (OperationCanceledException)
                         {
                         }
-                        break;
+                        return null;
                     }
                 }
 
@@ -210,7 +210,7 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                         catch (OperationCanceledException)
                         {
                         }
-                        break;
+                        return null;
                     }
                 }
 
@@ -263,6 +263,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                             catch (OperationCanceledException)
                             {
                             }
+                            // A partial list is not kept as the cache.
+                            _files = null;
                             break;
                         }
                     }
@@ -307,6 +309,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                             catch (OperationCanceledException)
                             {
                             }
+                            // A partial list is not kept as the cache.
+                            _directories = null;
                             break;
                         }
                     }
@@ -341,13 +345,15 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
 
         /// <summary>
         /// The signature matches EventHandler so it can be wired straight to a cancel button.
-        /// Cancel(false) runs every registered callback before reporting any errors.
+        /// Cancel(false) runs every registered callback before reporting any errors. The cancelled
+        /// source is then dropped, so the loads and ticks that start later are not cut short.
         /// </summary>
         [CatchAllExceptionHandling]
         public static void CancelAsyncOperation(object sender, EventArgs e)
         {
             if (_tokenSource != null)
                 _tokenSource.Cancel(throwOnFirstException: false);
+            _tokenSource = null;
         }
         #endregion // End Of Public Methods
 
@@ -506,8 +512,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                             {
                             }
                             // A cancelled cascade returns at once. It skips loading files, the
-                            // update event and the flag reset below, so the shared token source
-                            // stays in place.
+                            // update event and the flag reset below; the cancel has already
+                            // dropped the shared token source.
                             return;
                         }
                     }
@@ -521,8 +527,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                     _files = DoPopulateFiles();
 
                 OnDirectoryCheckedItemUpdated();
-                // The token source is dropped only by the setter call that the checkbox click
-                // started. Later loads then run without that cancellation.
+                // Besides a cancel, only the setter call that the checkbox click started drops the
+                // token source. Later loads then run without that cancellation.
                 if (_startCheckedOperation)
                 {
                     _tokenSource = null;
@@ -674,7 +680,8 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
                 if (_directories == null)
                     _directories = DoPopulateDirectories();
                 OnEndPopulateDirectories();
-                return _directories;
+                // A cancelled or failed load leaves no cache and gives an empty list.
+                return _directories ?? new ObservableCollection<IDirectoryItemViewModel>();
             }
         }
 
@@ -694,8 +701,12 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
             // Directory
             var bDirectoriesChecked = _directories != null && _directories.AsParallel().All(directoryItemViewModel => directoryItemViewModel.IsChecked);
             // A collection that has never been loaded counts as not all checked. A folder whose
-            // files or folders were never loaded can therefore never become checked here.
-            IsChecked = bFilesChecked && bDirectoriesChecked;
+            // files or folders were never loaded can therefore never become checked here. Only
+            // this folder's own state is set: the IsChecked override would push the value down
+            // to every subfolder and clear the ones the user ticked.
+            if (_directoryCheckedItem != null)
+                _directoryCheckedItem.IsChecked = bFilesChecked && bDirectoriesChecked;
+            base.IsChecked = bFilesChecked && bDirectoriesChecked;
 
             // FILES
             bFilesChecked = _files != null && _files.AsParallel().All(fileItemViewModel=>fileItemViewModel.IsChecked);
