@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -705,7 +705,10 @@ namespace DirectoryTreeViewModel.ViewModel.DirectoryViewModel
             // this folder's own state is set: the IsChecked override would push the value down
             // to every subfolder and clear the ones the user ticked.
             if (_directoryCheckedItem != null)
+            {
                 _directoryCheckedItem.IsChecked = bFilesChecked && bDirectoriesChecked;
+                GetCheckedCollection(_checkedItems.CheckedCollectionUniqueKey).AddUpdateItem(_directoryCheckedItem);
+            }
             base.IsChecked = bFilesChecked && bDirectoriesChecked;
 
             // FILES
