@@ -358,7 +358,8 @@ namespace SelsaVel.CloudStorage.AmazonS3
                                   {"x-amz-meta-filepath", fileInfo.FullName}
                               };
                 request.AddHeaders(headers);
-                if (!AsyncWaitUploadFileWithCancel(request, client, DoPutObjectRequest, IsCancellationRequestedCallback))
+                bool isPut = false;
+                if (!AsyncWaitUploadFileWithCancel(request, client, (c, r) => isPut = DoPutObjectRequest(c, r), IsCancellationRequestedCallback) || !isPut)
                     return false;
                 fileStream.Close();
             }
@@ -366,11 +367,12 @@ namespace SelsaVel.CloudStorage.AmazonS3
         }
 
         [AmazonTransferFileExceptionHandling(LoggingLevel.Disabled)]
-        private static void DoPutObjectRequest(AmazonS3Client client, PutObjectRequest request)
+        private static bool DoPutObjectRequest(AmazonS3Client client, PutObjectRequest request)
         {
             using (client.PutObject(request))
             {
             }
+            return true;
         }
 
         private bool IsCancellationRequestedCallback()

@@ -656,19 +656,22 @@ namespace SelsaVel.CloudStorage.AmazonS3
                         { "x-amz-meta" + CloudMetaDataAttributesEnum.LastWriteTime, fileInfo.LastWriteTime }
                     };
 
-                    //For updating purposes in Amazon DB
+                    var putRequest = new com.amazon.s3.S3Object(ReadAllBytesFromFile(fileStream), collection);
+                    putRequest.PutObjectProgressEvent += request_PutObjectProgressEvent;
+                    bool isPut = false;
+                    if (!AsyncWaitUploadFileWithCancel<com.amazon.s3.AWSAuthConnection, com.amazon.s3.S3Object, string>(
+                        putRequest, client, finalKeyName,
+                        (c, r, k) => isPut = DoPutObjectRequest(c, r, k), IsCancellationRequestedCallback) || !isPut)
+                        return false;
+
+                    //For updating purposes in Amazon DB; recorded only once the file is stored, so a
+                    //failed or cancelled upload is not taken as backed up by the next filter.
                     _cloudMetaData.AddMetaDataAttribute(finalKeyName, CloudMetaDataAttributesEnum.CreationTime,
                         fileInfo.CreationTime.ToString(CultureInfo.InvariantCulture));
 
                     _cloudMetaData.AddMetaDataAttribute(finalKeyName, CloudMetaDataAttributesEnum.LastWriteTime,
                         fileInfo.LastWriteTime.ToString(CultureInfo.InvariantCulture));
 
-                    var putRequest = new com.amazon.s3.S3Object(ReadAllBytesFromFile(fileStream), collection);
-                    putRequest.PutObjectProgressEvent += request_PutObjectProgressEvent;
-                    if (!AsyncWaitUploadFileWithCancel<com.amazon.s3.AWSAuthConnection, com.amazon.s3.S3Object, string>(
-                        putRequest, client, finalKeyName,
-                        DoPutObjectRequest, IsCancellationRequestedCallback))
-                        return false;
                     // As in AzureTools, each upload is added to the local cloud cache that the client's
                     // restore window reads.
                     AddToCloudCache(new CloudCacheMetaData
@@ -744,7 +747,10 @@ namespace SelsaVel.CloudStorage.AmazonS3
         }
 
 
-        private static void DoPutObjectRequest(com.amazon.s3.AWSAuthConnection client, com.amazon.s3.S3Object request,
+        /// <summary>
+        /// Sends the upload; false when the service refused it or it failed.
+        /// </summary>
+        private static bool DoPutObjectRequest(com.amazon.s3.AWSAuthConnection client, com.amazon.s3.S3Object request,
             string finalKeyName)
         {
             try
@@ -759,6 +765,7 @@ namespace SelsaVel.CloudStorage.AmazonS3
                             request, null))
                         {
                         }
+                        return true;
                     }
                     catch (System.Net.WebException ex)
                     {
@@ -808,6 +815,8 @@ namespace SelsaVel.CloudStorage.AmazonS3
                         throw;
                 }
             }
+
+            return false;
         }
 
         private static byte[] ReadAllBytesFromFile(FileStream fileStream)
