@@ -64,7 +64,7 @@ namespace Cloud.Tests
         }
 
         [Fact]
-        public void CloudAccountKeys_AreStoredUnderRalteDor_AndAzureLeavesDevelopmentModeOnlyWithThem()
+        public void CloudAccountKeys_AreStoredUnderRalteDor_AndAzureWithoutThemLeavesTheDevelopmentModeSetting()
         {
             var names = new[] { CloudAcctRegistryEnums.AzureAccountName, CloudAcctRegistryEnums.AzureSecretAccessKey };
             using (var session = new CloudSession(CloudService.Azure))
@@ -89,9 +89,8 @@ namespace Cloud.Tests
                     }
 
                     // The provider reads the keys when it is chosen; with them it keeps to the account
-                    // the client asks for.
+                    // the client asks for, though the session started the provider without keys.
                     CloudServicesAPI.CloudServiceType = CloudService.Azure;
-                    CloudServicesAPI.UseDevelopmentMode = false;
                     Assert.True(session.UploadFile(session.WriteFile("a.txt", "a")).Result);
                     Assert.False(CloudServicesAPI.UseDevelopmentMode);
                 }
@@ -100,10 +99,10 @@ namespace Cloud.Tests
                     DeleteValues(names);
                 }
 
-                // Without keys Azure switches itself to development storage.
+                // Without keys Azure uses development storage for its calls, not for later ones.
                 CloudServicesAPI.CloudServiceType = CloudService.Azure;
                 Assert.True(session.UploadFile(session.WriteFile("b.txt", "b")).Result);
-                Assert.True(CloudServicesAPI.UseDevelopmentMode);
+                Assert.False(CloudServicesAPI.UseDevelopmentMode);
             }
         }
 

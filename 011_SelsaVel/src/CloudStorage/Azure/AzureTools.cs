@@ -193,13 +193,14 @@ namespace SelsaVel.CloudStorage.Azure
         internal CloudStorageAccount GetCloudStorageAccount()
         {
             var azureKeys = ((AzureAccountKeys)ThisCloudAccountKeys);
+            var useDevelopmentMode = CloudServicesAPI.UseDevelopmentMode;
             if (string.IsNullOrEmpty(azureKeys.AccountName) || string.IsNullOrEmpty(azureKeys.SecretAccessKey))
             {
-                CloudServicesAPI.UseDevelopmentMode = true;//force dev mode;
+                useDevelopmentMode = true;//force dev mode for this call only;
                 Console.WriteLine("Detected 'AccountName' or 'AccessKey' is Null; therefore, using 'DevMode'.");
             }
 
-            var storageAccountSettings = CloudServicesAPI.UseDevelopmentMode
+            var storageAccountSettings = useDevelopmentMode
                    ? "useDevelopmentStorage=true"
                    : string.Format("DefaultEndpointsProtocol=https;AccountName={0};AccountKey={1}", azureKeys.AccountName, azureKeys.SecretAccessKey);
             var account = CloudStorageAccount.Parse(storageAccountSettings);
