@@ -652,7 +652,7 @@ namespace SelsaVel.CloudStorage.AmazonS3
                 var registryValue = accountKeys.RegistryValue;
                 CloudServicesAPI.VerifyCoreRegistryKeyContainerExist();
                 if (!RegistryAPI.SetRegistryKeyValue(RegistryRootKeysEnum.LocalMachine, "Software\\RalteDor\\", registryName.ToString(), registryValue))
-                    LogWinEventsHelper.LogErrorMessage(String.Format("'SetAccountRegistryKeys' method failed to set the new AmazonS3 RegKey '{0}' for RegValue {1}.", registryName, registryValue));
+                    LogWinEventsHelper.LogErrorMessage(String.Format("'SetAccountRegistryKeys' method failed to set the new AmazonS3 RegKey '{0}'.", registryName));
             }
             return true;
         }
