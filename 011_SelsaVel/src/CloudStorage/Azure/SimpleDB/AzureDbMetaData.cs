@@ -38,8 +38,8 @@ namespace SelsaVel.CloudStorage.Azure.SimpleDB
         }
 
         /// <summary>
-        /// Without a FetchAttributes first, the blob's existing metadata is not loaded, so
-        /// SetMetadata writes only this one pair and drops attributes already on the blob.
+        /// The blob's metadata is loaded first, so SetMetadata writes this pair together with the
+        /// attributes already on the blob.
         /// </summary>
         public bool AddMetaDataItem(string containerName, string itemNameKey, string attributeName, string value)
         {
@@ -56,10 +56,11 @@ namespace SelsaVel.CloudStorage.Azure.SimpleDB
             {
                 CloudBlobContainer cloudBlobContainer = _blobClient.GetContainerReference(containerName);
                 CloudBlob cloudBlob = cloudBlobContainer.GetBlobReference(itemNameKey);
+                cloudBlob.FetchAttributes();
 
-                // NameValueCollection.Add appends to an existing key, so a repeated name becomes
-                // one comma-joined value instead of a duplicate or an error.
-                cloudBlob.Metadata.Add(attributeName, value);
+                // The indexer replaces a value already stored under the name, as the SimpleDB store
+                // replaces it, rather than joining the two with a comma as Add would.
+                cloudBlob.Metadata[attributeName] = value;
                 cloudBlob.SetMetadata();
             }
             catch (StorageClientException exc)
