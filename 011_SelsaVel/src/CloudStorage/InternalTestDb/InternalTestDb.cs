@@ -58,7 +58,7 @@ namespace SelsaVel.CloudStorage.InternalTestDb
         }
 
         public bool RetrieveDirectoriesProxy(string parentDirectory, int maxCount, string marker,
-                                             out ICloudRetrieveDirectories directories, string delimiter = null)
+                                             out ICloudRetrieveDirectories directories, string delimiter = "/")
         {
             return RetrieveDirectories(parentDirectory, maxCount, marker, out directories, delimiter);
         }
@@ -249,7 +249,7 @@ namespace SelsaVel.CloudStorage.InternalTestDb
         }
 
         protected override bool RetrieveDirectories(string parentDirectory, int maxCount, string marker,
-                                                    out ICloudRetrieveDirectories directories, string delimiter = null)
+                                                    out ICloudRetrieveDirectories directories, string delimiter = "/")
         {
             directories = new CloudRetrieveDirectories();
             // Only the text before the first ';' is used as the key prefix.
