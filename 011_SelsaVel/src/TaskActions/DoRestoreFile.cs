@@ -35,7 +35,7 @@ namespace SelsaVel.TaskActions
             };
 
             // Runs the task
-            Task<ResultsOutput> task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, state: _taskObjectState);
+            Task<ResultsOutput> task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, state: _taskObjectState, cancellationToken: token);
 
             // Attach completed delegate
             task.ContinueWith(OnCompleteCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnRanToCompletion);

@@ -28,7 +28,7 @@ namespace SelsaVel.TaskActions
             };
 
             // Runs the task
-            Task<ResultsOutput> task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, _taskObjectState);
+            Task<ResultsOutput> task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, _taskObjectState, token);
 
             // Attach completed delegate
             task.ContinueWith(OnCompleteCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnRanToCompletion);

@@ -32,7 +32,7 @@ namespace SelsaVel.TaskActions
                 Token = token
             };
 
-            var task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, _taskObjectState);
+            var task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, _taskObjectState, token);
 
             // A cancelled or faulted task goes to the cancel continuation, so the caller is told
             // either way.

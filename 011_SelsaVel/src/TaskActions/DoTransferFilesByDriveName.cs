@@ -34,7 +34,7 @@ namespace SelsaVel.TaskActions
                 Token = token
             };
 
-            var task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, _taskObjectState);
+            var task = Task<ResultsOutput>.Factory.StartNew(DoTaskActionCallback, _taskObjectState, token);
 
             task.ContinueWith(OnCompleteCallback<ResultsOutput>, TaskContinuationOptions.OnlyOnRanToCompletion);
 
