@@ -180,11 +180,11 @@ namespace SelsaVel.ParellelActions
             string actionResult = string.Format("File {0} timestamps match results -> CT={1};LW={2}; Action={3}", targetKey, ctMatch, lwMatch, resultAction);
             objectState.ConcurrentMessageBag.Add(actionResult);
             // Update the progress counter and progress callback
-            Interlocked.Add(ref objectState.Iterator, 1);
+            int iterator = Interlocked.Add(ref objectState.Iterator, 1);
             var totalCount = objectState.TotalCount;
-            // Integer percent, e.g. 50 of 200 files gives 25; with small totals a threshold can be
-            // skipped or reported more than once.
-            int msgValue = (objectState.Iterator * 100) / totalCount;
+            // Integer percent of this worker's own count, e.g. 50 of 200 files gives 25; with small
+            // totals a threshold can be skipped, and with large ones several counts give it.
+            int msgValue = (iterator * 100) / totalCount;
             switch (msgValue)
             {
                 case 25:

@@ -62,7 +62,9 @@ namespace SelsaVel.CloudStorage.CloudAccountRegistry
             set
             {
                 // Replaces the contents in place so anyone holding the list sees the new keys; a
-                // null value throws once the list has been cleared.
+                // null value (a message without keys) leaves the keys as they are.
+                if (value == null)
+                    return;
                 if (_cloudAccountRegistryCollection == null)
                     _cloudAccountRegistryCollection = new List<ICloudAccountRegistryKeys<CloudAcctRegistryEnums>>();
                 _cloudAccountRegistryCollection.Clear();
