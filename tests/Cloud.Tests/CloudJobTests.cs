@@ -237,6 +237,8 @@ namespace Cloud.Tests
                 Assert.Equal("c.txt", file.Name);
                 Assert.Equal("sub", file.DirectoryName.Split('/', '\\').Last());
                 Assert.DoesNotContain("ManualBackups", file.FullName);
+                // Each retrieval's handler leaves the service when it returns, so none hears a report twice.
+                Assert.Equal(session.ProgressReports.Count, session.ProgressReports.Distinct().Count());
                 if (provider == CloudService.Azure)
                 {
                     // Azure lists the last-write time it stored; S3 lists the object's own time.
