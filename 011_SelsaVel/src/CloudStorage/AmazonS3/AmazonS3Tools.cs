@@ -358,7 +358,8 @@ namespace SelsaVel.CloudStorage.AmazonS3
                                   {"x-amz-meta-filepath", fileInfo.FullName}
                               };
                 request.AddHeaders(headers);
-                if (!AsyncWaitUploadFileWithCancel(request, client, DoPutObjectRequest, IsCancellationRequestedCallback))
+                bool isPut = false;
+                if (!AsyncWaitUploadFileWithCancel(request, client, (c, r) => isPut = DoPutObjectRequest(c, r), IsCancellationRequestedCallback) || !isPut)
                     return false;
                 fileStream.Close();
             }
@@ -366,11 +367,12 @@ namespace SelsaVel.CloudStorage.AmazonS3
         }
 
         [AmazonTransferFileExceptionHandling(LoggingLevel.Disabled)]
-        private static void DoPutObjectRequest(AmazonS3Client client, PutObjectRequest request)
+        private static bool DoPutObjectRequest(AmazonS3Client client, PutObjectRequest request)
         {
             using (client.PutObject(request))
             {
             }
+            return true;
         }
 
         private bool IsCancellationRequestedCallback()
@@ -650,7 +652,7 @@ namespace SelsaVel.CloudStorage.AmazonS3
                 var registryValue = accountKeys.RegistryValue;
                 CloudServicesAPI.VerifyCoreRegistryKeyContainerExist();
                 if (!RegistryAPI.SetRegistryKeyValue(RegistryRootKeysEnum.LocalMachine, "Software\\RalteDor\\", registryName.ToString(), registryValue))
-                    LogWinEventsHelper.LogErrorMessage(String.Format("'SetAccountRegistryKeys' method failed to set the new AmazonS3 RegKey '{0}' for RegValue {1}.", registryName, registryValue));
+                    LogWinEventsHelper.LogErrorMessage(String.Format("'SetAccountRegistryKeys' method failed to set the new AmazonS3 RegKey '{0}'.", registryName));
             }
             return true;
         }
