@@ -40,6 +40,7 @@ namespace Attributes
 			}
 
 			ICommunicationObject channelAsInternalCommObj = null;
+			var callReturned = false;
 			try
 			{
 				// A BeginCall or None interceptor creates a fresh channel before the call, and
@@ -50,31 +51,35 @@ namespace Attributes
 					Channel.Set( iclDuplexChannelFactory.CreateChannel() );
 				}
 
+				channelAsInternalCommObj = (ICommunicationObject) Channel.Get();
 				methodInterceptionArgs.Proceed();
+				callReturned = true;
 
 				if ( AsynchronousCallType == AsynchronousCallEnum.None || AsynchronousCallType == AsynchronousCallEnum.EndCall )
 				{
-					channelAsInternalCommObj = (ICommunicationObject) Channel.Get();
 					channelAsInternalCommObj?.Close();
 					Console.WriteLine( @"WCF Channel closed successfully." );
 				}
 			}
+			// A failed call aborts the channel it was made on and goes on to the caller; a failed
+			// close only aborts the channel, since the call itself has returned.
 			catch ( CommunicationException )
 			{
 				Console.WriteLine( @"WCF CommunicationException captured in aspect attribute - this is normal behavior." );
-				// Only a channel already read back for closing is aborted; a failure during
-				// Proceed leaves the newly created channel untouched.
 				channelAsInternalCommObj?.Abort();
+				if ( !callReturned ) throw;
 			}
 			catch ( TimeoutException )
 			{
 				Console.WriteLine( @"WCF TimeoutException captured in aspect attribute - this is normal behavior." );
 				channelAsInternalCommObj?.Abort();
+				if ( !callReturned ) throw;
 			}
 			catch ( Exception ex )
 			{
 				channelAsInternalCommObj?.Abort();
 				LogWinEventsHelper.LogErrorMessage( $"{nameof(OnWCFProxyCallAttribute)} threw the following error: {ex.Message}" );
+				if ( !callReturned ) throw;
 			}
 		}
 

@@ -28,7 +28,7 @@ namespace Attributes
 
         /// <summary>
         /// None injects and closes; BeginCall only injects, leaving the channel open for the
-        /// pending call; EndCall only closes.
+        /// pending call in CurrentChannel; EndCall only closes that channel.
         /// </summary>
         public enum AsynchronousCallEnum
         {
@@ -69,9 +69,12 @@ namespace Attributes
             if (methodInterceptionArgs == null)
                 return;
 
-            // Create a new ServiceChannel
+            // Create a new ServiceChannel; an EndCall takes instead the channel its BeginCall left in
+            // CurrentChannel, so the close below ends that call's channel.
             // -> we do not have to dispose of this object.CommunicationObject after CreateChannel call (http://msdn.microsoft.com/en-us/library/ms379551.aspx)
-            IclWebCommService channel = duplexChannelFactory.CreateChannel();
+            IclWebCommService channel = AsynchronousCallType == AsynchronousCallEnum.EndCall
+                ? Channel?.Get()
+                : duplexChannelFactory.CreateChannel();
 
             // do sofware developer wants to inject the the current channel as first parameter of the method call?
             if (AsynchronousCallType == AsynchronousCallEnum.None ||
@@ -81,8 +84,20 @@ namespace Attributes
                 methodInterceptionArgs.Arguments[0] = channel;
             }
 
-            // Invoke orginal method call
-            methodInterceptionArgs.Proceed();
+            // The pending call's channel is kept for its EndCall.
+            if (AsynchronousCallType == AsynchronousCallEnum.BeginCall)
+                Channel?.Set(channel);
+
+            // Invoke orginal method call; a call that throws aborts its channel
+            try
+            {
+                methodInterceptionArgs.Proceed();
+            }
+            catch (Exception)
+            {
+                (channel as ICommunicationObject)?.Abort();
+                throw;
+            }
 
             // Close the IclWebCommService ServiceChannel channel (to make sure the inner transport channel connection is also closed and does not block the physical channel)
             if (AsynchronousCallType == AsynchronousCallEnum.None ||
