@@ -71,6 +71,8 @@ namespace RalteDor
             // Backup completion arrives through the main window's duplex callbacks, over the
             // channel DoWCFStartBackupForDrives leaves open.
             MainWindowParent.IclWebDuplexCallbacks.OperationCompleted += IclWebDuplexCallbacks_TransferCompleted;
+            // Removed once the window has closed (Closing can still be cancelled).
+            Closed += (sender, e) => MainWindowParent.IclWebDuplexCallbacks.OperationCompleted -= IclWebDuplexCallbacks_TransferCompleted;
 
             _driveViewModel = new DriveViewModel(mainWindow, ViewModelTypeEnum.FileAreaViewModel);
             // Every drive the system reports is listed, whether or not it is ready.

@@ -47,10 +47,10 @@ namespace RalteDor
                 MainWindow windowParent = MainWindowParent;
                 var value1 = value;
 
-                // When there is no parent yet, the assignment is moved to a background task
-                // instead of being done here.
+                // When there is no parent yet, the assignment is moved to a background task that
+                // waits until MainWindowParent is set.
                 if (windowParent == null)
-                    Task.Factory.StartNew(() => { while (windowParent == null) { } windowParent.MiniProgressBar = value1; });
+                    Task.Factory.StartNew(() => { while (MainWindowParent == null) { } MainWindowParent.MiniProgressBar = value1; });
                 else
                     windowParent.MiniProgressBar = value1;
             }
@@ -104,8 +104,7 @@ namespace RalteDor
 
             ShowFilesToDeleteInListbox(string.Format("Files Selected for Deletion - {0};", _fileCheckedItems.Count), _fileCheckedItems);
 
-            // Subscribes to the parent's shared callback. The handler stays attached after this
-            // window closes.
+            // Subscribes to the parent's shared callback; Window_Closing removes the handler.
             MainWindowParent.IclWebDuplexCallbacks.OperationCompleted += IclWebDuplexCallbacks_TransferCompleted;
         }
 
@@ -310,6 +309,7 @@ namespace RalteDor
             // Gives up the progress dialog's top-most state when this window closes.
             if (_progressBarService != null) _progressBarService.SetTopMostWindow(false);
             _batchCount = 0;
+            if (MainWindowParent != null) MainWindowParent.IclWebDuplexCallbacks.OperationCompleted -= IclWebDuplexCallbacks_TransferCompleted;
         }
 
         #endregion

@@ -417,6 +417,8 @@ namespace RalteDor
 
             // Reset on close so that a later use of the window starts counting from zero.
             _batchCount = 0;
+            if (MainWindowParent != null)
+                MainWindowParent.IclWebDuplexCallbacks.OperationCompleted -= IclWebDuplexCallbacks_TransferCompleted;
 
         }
         

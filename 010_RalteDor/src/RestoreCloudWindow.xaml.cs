@@ -93,8 +93,8 @@ namespace RalteDor
 			// any of those events raised during this call reach no handler.
 			GetCloudRootDirectories();
 
-			// These are static events on DirectoryInfoViewModel, so they keep a reference to this
-			// window after it closes. Nothing in this class unsubscribes them.
+			// These are static events on DirectoryInfoViewModel, so RestoreCloudTool_Closing
+			// unsubscribes them; else they would keep this window after it closes.
 			CancelCurrentOperation += DirectoryInfoViewModel.CancelAsyncOperation;
 			DirectoryInfoViewModel.StartPopluateDirectories += DirectoryCloudItemViewModel_StartPopluateDirectories;
 			DirectoryInfoViewModel.EndPopulateDirectories += DirectoryCloudItemViewModel_EndPopulateDirectories;
@@ -613,6 +613,18 @@ namespace RalteDor
 
 			if (_concurrentFooterListBox != null)
 				_concurrentFooterListBox.Dispose();
+
+			DirectoryInfoViewModel.StartPopluateDirectories -= DirectoryCloudItemViewModel_StartPopluateDirectories;
+			DirectoryInfoViewModel.EndPopulateDirectories -= DirectoryCloudItemViewModel_EndPopulateDirectories;
+			DirectoryInfoViewModel.StartPopulateFiles -= DirectoryCloudItemViewModel_StartPopulateFiles;
+			DirectoryInfoViewModel.EndPopulateFiles -= DirectoryCloudItemViewModel_EndPopulateFiles;
+			DirectoryInfoViewModel.StartUpdatePropertyValues -= DirectoryCloudItemViewModel_StartUpdatePropertyValues;
+			DirectoryInfoViewModel.EndUpdatePropertyValues -= DirectoryCloudItemViewModel_EndUpdatePropertyValues;
+			// The footer callbacks DirectoryTreeViewTasks added to the static tree item events.
+			TreeViewItemViewModel.ResetProgressBar -= _footerProgressBarDirectories.ResetFooterProgressBarCallback;
+			TreeViewItemViewModel.SetProgressValue -= _footerProgressBarDirectories.SetFooterProgressCallback;
+			TreeViewItemViewModel.EndProgressBar -= _footerProgressBarDirectories.EndFooterProgressBarCallback;
+			TreeViewItemViewModel.SetFooterHeaderText -= SetFooterHeaderTextCallback;
 		}
 
 		[CatchAllExceptionHandling]

@@ -95,6 +95,8 @@ namespace RalteDor
             // ReSharper disable once PossibleNullReferenceException
             MainWindowParent.IclWebDuplexCallbacks.OperationCompleted +=
                 IclWebDuplexCallbacks_TransferCompleted;
+            // Removed once the window has closed (Closing can still be cancelled).
+            Closed += (sender, e) => MainWindowParent.IclWebDuplexCallbacks.OperationCompleted -= IclWebDuplexCallbacks_TransferCompleted;
         }
 
         protected virtual void InitializeAspects()

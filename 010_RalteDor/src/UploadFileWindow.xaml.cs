@@ -80,6 +80,8 @@ namespace RalteDor
             // Subscribes to the parent's shared callback object, so the parent must be fully set
             // up, including its callbacks, before this window is built.
             MainWindowParent.IclWebDuplexCallbacks.OperationCompleted += IclWebDuplexCallbacks_TransferCompleted;
+            // Removed once the window has closed (Closing can still be cancelled).
+            Closed += (sender, e) => MainWindowParent.IclWebDuplexCallbacks.OperationCompleted -= IclWebDuplexCallbacks_TransferCompleted;
         }
 
         protected virtual void InitializeAspects()
