@@ -38,6 +38,7 @@ namespace RalteDor.ProgressBar
         private ProgressBarEventHandlerTypeEnum _progressBarEventHandlerTypeEnum;
         private readonly IclWebDuplexCallbacks _iclWebDuplexCallbacks;
         private ProgressBarWindow _progressBarWindow;
+        private ProgressBarWindow _cancelledProgressBarWindow;
         private readonly MainWindow _mainWindowParent;
 
         public ICommunicationObject CommunicationObject
@@ -117,7 +118,9 @@ namespace RalteDor.ProgressBar
             DoWCFCancelCurrentFileOperation(null);
             // Dropping the window here means any progress events still arriving for the cancelled
             // operation hit the null check and are ignored. The next Start then creates and wires
-            // a new window.
+            // a new window. The dropped window keeps its completion handler until the cancelled
+            // operation completes, so it still shows "Cancelled".
+            _cancelledProgressBarWindow = _progressBarWindow;
             _progressBarWindow = null;
         }
 
@@ -133,8 +136,13 @@ namespace RalteDor.ProgressBar
         {
             UnSubscribeProgressBarEventHandler();
             // Runs for every completed operation. The window closes itself through its own
-            // OnOperationCompleted handler, so this only detaches the progress handler and forgets
-            // the window.
+            // OnOperationCompleted handler, which still runs for this completion, so this only
+            // detaches the progress and completion handlers and forgets the window.
+            if (_progressBarWindow != null)
+                _iclWebDuplexCallbacks.OperationCompleted -= _progressBarWindow.OnOperationCompleted;
+            if (_cancelledProgressBarWindow != null)
+                _iclWebDuplexCallbacks.OperationCompleted -= _cancelledProgressBarWindow.OnOperationCompleted;
+            _cancelledProgressBarWindow = null;
             _progressBarWindow = null;
         }
 
@@ -289,8 +297,8 @@ namespace RalteDor.ProgressBar
             // raw.
             _progressBarWindow.OverallStatusText = string.Format("Backed up {0} of {1} ", progressBarData.CompletedBytes.FileSizeConverter(), progressBarData.TotalBytes.FileSizeConverter());
 
-            _progressBarWindow.UpdatePercentCompleteForProgressBar1(progressBarData.PercentDoneForFile);
-            _progressBarWindow.UpdatePercentCompleteForProgressBar2(progressBarData.PercentDoneOverall);
+            _progressBarWindow.UpdatePercentCompleteForProgressBar1(progressBarData.PercentDoneOverall);
+            _progressBarWindow.UpdatePercentCompleteForProgressBar2(progressBarData.PercentDoneForFile);
 
             CheckForErrorMessages(progressBarData);
         }
@@ -319,8 +327,8 @@ namespace RalteDor.ProgressBar
 
             _progressBarWindow.OverallStatusText = string.Format("Restored back {0} of {1} ", progressBarData.CompletedBytes.FileSizeConverter(), progressBarData.TotalBytes.FileSizeConverter());
 
-            _progressBarWindow.UpdatePercentCompleteForProgressBar1(progressBarData.PercentDoneForFile);
-            _progressBarWindow.UpdatePercentCompleteForProgressBar2(progressBarData.PercentDoneOverall);
+            _progressBarWindow.UpdatePercentCompleteForProgressBar1(progressBarData.PercentDoneOverall);
+            _progressBarWindow.UpdatePercentCompleteForProgressBar2(progressBarData.PercentDoneForFile);
 
             CheckForErrorMessages(progressBarData);
         }
@@ -350,8 +358,8 @@ namespace RalteDor.ProgressBar
             // Deleting moves no data, so a fixed text is shown in place of byte totals.
             _progressBarWindow.OverallStatusText = "Currently Deleting files...";
 
-            _progressBarWindow.UpdatePercentCompleteForProgressBar1(progressBarData.PercentDoneForFile);
-            _progressBarWindow.UpdatePercentCompleteForProgressBar2(progressBarData.PercentDoneOverall);
+            _progressBarWindow.UpdatePercentCompleteForProgressBar1(progressBarData.PercentDoneOverall);
+            _progressBarWindow.UpdatePercentCompleteForProgressBar2(progressBarData.PercentDoneForFile);
 
             CheckForErrorMessages(progressBarData);
         }
