@@ -124,8 +124,10 @@ namespace RalteDor {
                 CloudAcctRegistryEnums.AmazonSecretAccessKey;
 
             cloudRegistry = DoWCFGetAmazonAccountRegistryKeys(null, cloudRegistry);
-            accessKey = (string)cloudRegistry.WcfCloudAccountRegistryKeys[0].RegistryValue;
-            secretAccessKey = (string)cloudRegistry.WcfCloudAccountRegistryKeys[1].RegistryValue;
+            // A failed call, or no channel factory, gives no registry; both keys then read as
+            // missing.
+            accessKey = (string)cloudRegistry?.WcfCloudAccountRegistryKeys[0].RegistryValue;
+            secretAccessKey = (string)cloudRegistry?.WcfCloudAccountRegistryKeys[1].RegistryValue;
         }
 
         [OnWCFProxyCallTest]
@@ -136,6 +138,7 @@ namespace RalteDor {
             }
             catch (Exception ex) {
                 string s = ex.ToString();
+                LogWinEventsHelper.LogErrorMessage("MainWindow.DoWCFGetAmazonAccountRegistryKeys method threw an exception - " + s);
                 return null;
             }
         }

@@ -310,10 +310,9 @@ namespace RalteDor
             try
             {
                 Assembly assemblyObject;
-                // The assembly is read from a fixed install path. When that path is missing, the
-                // error goes only to debug output and the About window never opens.
+                // The assembly is read from where this program runs, wherever it is installed.
                 StorageTools.StorageAPI.GetAssembly(
-                    @"C:\Program Files (x86)\IxroTor\RalteDor Backup Service\ICL\RalteDor.exe",
+                    Assembly.GetExecutingAssembly().Location,
                     out assemblyObject);
                 var aboutWindow = new About(assemblyObject);
                 aboutWindow.ShowDialog();

@@ -87,7 +87,7 @@ namespace RalteDor.TaskActions
         /// <summary>
         /// Runs on the task created by DoGetCloudDirectoriesForDirectory. A null or empty
         /// Directories array gives an empty list; any exception is written to the console and the
-        /// task result is null, so callers must handle both outcomes.
+        /// event log and the task result is null, so callers must handle both outcomes.
         /// </summary>
         List<IDirectoryItem> DoTaskActionCallback(Object arg)
         {
@@ -114,10 +114,11 @@ namespace RalteDor.TaskActions
 
                         var restoreCloudWindow = objectState.RestoreCloudWindow;
 
-                        restoreCloudWindow.SetFooterMessage(statusMessage);
+                        // The restore window is optional; without one no footer is updated.
+                        restoreCloudWindow?.SetFooterMessage(statusMessage);
                         // The progress bar is reset to a maximum of count - 1 because
                         // SetFooterProgress receives zero-based positions.
-                        restoreCloudWindow._footerProgressBarDirectories.ResetFooterProgressBar(directoryCount - 1);
+                        restoreCloudWindow?._footerProgressBarDirectories.ResetFooterProgressBar(directoryCount - 1);
 
                         cloudDirectories = DirectoryCloudItems(
                             objectState.DirectoryName,
@@ -141,6 +142,7 @@ namespace RalteDor.TaskActions
             catch(Exception err)
             {
                 Console.WriteLine(err.Message);
+                LogWinEvents.LogWinEventsHelper.LogErrorMessage("DoRetrieveDirectoriesTask.DoTaskActionCallback method threw an exception - " + err.Message);
             }
 
             return null;
@@ -162,8 +164,8 @@ namespace RalteDor.TaskActions
             var statusMessage = string.Format("Retrieving {0} sub-directories for directory {1}",
                 directoryCount, fullDirectoryPath);
 
-            restoreCloudWindow.SetFooterMessage(statusMessage);
-            restoreCloudWindow._footerProgressBarDirectories.ResetFooterProgressBar(directoryCount - 1);
+            restoreCloudWindow?.SetFooterMessage(statusMessage);
+            restoreCloudWindow?._footerProgressBarDirectories.ResetFooterProgressBar(directoryCount - 1);
 
             int directoryNumber = 0;
             var directoryItems = new List<IDirectoryItem>(directoryCount);
@@ -185,11 +187,11 @@ namespace RalteDor.TaskActions
                 directoryName = splitItems[suffixPos];
 
                 directoryItems.Add(new DirectoryCloudItem(
-                        restoreCloudWindow.MainWindowParent,
+                        restoreCloudWindow?.MainWindowParent,
                         directoryItemViewModel,
                         directoryName, subDirectory));
 
-                restoreCloudWindow._footerProgressBarDirectories.SetFooterProgress(directoryNumber++);
+                restoreCloudWindow?._footerProgressBarDirectories.SetFooterProgress(directoryNumber++);
                 // Sleeping 1 ms per item gives the UI thread a chance to repaint the progress bar
                 // while the loop runs.
                 Thread.Sleep(1);

@@ -292,6 +292,8 @@ namespace RalteDor.TaskActions
                     new IclWebCommServiceClient(new InstanceContext(_iclWebDuplexCallbacks));
 
                 iclWebCommService.Open();
+                // The client only shows that the endpoint answers, so it is closed again.
+                iclWebCommService.Close();
             }
             catch (EndpointNotFoundException)
             {
