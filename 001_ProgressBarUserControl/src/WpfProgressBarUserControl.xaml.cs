@@ -136,8 +136,8 @@ namespace ProgressBarUserControl
             // This must run first, because it assigns the progressBar fields the monitors capture.
             // With a null bar, every progress update would be skipped.
             InitializeComponent();
-            _monitorProgressBar2 = new UpdateProgressBar(progressBar1);
-            _monitorProgressBar1 = new UpdateProgressBar(progressBar2);
+            _monitorProgressBar1 = new UpdateProgressBar(progressBar1);
+            _monitorProgressBar2 = new UpdateProgressBar(progressBar2);
         }
 
         /// <summary>
