@@ -26,7 +26,6 @@ namespace WcfRalteDorWebCommService
     {
         #region Member Variables and Objects
 
-        private IIclWebDuplexCallbacks _duplexCallbacks;
         private static bool _startedGetFilesToBackupProcess;
         private static bool _startedGetDirectoriesToBackupProcess;
         #endregion //Member Variables and Objects
@@ -50,10 +49,6 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public IclWebCommService()
         {
-            // A host may build the singleton outside any call, where there is no operation context;
-            // every operation that reports back reads the callback channel again.
-            if (OperationContext.Current != null)
-                _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
             LogWinEventsHelper.LogSourceName = "ICLWebService";
         }
         #endregion //Constructors
@@ -71,8 +66,8 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public void TransferFileToCloud(string filePath)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
-            CloudServicesAPI.TransferFileToCloud(CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted, filePath);
+            var duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            CloudServicesAPI.TransferFileToCloud((sender, e) => CloudServicesAPIOperationFileProgress(duplexCallbacks, e), (sender, e) => CloudServicesAPIOperationCompleted(duplexCallbacks, e), filePath);
         }
 
         /// <summary>
@@ -80,8 +75,8 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public void TransferAllFilesToCloud(string directoryPath)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
-            CloudServicesAPI.TransferAllFilesToCloud(CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted, directoryPath);
+            var duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            CloudServicesAPI.TransferAllFilesToCloud((sender, e) => CloudServicesAPIOperationFileProgress(duplexCallbacks, e), (sender, e) => CloudServicesAPIOperationCompleted(duplexCallbacks, e), directoryPath);
         }
 
         /// <summary>
@@ -90,8 +85,8 @@ namespace WcfRalteDorWebCommService
         /// <param name="driveNames">The drive names.</param>
         public void StartBackupForDrives(params string[] driveNames)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
-            CloudServicesAPI.StartBackupForDrives(CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted, driveNames);
+            var duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            CloudServicesAPI.StartBackupForDrives((sender, e) => CloudServicesAPIOperationFileProgress(duplexCallbacks, e), (sender, e) => CloudServicesAPIOperationCompleted(duplexCallbacks, e), driveNames);
         }
 
         /// <summary>
@@ -230,8 +225,8 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public CloudRetrieveDirectories CloudRetrieveRootDirectories()
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
-            if (!CloudServicesAPI.StartRetrieveRootDirectories(CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted))
+            var duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            if (!CloudServicesAPI.StartRetrieveRootDirectories((sender, e) => CloudServicesAPIOperationFileProgress(duplexCallbacks, e), (sender, e) => CloudServicesAPIOperationCompleted(duplexCallbacks, e)))
                 return null;
 
             CloudRetrieveDirectories rootDirectories;
@@ -244,8 +239,8 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public CloudRetrieveDirectories CloudRetrieveDirectories(string parentDirectory, string delimiter)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
-            if (!CloudServicesAPI.StartRetrieveDirectories(parentDirectory, CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted, delimiter))
+            var duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            if (!CloudServicesAPI.StartRetrieveDirectories(parentDirectory, (sender, e) => CloudServicesAPIOperationFileProgress(duplexCallbacks, e), (sender, e) => CloudServicesAPIOperationCompleted(duplexCallbacks, e), delimiter))
                 return null;
 
             CloudRetrieveDirectories directories;
@@ -258,8 +253,8 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public CloudRetrieveFiles CloudRetrieveFiles(string parentDirectory, string delimiter)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
-            if (!CloudServicesAPI.StartRetrieveFiles(parentDirectory, CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted, delimiter))
+            var duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            if (!CloudServicesAPI.StartRetrieveFiles(parentDirectory, (sender, e) => CloudServicesAPIOperationFileProgress(duplexCallbacks, e), (sender, e) => CloudServicesAPIOperationCompleted(duplexCallbacks, e), delimiter))
                 return null;
 
             CloudRetrieveFiles files;
@@ -290,11 +285,11 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public IAsyncResult BeginDeleteFilesFromCloud(AsyncCallback callback, object asyncState)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            var duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
 
             var result = new CompletedAsyncResult<DeletedResults>(callback, asyncState, new DeletedResults());
 
-            CloudServicesAPI.StartDeleteFilesFromCloud(CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted, ref result);
+            CloudServicesAPI.StartDeleteFilesFromCloud((sender, e) => CloudServicesAPIOperationFileProgress(duplexCallbacks, e), (sender, e) => CloudServicesAPIOperationCompleted(duplexCallbacks, e), ref result);
 
             return result;
         }
@@ -304,8 +299,6 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public DeleteFileCloudItem[] EndDeleteFilesFromCloud(IAsyncResult result)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
-
             var deleteFileCloudItems = CloudServicesAPI.GetDeletedCloudItemResults();
 
             return deleteFileCloudItems != null ? deleteFileCloudItems.ToArray() : null;
@@ -336,10 +329,10 @@ namespace WcfRalteDorWebCommService
         /// </summary>
         public IAsyncResult BeginRestoreFilesFromCloud(AsyncCallback callback, object asyncState)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            var duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
 
             var result = new CompletedAsyncResult<DeletedResults>(callback, asyncState, new DeletedResults());
-            CloudServicesAPI.StartRestoreFilesFromCloud(CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted, ref result);
+            CloudServicesAPI.StartRestoreFilesFromCloud((sender, e) => CloudServicesAPIOperationFileProgress(duplexCallbacks, e), (sender, e) => CloudServicesAPIOperationCompleted(duplexCallbacks, e), ref result);
             return result;
         }
 
@@ -349,8 +342,6 @@ namespace WcfRalteDorWebCommService
         [CatchAllExceptionHandling(AttributeExclude = true)]
         public DeleteFileCloudItem[] EndRestoreFilesFromCloud(IAsyncResult result)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
-
             var deleteFileCloudItems = CloudServicesAPI.GetRestoredCloudItemResults();
 
             return deleteFileCloudItems != null ? deleteFileCloudItems.ToArray() : null;
@@ -410,8 +401,8 @@ namespace WcfRalteDorWebCommService
         /// <param name="scheduleId"></param>
         public void DoScheduledTask(string scheduleId)
         {
-            _duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
-            CloudServicesAPI.StartScheduledBackup(CloudServicesAPIOperationFileProgress, CloudServicesAPIOperationCompleted,
+            var duplexCallbacks = OperationContext.Current.GetCallbackChannel<IIclWebDuplexCallbacks>();
+            CloudServicesAPI.StartScheduledBackup((sender, e) => CloudServicesAPIOperationFileProgress(duplexCallbacks, e), (sender, e) => CloudServicesAPIOperationCompleted(duplexCallbacks, e),
                          scheduleId == "All" ? 0 : Convert.ToInt32(scheduleId.Substring("Schedule".Length)));
         }
 
@@ -441,14 +432,15 @@ namespace WcfRalteDorWebCommService
         }
 
         /// <summary>
-        /// Handles the OperationFileProgress event of the CloudServicesAPI control.
+        /// Handles the OperationFileProgress event of the CloudServicesAPI control for the client whose
+        /// callback channel the operation handed over.
         /// </summary>
-        private void CloudServicesAPIOperationFileProgress(object sender, OperationProgressEventArgs e)
+        private void CloudServicesAPIOperationFileProgress(IIclWebDuplexCallbacks duplexCallbacks, OperationProgressEventArgs e)
         {
-            if (_duplexCallbacks == null)
+            if (duplexCallbacks == null)
                 return;
 
-            _duplexCallbacks.OperationFileProgress(new OperationProgress
+            duplexCallbacks.OperationFileProgress(new OperationProgress
                                                        {
                                                            ErrorMessageToDisplay = e.ErrorMessageToDisplay,
                                                            ErrorOccured = e.ErrorOccured,
@@ -466,13 +458,14 @@ namespace WcfRalteDorWebCommService
         }
 
         /// <summary>
-        /// Handles the OperationCompleted event of the CloudServicesAPI control.
+        /// Handles the OperationCompleted event of the CloudServicesAPI control for the client whose
+        /// callback channel the operation handed over.
         /// </summary>
-        private void CloudServicesAPIOperationCompleted(object sender, OperationCompletedEventArgs args)
+        private void CloudServicesAPIOperationCompleted(IIclWebDuplexCallbacks duplexCallbacks, OperationCompletedEventArgs args)
         {
-            if (_duplexCallbacks != null)
+            if (duplexCallbacks != null)
             {
-                _duplexCallbacks.OperationCompletedEventHandler(args.Result, args.Cancelled, args.FailedCount,
+                duplexCallbacks.OperationCompletedEventHandler(args.Result, args.Cancelled, args.FailedCount,
                                                                 args.TotalCount);
             }
         }

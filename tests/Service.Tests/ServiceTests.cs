@@ -288,6 +288,25 @@ namespace Service.Tests
         }
 
         [Fact]
+        public void TwoClientsEachGetTheirOwnCompletion()
+        {
+            using (var first = new ServiceSession())
+            using (var second = new ServiceSession())
+            {
+                for (int i = 0; i < 20; i++)
+                {
+                    first.WriteFile(@"many/" + i + ".txt", new string('x', 10000));
+                }
+
+                first.Client.TransferAllFilesToCloud(Path.Combine(first.Folder, "many"));
+                // A second client's operation while the first one's transfer runs (no drives: no work).
+                second.Client.StartBackupForDrives(new string[0]);
+
+                Assert.Equal(20, first.Callbacks.WaitForCompletion().TotalCount);
+            }
+        }
+
+        [Fact]
         public void HandsOverTheTraceMessages()
         {
             using (var session = new ServiceSession())
