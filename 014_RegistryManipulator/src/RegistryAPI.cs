@@ -32,7 +32,7 @@ namespace RegistryManipulator {
 				return false;
 
 			RegistryKey subRegKey;
-			if(!OpenSubKey(rootKeyReg, subKeyPath, out subRegKey))
+			if(!OpenSubKey(rootKeyReg, subKeyPath, true, out subRegKey) || null == subRegKey)
 				return false;
 
 			// An existing key is deleted before it is created again, so the caller gets an empty
@@ -60,7 +60,7 @@ namespace RegistryManipulator {
 			RegistryKey rootKeyReg = GetRootRegistryKey(rootRegHive);
 
 			RegistryKey subRegKey;
-			if(!OpenSubKey(rootKeyReg, subKeyPath, out subRegKey))
+			if(!OpenSubKey(rootKeyReg, subKeyPath, true, out subRegKey))
 				return false;
 			
 			if(null == subRegKey)
@@ -95,7 +95,7 @@ namespace RegistryManipulator {
 
 			RegistryKey rootKeyReg = GetRootRegistryKey(rootRegHive);
 			RegistryKey subRegKey;
-			if(!OpenSubKey(rootKeyReg, subKeyPath, out subRegKey))
+			if(!OpenSubKey(rootKeyReg, subKeyPath, false, out subRegKey))
 				return false;
 			
 			if(null == subRegKey)
@@ -127,9 +127,8 @@ namespace RegistryManipulator {
 				return false;
 
 			RegistryKey subRegKey;
-			// A missing path makes OpenSubKey succeed with a null key, and DoesSubKeyExist then
-			// receives that null.
-			if(OpenSubKey(rootKeyReg, subKeyPath, out subRegKey))
+			// A missing path makes OpenSubKey succeed with a null key, so the key does not exist.
+			if(OpenSubKey(rootKeyReg, subKeyPath, false, out subRegKey) && null != subRegKey)
 				return DoesSubKeyExist(subRegKey, subKeyName);
 
 			return false;
@@ -169,17 +168,17 @@ namespace RegistryManipulator {
 		[MefLogger]
 		[CatchAllExceptionHandling]
 		private static bool OpenSubKey(RegistryKey parentKey,
-											 string subKeyPath, out RegistryKey subRegKey) {
+											 string subKeyPath, bool writable, out RegistryKey subRegKey) {
 			if(parentKey == null)
 				throw new ArgumentNullException("parentKey");
 			if(string.IsNullOrEmpty(subKeyPath))
 				throw new ArgumentNullException("subKeyPath");
 
 			try {
-				// Opened writable because callers create, delete or set values under this key. A
-				// missing path returns null here and still counts as success, so callers must
-				// check for null.
-				subRegKey = parentKey.OpenSubKey(subKeyPath, true);
+				// Opened writable only for callers that create, delete or set values under this
+				// key. A missing path returns null here and still counts as success, so callers
+				// must check for null.
+				subRegKey = parentKey.OpenSubKey(subKeyPath, writable);
 				return true;
 			} catch(ArgumentNullException) {
 				subRegKey = null;

@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Linq;
 using Microsoft.Win32;
 using RegistryManipulator;
 using RegistryManipulator.Enums;
@@ -36,6 +38,19 @@ namespace Helpers.Tests
             // An absent value still reads as success, with null.
             Assert.True(RegistryAPI.GetRegistryKeyValue(RegistryRootKeysEnum.LocalMachine, keyPath, "NoSuchValue", out value));
             Assert.Null(value);
+        }
+
+        [Fact]
+        public void AMissingParentKeyGivesFalseWithoutAnError()
+        {
+            // CatchAllExceptionHandling would turn a null key's exception into false; its event log entry shows it.
+            Func<int> errors = () => !EventLog.Exists("Application") ? 0 : new EventLog("Application").Entries.Cast<EventLogEntry>().Count(entry => entry.Message.Contains("RegistryAPI."));
+            int before = errors();
+            var missingPath = @"Software\" + _keyName;
+
+            Assert.False(RegistryAPI.DoesRegistryKeyExist(RegistryRootKeysEnum.LocalMachine, missingPath, "Child"));
+            Assert.False(RegistryAPI.AddRegistryKey(RegistryRootKeysEnum.LocalMachine, missingPath, "Child"));
+            Assert.Equal(before, errors());
         }
 
         public void Dispose()
