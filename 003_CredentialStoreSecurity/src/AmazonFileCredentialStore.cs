@@ -101,17 +101,14 @@ namespace CredentialStore.Security {
         }
 
         /// <summary>
-        /// Prints out the decoded credentials.
+        /// Prints out the store without its secrets.
         /// </summary>
         /// <returns>
-        /// Returns the filename, password, userToken, accessKeyId, and secretAccessKey.
+        /// Returns the filename and accessKeyId; the password, userToken and secretAccessKey are left out.
         /// </returns>
         public override string ToString() {
             return "Filename: " + _desktopCredentialsFilename +
-                   " Password: " + Password +
-                   " UserToken: " + _userToken +
-                   " AccessKeyId: " + _accessKeyId +
-                   " SecretAccessKey: " + _secretAccessKey;
+                   " AccessKeyId: " + _accessKeyId;
         }
     }
 }

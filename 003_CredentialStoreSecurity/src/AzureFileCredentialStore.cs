@@ -87,16 +87,14 @@ namespace CredentialStore.Security {
         }
 
         /// <summary>
-        /// Prints out the decoded credentials.
+        /// Prints out the store without its secrets.
         /// </summary>
         /// <returns>
-        /// Returns the filename, password, accountName, and secretAccessKey.
+        /// Returns the filename and accountName; the password and secretAccessKey are left out.
         /// </returns>
         public override string ToString() {
             return "Filename: " + _desktopCredentialsFilename +
-                   " Password: " + Password +
-                   " AccountName: " + _accountName +
-                   " SecretAccessKey: " + _secretAccessKey;
+                   " AccountName: " + _accountName;
         }
     }
 }

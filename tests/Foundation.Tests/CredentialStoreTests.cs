@@ -100,6 +100,20 @@ namespace Foundation.Tests
         }
 
         [Fact]
+        public void ToStringLeavesTheSecretsOut()
+        {
+            var amazon = new AmazonFileCredentialStore(Password, _fileName) { AccessKeyId = "AKIDEXAMPLE", SecretAccessKey = "secret/key+value", UserToken = "{UserToken}token" };
+            var azure = new AzureFileCredentialStore(Password, _fileName) { AccountName = "devstoreaccount", SecretAccessKey = "azure-secret==" };
+
+            Assert.Contains("AKIDEXAMPLE", amazon.ToString());
+            Assert.Contains("devstoreaccount", azure.ToString());
+            foreach (var secret in new[] { Password, "secret/key+value", "{UserToken}token", "azure-secret==" })
+            {
+                Assert.DoesNotContain(secret, amazon.ToString() + azure.ToString());
+            }
+        }
+
+        [Fact]
         public void AMissingStoreReadsNothing()
         {
             var store = new AzureFileCredentialStore(Password, _fileName);
