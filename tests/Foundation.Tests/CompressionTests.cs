@@ -38,7 +38,7 @@ namespace Foundation.Tests
         }
 
         [Fact]
-        public void DotNetZipCompressesToAZlibStreamBesideTheFile()
+        public void DotNetZipCompressesToAZipArchiveBesideTheFile()
         {
             using (var folder = new TempFolder())
             {
@@ -52,9 +52,10 @@ namespace Foundation.Tests
                     {
                         Assert.Equal(source + ".zip", compressed.FullName);
                         Assert.True(compressed.Length < new FileInfo(source).Length);
-                        using (var zlib = new Ionic.Zlib.ZlibStream(stream, Ionic.Zlib.CompressionMode.Decompress))
-                        using (var reader = new StreamReader(zlib, Encoding.UTF8))
+                        using (var zip = new Ionic.Zip.ZipInputStream(stream))
+                        using (var reader = new StreamReader(zip, Encoding.UTF8))
                         {
+                            Assert.Equal("report.txt", zip.GetNextEntry().FileName);
                             Assert.Equal(Content, reader.ReadToEnd());
                         }
                     }

@@ -5,6 +5,7 @@ namespace FileProcessor.Compression.Algorithms
 
     using AttributesCodeInjector.AttsException;
 
+    using Ionic.Zip;
     using Ionic.Zlib;
 
     internal class DotNetZipAlgorithm : CompressionAlgorithm
@@ -36,9 +37,11 @@ namespace FileProcessor.Compression.Algorithms
 
                 using (FileStream compressedFile = File.Create(fi.FullName + ".zip"))
                 {
-                    using (var zlibstream = new ZlibStream(compressedFile, Ionic.Zlib.CompressionMode.Compress, CompressionLevel.BestCompression, true))
+                    // A zip archive holding the file as its one entry, as the ".zip" name says.
+                    using (var zipStream = new ZipOutputStream(compressedFile, true) { CompressionLevel = CompressionLevel.BestCompression })
                     {
-                        sourceToZip.CopyTo(zlibstream);
+                        zipStream.PutNextEntry(fi.Name);
+                        sourceToZip.CopyTo(zipStream);
                     }
 
                     Console.WriteLine(
