@@ -50,7 +50,7 @@ namespace RalteDor
                 // When there is no parent yet, the assignment is moved to a background task that
                 // waits until MainWindowParent is set.
                 if (windowParent == null)
-                    Task.Factory.StartNew(() => { while (MainWindowParent == null) { } MainWindowParent.MiniProgressBar = value1; });
+                    Task.Factory.StartNew(() => { System.Threading.SpinWait.SpinUntil(() => MainWindowParent != null); MainWindowParent.MiniProgressBar = value1; });
                 else
                     windowParent.MiniProgressBar = value1;
             }
